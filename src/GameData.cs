@@ -1005,6 +1005,7 @@ public class GameData : MonoBehaviour {
 		GameData.Player.TechUnlock=new List<int>(PlayerPrefsX.GetIntArray(SaveIndex+"TechUnlock"));
 		VerifyData("TechUnlock");
 		GameData.Player.AwardLeftTime=PlayerPrefs.GetInt(SaveIndex+"AwardLeftTime");
+		GameData.Player.ShareAwardLeft=PlayerPrefs.GetInt(SaveIndex+"ShareAwardLeft");
 		GameData.Player.Goal=new List<int>(PlayerPrefsX.GetIntArray(SaveIndex+"Goal"));
 		VerifyData("Goal");
 		GameData.Player.LabBuildId=new List<int>(PlayerPrefsX.GetIntArray(SaveIndex+"LabBuildId"));
@@ -1206,12 +1207,11 @@ public class GameData : MonoBehaviour {
 		GameData.Npc.CompanyPostId=new List<int>();
 		GameData.Npc.CompanySalary=new List<int>();
 		GameData.Npc.ErrorCoolDown=new List<int>();
-		// These arrays are assigned by reference, not copied, so later changes to the lab state
-		// also change the GameConfig arrays for the rest of the session. The same holds for the
-		// race arrays in InitData2.
-		GameData.Lab.Unlock=GameConfig.Lab.UnLock;
-		GameData.Lab.NpcId=GameConfig.Lab.NpcId;//国王带领智能体刚建立世界时在实验室，所以默认NpcId
-		GameData.Lab.Ashcan=GameConfig.Lab.Ashcan;
+		// Copies, so play never writes into the GameConfig arrays and a later new game starts clean.
+		// The race arrays in InitData2 are copied the same way.
+		GameData.Lab.Unlock=(int[])GameConfig.Lab.UnLock.Clone();
+		GameData.Lab.NpcId=(int[])GameConfig.Lab.NpcId.Clone();//国王带领智能体刚建立世界时在实验室，所以默认NpcId
+		GameData.Lab.Ashcan=(int[])GameConfig.Lab.Ashcan.Clone();
 
 		GameData.World.Time=new int[]{2030,1,1,1,1};//World.Time在CreatOtherRace赋值为2
 		GameData.World.HumanReplyExp=new float[5];
@@ -1289,7 +1289,7 @@ public class GameData : MonoBehaviour {
 		GameData.Player.AllEnergy=0;
 		GameData.Player.AllKillArmy=0;
 		GameData.Player.PlayerRace=0;
-		GameData.Player.RaceRelationship=GameConfig.Race.InitRelationship;
+		GameData.Player.RaceRelationship=(int[])GameConfig.Race.InitRelationship.Clone();
 		GameData.Player.BattleRecord=new int[4];
 		GameData.Player.PartnerRace=-1;
 		GameData.Player.PartnerLeftTime=2030;
@@ -1303,8 +1303,8 @@ public class GameData : MonoBehaviour {
 		GameData.Player.HeroLevel=new int[3];
 		GameData.Player.LeaveGame_Time=string.Empty;
 		GameData.World.OtherRaceID=new List<int>();
-		GameData.World.RaceFighting=GameConfig.Race.InitRaceFighting;
-		GameData.World.RaceArmy=GameConfig.Race.InitRaceArmy;
+		GameData.World.RaceFighting=(int[])GameConfig.Race.InitRaceFighting.Clone();
+		GameData.World.RaceArmy=(int[])GameConfig.Race.InitRaceArmy.Clone();
 		GameData.World.Game2StartYear=2030;
 	}
 

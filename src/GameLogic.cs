@@ -1370,7 +1370,8 @@ public class GameLogic : MonoBehaviour
     //检查实验室设备
     void CheckLabDevice()
     {
-        foreach (int i in GameData.Player.LabBuildId)
+        // A copy: a finished device clears its lab's slot inside the loop.
+        foreach (int i in GameData.Player.LabBuildId.ToArray())
         {
             if (i > -1)
             {
@@ -3978,6 +3979,8 @@ public class GameLogic : MonoBehaviour
     //进入game 2
     public void EnterGame2()
     {
+        // The first entry opens game2's welcome (GameLogic2.CheckFirstEnter), which sets 3.
+        if (GameData.Player.AllDone < 2) GameData.Player.AllDone = 2;
         GameData.Save();
         WorldTimePause();
         Invoke("ChangeScene_Game2", GameDefine.loadingTime);

@@ -43,6 +43,9 @@ public class GameLogic2 : MonoBehaviour {
     }
 
     public void NewGameStart_DealData(){
+        // The races are set now: draw their rows and relation icons.
+        InitRaceRelationship();
+        RefreshMainUI();
     }
 
     //收取临时收益
@@ -247,15 +250,15 @@ public class GameLogic2 : MonoBehaviour {
 	}
 
 	public static void RefreshADAwardUI(){
-        if(Game.GetComponent<UI_Award>().thisUI.gameObject.activeSelf){
-		    Game.GetComponent<UI_Award>().CloseChoice();
-		    Game.GetComponent<UI_Award>().RefreshUI();
+        if(Game.GetComponent<UI_Award2>().thisUI.gameObject.activeSelf){
+		    Game.GetComponent<UI_Award2>().CloseChoice();
+		    Game.GetComponent<UI_Award2>().RefreshUI();
         }
 	}
 
 	public static void RemoveAD() {
 		PlayerPrefs.SetString("removedAD", "buy");
-		Game.GetComponent<UI_Award>().RefreshUI();
+		Game.GetComponent<UI_Award2>().RefreshUI();
 	}
 
 	public static bool IsADRemoved() {
@@ -283,7 +286,7 @@ public class GameLogic2 : MonoBehaviour {
 			return;
 		}
 		if(payId == 0) {
-			GameLogic.RemoveAD();
+			GameLogic2.RemoveAD();
 		} else {
 			GameData.SetGem(GameConfig.Pay.IAPParam[payId]);
 		}
@@ -293,7 +296,7 @@ public class GameLogic2 : MonoBehaviour {
 			PlayerPrefs.SetString(GameConfig.Pay.IAPID[payId],"buy");
 		}
 		GameData.Save();
-		Game.GetComponent<UI_Pay>().UpdateUI();
+		Game.GetComponent<UI_Pay2>().UpdateUI();
 		GameLogic.SystemMsg(LanguageBase.GetString(545));
 	}
 
@@ -325,6 +328,7 @@ public class GameLogic2 : MonoBehaviour {
 	}
 
 	void Working(){
+		CheckAward();
 		AutoAddEnergy();
 		RefreshInformation();
 		RefreshMainUI();
@@ -346,7 +350,8 @@ public class GameLogic2 : MonoBehaviour {
 	}
 
 	void InitRaceRelationship(){
-
+		// No rows to draw until a race is chosen (NewGameStart_DealData draws them then).
+		if(GameData.World.OtherRaceID.Count == 0) return;
 		foreach (Transform grid in GameUI.Find("mainUI/scroll/grid")){
 			int index_ = grid.GetComponent<OptionData>().ID;
 			int race = GameData.World.OtherRaceID[index_];
@@ -377,9 +382,9 @@ public class GameLogic2 : MonoBehaviour {
                 rePrefab.GetComponent<Animator>().SetTrigger("add");
 
             }else if(GameData.Player.RaceRelationship[race] < temprelation[race]){  //减少
-                // Uses the current value minus one as the suffix, so relation 2 dropping from 3
-                // removes "child1".
-                string str = (GameData.Player.RaceRelationship[race]-1).ToString();
+                // The newest icon is named after the previous value, so relation 2 dropping from 3
+                // removes "child3".
+                string str = temprelation[race].ToString();
                 Transform rePrefab = grid.Find("relation/grid/child"+str);
                 rePrefab.GetComponent<Animator>().SetTrigger("reduce");
                 rePrefab.GetComponent<Destroy>().DestroySelf(3f);
@@ -399,6 +404,7 @@ public class GameLogic2 : MonoBehaviour {
     //----刷新数据--------------------------
     public static void RefreshMainUI(){
         GameUI.Find("mainUI/temp_energy/num").GetComponent<Text>().text = GameData.Player.TempEnergy.ToString();
+        if (GameData.World.OtherRaceID.Count == 0) return;
 
         foreach (Transform grid in GameUI.Find("mainUI/scroll/grid")){
             int index_ = grid.GetComponent<OptionData>().ID;

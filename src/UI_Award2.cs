@@ -66,7 +66,7 @@ public class UI_Award2 : MonoBehaviour
         }
         else
         {
-            if (GameLogic.viewAD_Award == 1)
+            if (GameLogic2.viewAD_Award == 1)
             {
                 thisUI.Find("window/btn_view").gameObject.SetActive(false);
                 thisUI.Find("window/btn_get").gameObject.SetActive(true);

@@ -90,9 +90,8 @@ public class UI_Event : MonoBehaviour
         int[][][] temp = new int[][][] { GameConfig.Event.Option1Effect, GameConfig.Event.Option2Effect };
         int[][] tempReward = new int[][] { GameConfig.Event.Option1Reward, GameConfig.Event.Option2Reward };
 
-        // This is the same array instance, not a copy, so it only stays a snapshot of the old
-        // values if SetRaceRelationship swaps in a new array.
-        int[] raceRelationship = GameData.Player.RaceRelationship;
+        // A copy: the snapshot of the old values that RaceRelationshipChange compares with.
+        int[] raceRelationship = (int[])GameData.Player.RaceRelationship.Clone();
         for (int i = 0; i < GameData.Player.RaceRelationship.Length; ++i)
         {
             GameData.SetRaceRelationship(i, temp[index][eventId][i]);

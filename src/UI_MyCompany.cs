@@ -49,8 +49,6 @@ public class UI_MyCompany : MonoBehaviour
         company.Find("icon").GetComponent<Image>().sprite = s;
         company.Find("icon").GetComponent<Image>().color = new Color(GameDefine.MyCompanyIconColor[0], GameDefine.MyCompanyIconColor[1], GameDefine.MyCompanyIconColor[2]);
 
-        GameLogic.ColorMoney(company.Find("state/price/num").gameObject);
-
         //record
         for (int i = GameData.Player.EventRecord.Count - 1; i >= 0; i--)
         {
@@ -64,6 +62,8 @@ public class UI_MyCompany : MonoBehaviour
         }
 
         UpdateUI();
+        // Coloured after UpdateUI has written the price, which ColorMoney reads back.
+        GameLogic.ColorMoney(company.Find("state/price/num").gameObject);
     }
 
     public void DealWithData()

@@ -246,7 +246,7 @@ public class UI_NpcDetail : MonoBehaviour
 		}
 		else if (num == 3)
 		{
-			string arg2 = LanguageBase.GetString(GameConfig.Company.NameId[GameData.Npc.CompanyId[this.curNpcId]]);
+			string arg2 = GameData.GetCompanyName(GameData.Npc.CompanyId[this.curNpcId]);
 			string arg3 = LanguageBase.GetString(GameData.Npc.CompanyPostId[this.curNpcId]);
 			int num2 = GameData.Npc.CompanySalary[this.curNpcId];
 			text = string.Format(LanguageBase.GetString(427), arg2, arg3, num2);

@@ -76,13 +76,13 @@ public class UI_Technology2 : MonoBehaviour
             return;
         }
 
-        if (GameData.Player.TechUnlock[index] == 1)
+        if (GameData.Player.FutureTechUnlock[index] == 1)
         {
             GameLogic.SystemMsg(LanguageBase.GetString(474));
             return;
         }
 
-        if (GameConfig.Technology2.FrontUnlock[index] > -1 && GameData.Player.TechUnlock[GameConfig.Technology2.FrontUnlock[index]] != 1)
+        if (GameConfig.Technology2.FrontUnlock[index] > -1 && GameData.Player.FutureTechUnlock[GameConfig.Technology2.FrontUnlock[index]] != 1)
         {
             GameLogic.SystemMsg(string.Format(LanguageBase.GetString(475), LanguageBase.GetString(GameConfig.Technology2.NameId[GameConfig.Technology2.FrontUnlock[index]])));
             return;
@@ -116,7 +116,7 @@ public class UI_Technology2 : MonoBehaviour
                 bool b_cost = false;
 
                 // A row shows exactly one of three states: unlocked, in progress, or its cost.
-                if (GameData.Player.TechUnlock[i] == 1)
+                if (GameData.Player.FutureTechUnlock[i] == 1)
                 {
                     b_lock = true;
                     b_lvlLock = false;

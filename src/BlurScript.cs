@@ -1,0 +1,5 @@
+using UnityEngine;
+
+// The camera's blur image effect: windows switch it on and off through enabled.
+public class BlurScript : MonoBehaviour {
+}
