@@ -26,14 +26,12 @@ public static class Commands
             {
                 case "click":
                     output.WriteLine(Click(arg, words.Skip(2).ToArray()));
-                    EngineLoop.Step(EngineLoop.FrameTime);
                     break;
                 case "touch":
                     GameObject target = Object(arg);
                     target.SendMessage("OnMouseDown");
                     target.SendMessage("OnMouseUp");
                     output.WriteLine("touched " + arg);
-                    EngineLoop.Step(EngineLoop.FrameTime);
                     break;
                 case "wait":
                     float seconds = float.Parse(arg, CultureInfo.InvariantCulture);
@@ -51,19 +49,25 @@ public static class Commands
                 case "quit":
                     EngineLoop.Broadcast("OnApplicationPause", words[0] != "resume");
                     output.WriteLine(words[0] == "resume" ? "resumed" : "paused");
-                    if (words[0] != "quit") EngineLoop.Step(EngineLoop.FrameTime);
                     break;
                 default:
                     output.WriteLine("unknown command: " + words[0] + " (click, touch, wait, show, pause, resume, quit)");
                     break;
             }
         }
+        catch (TargetInvocationException e)
+        {
+            Exception x = e.InnerException;
+            output.WriteLine("exception: " + x.GetType().Name + ": " + x.Message);
+            foreach (string frame in x.StackTrace.Split('\n').TakeWhile(f => !f.Contains("System.Reflection."))) output.WriteLine(frame.TrimEnd());
+        }
         catch (Exception e)
         {
-            if (e is TargetInvocationException && e.InnerException != null) e = e.InnerException;
-            output.WriteLine("exception: " + e.GetType().Name + ": " + e.Message);
-            output.WriteLine(e.StackTrace);
+            output.WriteLine("error: " + e.Message);
         }
+        // A press ends with the rest of its frame, so end-of-frame work (Destroy, scene load) happens.
+        if (words[0] == "click" || words[0] == "touch" || words[0] == "pause" || words[0] == "resume")
+            EngineLoop.Step(EngineLoop.FrameTime);
         Report(output);
     }
 
@@ -99,7 +103,16 @@ public static class Commands
     {
         if (type == typeof(GameObject)) return Object(arg);
         if (type == typeof(Transform)) return Object(arg).transform;
-        if (type == typeof(Text)) return Object(arg).GetComponent<Text>();
+        if (type == typeof(Text))
+        {
+            // An object's Text, or else the word itself as typed into an input field.
+            Transform t = arg.Contains('#') ? Object(arg).transform : Scenes.Walk(null, arg);
+            if (t != null) return t.GetComponent<Text>();
+            Text typed = new GameObject("typed").AddComponent<Text>();
+            typed.text = arg;
+            UnityEngine.Object.Destroy(typed.gameObject);
+            return typed;
+        }
         if (type.IsEnum) return Enum.Parse(type, arg, true);
         return System.Convert.ChangeType(arg, type, CultureInfo.InvariantCulture);
     }

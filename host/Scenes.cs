@@ -107,8 +107,8 @@ public static class Scenes
         game = new GameObject("Game");
         refs = new Dictionary<string, Transform> { { "Game", game.transform } };
         Add<AudioSource>("BackgroundMusic");
+        Obj("Canvas/UI/loading", false);
         Add<Text>("Canvas/UI/loading/Text").gameObject.AddComponent<Language>().uiString_id = LanguageBase.LoadingId;
-        Obj("Canvas/UI/loading").SetActive(false);
         SystemMsg msg = OnGame<SystemMsg>();
         msg.UI_Msg = Obj("Canvas/UI/msg").transform;
         msg.SysMsg = Obj("Canvas/UI/templates/sysmsg", false).transform;
@@ -145,7 +145,7 @@ public static class Scenes
     static void PayRows(string window)
     {
         for (int i = 0; i < GameConfig.Pay.IAPID.Length; i++)
-            Option("Canvas/UI/" + window + "/window/list/pay (" + i + ")", i);
+            Option("Canvas/UI/" + window + "/window/list/pay" + i, i);
     }
 
     static void BuildMenu()
@@ -176,6 +176,7 @@ public static class Scenes
         OnGame<Share>().ssdk = OnGame<ShareSDK>();
         Obj("Canvas/UI/function");
         Obj("Canvas/UI/ui_newgame", false);
+        foreach (string path in GameConfig.Guide.Path) Obj(path, false);
 
         Window<UI_Start>("ui_start");
         Window<UI_Npc>("ui_npc");
@@ -207,12 +208,12 @@ public static class Scenes
             Template("Canvas/UI/" + list + "/scroll/grid/child");
         // Talent icons of a robot-list row (ID2 = talent), the company's robot slot, the job board.
         for (int i = 0; i < 5; i++)
-            Option("Canvas/UI/ui_npclist/window/list/scroll/grid/child/grid2/talent (" + i + ")", -99, i);
+            Option("Canvas/UI/ui_npclist/window/list/scroll/grid/child/grid2/talent" + i, -99, i);
         Option("Canvas/UI/ui_company/window/robot/haverobot", -1);
         Option("Canvas/UI/ui_outside/window/info", 0);
         PayRows("ui_pay");
         for (int i = 0; i < GameConfig.Goal.TypeNameId.Length; i++)
-            Option("Canvas/UI/ui_goal/window/list/scroll/grid/type (" + i + ")", i);
+            Option("Canvas/UI/ui_goal/window/list/scroll/grid/type" + i, i);
         // Research maze: one "maze (n)" per category, a light per tech at its UI_Pos.
         for (int n = 0; n < GameConfig.Technology.TypeNameId.Length; n++)
             Obj("Canvas/UI/ui_technology/window/maze/maze (" + n + ")", false);
@@ -287,9 +288,9 @@ public static class Scenes
         int races = GameConfig.Race.NameId.Length;
         for (int i = 0; i < races; i++)
         {
-            Option("Canvas/UI/ui_chooserace/window/race (" + i + ")", i, i);
+            Option("Canvas/UI/ui_chooserace/window/race" + i, i, i);
             if (i == races - 1) continue;
-            string row = "Canvas/UI/mainUI/scroll/grid/race (" + i + ")";
+            string row = "Canvas/UI/mainUI/scroll/grid/race" + i;
             Option(row, i);
             GameObject icon = Template(row + "/relation/grid/child");
             icon.AddComponent<Animator>();

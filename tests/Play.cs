@@ -81,6 +81,36 @@ public static class Play
         return GameObject.Find(path).activeSelf;
     }
 
+    // Whether an active Text of the scene shows the string id (its fixed part before any "{0}").
+    public static bool Shows(int id)
+    {
+        string text = LanguageBase.GetString(id).Split('{')[0];
+        foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
+            if (Shows(root.transform, text)) return true;
+        return false;
+    }
+
+    static bool Shows(Transform t, string text)
+    {
+        if (!t.gameObject.activeSelf) return false;
+        foreach (UnityEngine.UI.Text label in t.gameObject.GetComponents<UnityEngine.UI.Text>())
+            if (label.text != null && label.text.Contains(text)) return true;
+        foreach (Transform child in t)
+            if (Shows(child, text)) return true;
+        return false;
+    }
+
+    // Closes every open popup with its confirm button, as the player would.
+    public static void CloseTips()
+    {
+        while (GameObject.Find("Canvas/UI/tip").transform.childCount > 0)
+        {
+            Transform tip = GameObject.Find("Canvas/UI/tip").transform.GetChild(0);
+            Get<SystemTip>().CloseTip(tip.gameObject);
+            EngineLoop.Step(EngineLoop.FrameTime);
+        }
+    }
+
     // No script callback threw since the last start.
     public static void NoErrors()
     {

@@ -444,7 +444,6 @@ namespace UnityEngine
             g.layer = s.layer;
             g._transform._localPosition = s._transform._localPosition;
             g._transform._localRotation = s._transform._localRotation;
-            g._transform.localScale = s._transform.localScale;
             map[s] = g;
             map[s._transform] = g._transform;
             foreach (Component c in s.components)

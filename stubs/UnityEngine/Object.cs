@@ -219,8 +219,6 @@ namespace UnityEngine
 
         public override string name { get { return go.name; } set { go.name = value; } }
 
-        public string tag { get { return go.tag; } set { go.tag = value; } }
-
         internal override bool IsAlive { get { return !destroyed && !(go is null) && !go.destroyed; } }
 
         internal virtual void OnCloned() { }
@@ -245,8 +243,6 @@ namespace UnityEngine
 
         internal Transform() { }
 
-        public Vector3 localScale { get; set; } = Vector3.one;
-
         public Vector3 localPosition { get { return _localPosition; } set { _localPosition = value; } }
 
         public Vector3 position
@@ -254,8 +250,6 @@ namespace UnityEngine
             get { return _parent is null ? _localPosition : _parent.position + _localPosition; }
             set { _localPosition = _parent is null ? value : value - _parent.position; }
         }
-
-        public Quaternion localRotation { get { return _localRotation; } set { _localRotation = value; } }
 
         public Quaternion rotation { get { return _localRotation; } set { _localRotation = value; } }
 
