@@ -108,7 +108,7 @@ public static class Scenes
         refs = new Dictionary<string, Transform> { { "Game", game.transform } };
         Add<AudioSource>("BackgroundMusic");
         Obj("Canvas/UI/loading", false);
-        Add<Text>("Canvas/UI/loading/Text").gameObject.AddComponent<Language>().uiString_id = LanguageBase.LoadingId;
+        Add<Text>("Canvas/UI/loading/Text").gameObject.AddComponent<Language>().uiString_id = 2200;
         SystemMsg msg = OnGame<SystemMsg>();
         msg.UI_Msg = Obj("Canvas/UI/msg").transform;
         msg.SysMsg = Obj("Canvas/UI/templates/sysmsg", false).transform;
@@ -176,6 +176,7 @@ public static class Scenes
         OnGame<Share>().ssdk = OnGame<ShareSDK>();
         Obj("Canvas/UI/function");
         Obj("Canvas/UI/ui_newgame", false);
+        Obj("Canvas/UI/function2/btn_newgame", false);
         foreach (string path in GameConfig.Guide.Path) Obj(path, false);
 
         Window<UI_Start>("ui_start");
@@ -209,9 +210,18 @@ public static class Scenes
         // Talent icons of a robot-list row (ID2 = talent), the company's robot slot, the job board.
         for (int i = 0; i < 5; i++)
             Option("Canvas/UI/ui_npclist/window/list/scroll/grid/child/grid2/talent" + i, -99, i);
+        // Hidden until used: the robot list's empty-state notes and the build speed-up pop-up.
+        for (int i = 0; i < 4; i++)
+            Obj("Canvas/UI/ui_npclist/window/tip/tip" + i, false);
+        Obj("Canvas/UI/ui_npc/window/reduce", false);
         Option("Canvas/UI/ui_company/window/robot/haverobot", -1);
         Option("Canvas/UI/ui_outside/window/info", 0);
+        // Pop-ups the job board and research window open and close.
+        Obj("Canvas/UI/ui_outside/window/botlist", false);
+        Obj("Canvas/UI/ui_outside/window/humanUI", false);
+        Obj("Canvas/UI/ui_technology/window/reduce", false);
         PayRows("ui_pay");
+        Obj("Canvas/UI/ui_pay/window/exchange", false);
         for (int i = 0; i < GameConfig.Goal.TypeNameId.Length; i++)
             Option("Canvas/UI/ui_goal/window/list/scroll/grid/type" + i, i);
         // Research maze: one "maze (n)" per category, a light per tech at its UI_Pos.

@@ -10,8 +10,6 @@ using UnityEngine;
 public class LanguageBase
 {
 	public static int CurLanguage = 0;
-	// Id of the loading panel's text (a scene text, set by the host).
-	public const int LoadingId = 2200;
 
 	static Dictionary<int, string> table = new Dictionary<int, string>
 	{
@@ -310,7 +308,7 @@ public class LanguageBase
 		{ 2120, "Deliver packages" }, { 2121, "Clean streets" }, { 2122, "Fix appliances" }, { 2123, "Tutor students" },
 		{ 2124, "Stage show" },
 		{ 2130, "A curious new robot." },
-		// Scene texts
+		// Scene texts (Language.uiString_id)
 		{ 2200, "Loading..." },
 	};
 
@@ -327,10 +325,6 @@ public class LanguageBase
 	// Only one table exists; the choice is kept so that Menu.Restart can read it back.
 	public static void SetLanguage(int lan)
 	{
-		if (lan < 0 || lan > 2)
-		{
-			lan = 0;
-		}
 		CurLanguage = lan;
 		PlayerPrefs.SetInt("Language", lan);
 	}

@@ -23,6 +23,9 @@ public static class Play
             Scenes.Register();
             registered = true;
         }
+        // The old scene goes first, so that none of its scripts runs on the new PlayerPrefs.
+        SceneManager.LoadScene("loading");
+        EngineLoop.Step(EngineLoop.FrameTime);
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
         PlayerPrefs.Reload();
         Restart();
