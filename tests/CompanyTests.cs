@@ -11,13 +11,6 @@ public class CompanyTests
     const string RankGrid = "Canvas/UI/ui_companyrank/window/list/scroll/grid";
     const string Mine = "Canvas/UI/ui_mycompany/window/";
 
-    // The child of a list (or the world map) whose OptionData ID is id.
-    static Transform Row(string parent, int id)
-    {
-        Transform t = Scenes.Walk(null, parent);
-        return Enumerable.Range(0, t.childCount).Select(t.GetChild).FirstOrDefault(c => c.GetComponent<OptionData>() != null && c.GetComponent<OptionData>().ID == id);
-    }
-
     static int Rows(string parent)
     {
         Transform t = Scenes.Walk(null, parent);
@@ -32,10 +25,6 @@ public class CompanyTests
         for (int i = 0; i < 30 && tick == GameData.World.Time[4]; i++) EngineLoop.Step(EngineLoop.FrameTime);
     }
 
-    static string Ago(double seconds)
-    {
-        return DateTime.Now.AddSeconds(-seconds).ToString("yyyy-MM-dd HH:mm:ss");
-    }
 
     [Fact]
     public void BuyingACompanyGivesItsDarkTechAndItsDividends()
@@ -80,7 +69,7 @@ public class CompanyTests
         int bonus = (int)(GameData.World.CompanyPrice[0] * 0.5f * GameDefine.CompanyBonusFactor);
         Assert.Equal(bonus, GameData.World.CompanyBonus[0]);
         Assert.True(Play.Shows(326));
-        Assert.True(Row("World/map", 0).Find("Canvas/rewardtip").gameObject.activeSelf);
+        Assert.True(Play.Row("World/map", 0).Find("Canvas/rewardtip").gameObject.activeSelf);
         Play.CloseTips();
         Play.Click("GameLogic.OpenCompanyUI World/map#0");
         Assert.Equal(1000 + bonus, GameData.Player.Money);
@@ -148,7 +137,7 @@ public class CompanyTests
         // It looks for the dark tech; the search ends when its time has passed.
         Play.Click("UI_Company.LookingForBlackTech");
         Assert.Equal(0, GameData.World.CompanyRobotState[10]);
-        GameData.World.StartGetCompanyBlackTechTime[10] = Ago(GameConfig.Company.GetBlackTechTime[10] + 5);
+        GameData.World.StartGetCompanyBlackTechTime[10] = Play.Ago(GameConfig.Company.GetBlackTechTime[10] + 5);
         Tick();
         Assert.Equal(1, GameData.World.CompanyRobotState[10]);
         Assert.Equal(2, GameData.World.GetCompanyBlackAward[10]);
@@ -181,7 +170,7 @@ public class CompanyTests
         Play.Click("UI_Company.RobotFinishRightNow");
         Assert.Equal(1000 - (int)GameDefine.MinCompanyRightNowCost, GameData.Player.Gem);
         Assert.Equal(2, GameData.World.CompanyReduceTime[10]);
-        GameData.World.StartIntoCompanyLeaderTime[10] = Ago(5);
+        GameData.World.StartIntoCompanyLeaderTime[10] = Play.Ago(5);
         Tick();
         Assert.Equal(3, GameData.World.CompanyRobotState[10]);
         Assert.Equal(522, GameData.Npc.CompanyPostId[0]);
@@ -197,7 +186,7 @@ public class CompanyTests
         Assert.Equal(1, GameData.World.CompanyReduceTime[10]);
         Play.Click("UI_Company.ReduceTimeByAd");
         Assert.True(Play.Shows(374));
-        GameData.World.StartIntoCompanyLeaderTime[10] = Ago(100);
+        GameData.World.StartIntoCompanyLeaderTime[10] = Play.Ago(100);
         Tick();
         Assert.Equal(3, GameData.World.CompanyRobotState[10]);
         Assert.Equal(GameDefine.RobotGetShares[0] + GameDefine.RobotGetShares[1], GameData.World.CompanyBuyProgress[10]);
@@ -231,11 +220,11 @@ public class CompanyTests
         Assert.Equal("Acme", GameData.World.CompanyName[0]);
         Assert.False(Play.Shown(Co + "changename"));
         Assert.Equal("Acme", Play.Text(Co + "company/name"));
-        Assert.Equal("Acme", Row("World/map", 0).Find("Canvas/info_back/name").GetComponent<Text>().text);
+        Assert.Equal("Acme", Play.Row("World/map", 0).Find("Canvas/info_back/name").GetComponent<Text>().text);
         Play.Click("UI_Company.CloseWindow");
 
         Play.Click("UI_CompanyRank.OpenWindow");
-        Assert.Equal("Acme", Row(RankGrid, 0).Find("name").GetComponent<Text>().text);
+        Assert.Equal("Acme", Play.Row(RankGrid, 0).Find("name").GetComponent<Text>().text);
         Play.Click("UI_CompanyRank.CloseWindow");
         Play.Click("UI_NpcDetail.OpenWindow2 1");
         Assert.Contains("Acme", Play.Text("Canvas/UI/ui_npcdetail/window/info"));
@@ -257,14 +246,14 @@ public class CompanyTests
         Assert.True(Play.Shown("Canvas/UI/ui_companyrank"));
         Assert.Equal(GameData.World.CompanyPrice.Count + 1, Rows(RankGrid));
         // Prices 6M..1.5M (companies 9..2), the player's 1.3M, then 1.2M, 1M, 1M, 0.8M.
-        Assert.Equal("1", Row(RankGrid, 9).Find("img_rank/rank").GetComponent<Text>().text);
-        Assert.Equal("9", Row(RankGrid, -1).Find("img_rank/rank").GetComponent<Text>().text);
-        Assert.Equal("11", Row(RankGrid, 0).Find("img_rank/rank").GetComponent<Text>().text);
-        Assert.Equal("13", Row(RankGrid, 10).Find("img_rank/rank").GetComponent<Text>().text);
-        Assert.Equal(GameData.Player.Name, Row(RankGrid, -1).Find("name").GetComponent<Text>().text);
-        Assert.Equal("1300000", Row(RankGrid, -1).Find("price/num").GetComponent<Text>().text);
-        Assert.Equal(string.Format(LanguageBase.GetString(461), 20), Row(RankGrid, 2).Find("own").GetComponent<Text>().text);
-        Assert.Equal(LanguageBase.GetString(462), Row(RankGrid, 3).Find("own").GetComponent<Text>().text);
+        Assert.Equal("1", Play.Row(RankGrid, 9).Find("img_rank/rank").GetComponent<Text>().text);
+        Assert.Equal("9", Play.Row(RankGrid, -1).Find("img_rank/rank").GetComponent<Text>().text);
+        Assert.Equal("11", Play.Row(RankGrid, 0).Find("img_rank/rank").GetComponent<Text>().text);
+        Assert.Equal("13", Play.Row(RankGrid, 10).Find("img_rank/rank").GetComponent<Text>().text);
+        Assert.Equal(GameData.Player.Name, Play.Row(RankGrid, -1).Find("name").GetComponent<Text>().text);
+        Assert.Equal("1300000", Play.Row(RankGrid, -1).Find("price/num").GetComponent<Text>().text);
+        Assert.Equal(string.Format(LanguageBase.GetString(461), 20), Play.Row(RankGrid, 2).Find("own").GetComponent<Text>().text);
+        Assert.Equal(LanguageBase.GetString(462), Play.Row(RankGrid, 3).Find("own").GetComponent<Text>().text);
 
         // The player's row opens nothing; a company's row opens that company.
         Play.Click("UI_CompanyRank.OpenCompanyUI " + RankGrid + "#-1");

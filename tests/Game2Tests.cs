@@ -9,18 +9,10 @@ public class Game2Tests
 {
     const string Rows = "Canvas/UI/mainUI/scroll/grid/race";
 
-    // A button press that must not throw.
-    static void Press(string call)
-    {
-        string output = Play.Click(call);
-        Assert.DoesNotContain("exception:", output);
-        Assert.DoesNotContain("error:", output);
-    }
-
     static void EnterGame2()
     {
         Play.NewGame();
-        Press("GameLogic.EnterGame2");
+        Play.Click("GameLogic.EnterGame2");
         Play.Wait(3);
         Assert.Equal("game2", Play.Scene);
     }
@@ -29,8 +21,8 @@ public class Game2Tests
     static void ChooseRace()
     {
         EnterGame2();
-        Press("GameLogic2.NewGameStart_ChooseRace");
-        Press("UI_ChooseRace.Choose Canvas/UI/ui_chooserace/window/race1");
+        Play.Click("GameLogic2.NewGameStart_ChooseRace");
+        Play.Click("UI_ChooseRace.Choose Canvas/UI/ui_chooserace/window/race1");
         Play.CloseTips();
     }
 
@@ -41,21 +33,6 @@ public class Game2Tests
         return string.Join(" ", Enumerable.Range(0, grid.childCount).Select(grid.GetChild).Where(c => c.gameObject.activeSelf).Select(c => c.name));
     }
 
-    // An active Text under Canvas/UI shows this exact line (hard-coded messages have no id).
-    static bool Showing(string text)
-    {
-        return Showing(GameObject.Find("Canvas/UI").transform, text);
-    }
-
-    static bool Showing(Transform t, string text)
-    {
-        if (!t.gameObject.activeSelf) return false;
-        if (t.gameObject.GetComponents<Text>().Any(l => l.text == text)) return true;
-        foreach (Transform child in t)
-            if (Showing(child, text)) return true;
-        return false;
-    }
-
     [Fact]
     public void WelcomeAndRaceChoiceDrawTheRaceRows()
     {
@@ -64,14 +41,14 @@ public class Game2Tests
         Assert.Equal(3, GameData.Player.AllDone);
         Play.Wait(2);
         Assert.Equal("", Icons(0));
-        Press("GameLogic2.NewGameStart_ChooseRace");
+        Play.Click("GameLogic2.NewGameStart_ChooseRace");
         Assert.True(Play.Shown("Canvas/UI/ui_chooserace"));
         Assert.False(Play.Shown("Canvas/UI/ui_newgamestart"));
-        Press("UI_ChooseRace.Choose Canvas/UI/ui_chooserace/window/race1");
+        Play.Click("UI_ChooseRace.Choose Canvas/UI/ui_chooserace/window/race1");
         Assert.Equal(1, GameData.Player.PlayerRace);
         Assert.Equal(new[] { 0, 2, 3 }, GameData.World.OtherRaceID);
         Assert.False(Play.Shown("Canvas/UI/ui_chooserace"));
-        Assert.True(Showing("选择成功，游戏开始"));
+        Assert.True(Play.Shows("选择成功，游戏开始"));
         Assert.True(Play.Shows(GameConfig.Race.NameId[3]));
         Assert.Equal(LanguageBase.GetString(GameConfig.Race.NameId[2]), Play.Text(Rows + "1/name"));
         Assert.Equal(GameData.World.RaceFighting[2].ToString(), Play.Text(Rows + "1/fighting/num"));
@@ -94,7 +71,7 @@ public class Game2Tests
         Assert.Equal(temp + 300, GameData.Player.TempEnergy);
         Assert.Equal((temp + 300).ToString(), Play.Text("Canvas/UI/mainUI/temp_energy/num"));
         Assert.Equal("12345", Play.Text(Rows + "0/fighting/num"));
-        Press("GameLogic2.Collect");
+        Play.Click("GameLogic2.Collect");
         Assert.Equal(energy + temp + 300, GameData.Player.Energy);
         Assert.Equal((energy + temp + 300).ToString(), Play.Text("Canvas/UI/information/energy/num"));
         // The press's own frame may tick once more.
@@ -108,17 +85,17 @@ public class Game2Tests
     {
         ChooseRace();
         GameData.Player.Energy = 1000;
-        Press("GameLogic2.ApplyCooperation 0");
-        Assert.True(Showing("钱不够"));
+        Play.Click("GameLogic2.ApplyCooperation 0");
+        Assert.True(Play.Shows("钱不够"));
         Assert.Equal(-1, GameData.Player.PartnerRace);
         Assert.Equal(1000, GameData.Player.Energy);
         GameData.Player.Energy = 2000000;
-        Press("GameLogic2.ApplyCooperation 0");
+        Play.Click("GameLogic2.ApplyCooperation 0");
         Assert.Equal(0, GameData.Player.PartnerRace);
         Assert.Equal(GameConfig.Race.CooperationRound[0], GameData.Player.PartnerLeftTime);
         Assert.True(Play.Shown(Rows + "0/img_coo"));
         Assert.False(Play.Shown(Rows + "0/btn_coo"));
-        Press("GameLogic2.ApplyCooperation 1");
+        Play.Click("GameLogic2.ApplyCooperation 1");
         Assert.Equal(2, GameData.Player.PartnerRace);
         Assert.Equal(2000000 - GameDefine.perYearCooperationPunishment * GameConfig.Race.CooperationRound[0], GameData.Player.Energy);
         Assert.True(Play.Shown(Rows + "0/btn_coo"));
@@ -130,16 +107,16 @@ public class Game2Tests
     public void ABattleIsRecordedAndRefusedTwiceInARound()
     {
         ChooseRace();
-        Press("GameLogic2.ApplyBattle 1");
+        Play.Click("GameLogic2.ApplyBattle 1");
         Assert.True(Play.Shown("Canvas/UI/ui_battle"));
         Assert.Equal(0, GameData.Player.BattleRecord[2]);
         Play.Wait(5);
         Assert.Equal(1, GameData.Player.BattleRecord[2]);
-        Assert.True(Showing("战斗结果"));
+        Assert.True(Play.Shows("战斗结果"));
         Play.CloseTips();
-        Press("UI_Battle.CloseWindow");
-        Press("GameLogic2.ApplyBattle 1");
-        Assert.True(Showing("已经战斗过"));
+        Play.Click("UI_Battle.CloseWindow");
+        Play.Click("GameLogic2.ApplyBattle 1");
+        Assert.True(Play.Shows("已经战斗过"));
         Assert.False(Play.Shown("Canvas/UI/ui_battle"));
         Play.NoErrors();
     }
@@ -148,16 +125,16 @@ public class Game2Tests
     public void AnEventChoiceChangesRelationsAndMovesTheRoundOn()
     {
         ChooseRace();
-        Press("GameLogic2.ApplyCooperation 0");
+        Play.Click("GameLogic2.ApplyCooperation 0");
         GameData.Player.BattleRecord[3] = 1;
         int year = GameData.World.Time[0], gem = GameData.Player.Gem;
-        Press("UI_Event.NextEvent");
+        Play.Click("UI_Event.NextEvent");
         Assert.True(Play.Shown("Canvas/UI/ui_event"));
         Assert.True(Play.Shows(GameConfig.Event.InfoId[0]));
         Assert.Equal("20", Play.Text("Canvas/UI/ui_event/window/ask/option2/reward/num"));
         Assert.False(Play.Shown("Canvas/UI/ui_event/window/ask/option1/reward"));
         // Option 2 of event 0: race 0 loses a point, race 2 gains one, 20 gems.
-        Press("UI_Event.Choose 1");
+        Play.Click("UI_Event.Choose 1");
         Assert.Equal(new[] { 1, 2, 3, 2 }, GameData.Player.RaceRelationship);
         Assert.Equal(gem + 20, GameData.Player.Gem);
         Assert.Equal(1, GameData.Player.CurEvnetId);
@@ -182,27 +159,27 @@ public class Game2Tests
         GameData.Player.TechUnlock[0] = 1;
         GameData.Player.FutureTechUnlock[3] = 1;
         string list = "Canvas/UI/ui_technology2/window/list/scroll/grid";
-        Press("UI_Technology2.OpenWindow");
+        Play.Click("UI_Technology2.OpenWindow");
         Transform first = GameObject.Find(list).transform.GetChild(1);
         Assert.Equal(LanguageBase.GetString(GameConfig.Technology2.NameId[0]), first.Find("name").GetComponent<Text>().text);
         Assert.True(first.Find("cost").gameObject.activeSelf);
         Assert.False(first.Find("unLock").gameObject.activeSelf);
         Assert.True(GameObject.Find(list).transform.GetChild(4).Find("unLock").gameObject.activeSelf);
-        Press("UI_Technology2.GotoResearch " + list + "#3");
+        Play.Click("UI_Technology2.GotoResearch " + list + "#3");
         Assert.True(Play.Shows(474));
-        Press("UI_Technology2.GotoResearch " + list + "#1");
+        Play.Click("UI_Technology2.GotoResearch " + list + "#1");
         Assert.True(Play.Shows(475));
         GameData.Player.Energy = 50000;
-        Press("UI_Technology2.GotoResearch " + list + "#0");
+        Play.Click("UI_Technology2.GotoResearch " + list + "#0");
         Assert.True(Play.Shows(294));
         Assert.Equal(-1, GameData.Player.ResearchFutureTechId);
         Assert.Equal(50000, GameData.Player.Energy);
         GameData.Player.Energy = 150000;
-        Press("UI_Technology2.GotoResearch " + list + "#0");
+        Play.Click("UI_Technology2.GotoResearch " + list + "#0");
         Assert.True(Play.Shows(476));
         Assert.Equal(0, GameData.Player.ResearchFutureTechId);
         Assert.Equal(150000 - GameConfig.Technology2.Cost[0], GameData.Player.Energy);
-        Press("UI_Technology2.GotoResearch " + list + "#4");
+        Play.Click("UI_Technology2.GotoResearch " + list + "#4");
         Assert.True(Play.Shows(473));
         Assert.Equal(0, GameData.Player.ResearchFutureTechId);
         Play.Wait(1);
@@ -216,18 +193,18 @@ public class Game2Tests
         ChooseRace();
         GameLogic.viewAD_Award = -1;
         GameData.Player.AwardLeftTime = 3;
-        Press("UI_Award2.OpenWindow");
-        Press("GameLogic2.ViewAd 0");
+        Play.Click("UI_Award2.OpenWindow");
+        Play.Click("GameLogic2.ViewAd 0");
         Assert.True(Play.Shows(373));
         Assert.Equal(-1, GameLogic2.viewAD_Award);
         Play.Wait(4);
         Assert.Equal(0, GameData.Player.AwardLeftTime);
         int gem = GameData.Player.Gem;
-        Press("GameLogic2.ViewAd 0");
+        Play.Click("GameLogic2.ViewAd 0");
         Assert.Equal(1, GameLogic2.viewAD_Award);
         Assert.True(Play.Shown("Canvas/UI/ui_award2/window/btn_get"));
         Assert.False(Play.Shown("Canvas/UI/ui_award2/window/btn_view"));
-        Press("GameLogic2.GetADAward");
+        Play.Click("GameLogic2.GetADAward");
         Assert.Equal(gem + 40, GameData.Player.Gem);
         Assert.True(Play.Shows(375));
         Assert.Equal(-1, GameLogic2.viewAD_Award);
@@ -242,23 +219,23 @@ public class Game2Tests
     {
         ChooseRace();
         int gem = GameData.Player.Gem;
-        Press("UI_Pay2.OpenWindow");
-        Press("GameLogic2.ShowBuyMask 0");
+        Play.Click("UI_Pay2.OpenWindow");
+        Play.Click("GameLogic2.ShowBuyMask 0");
         Assert.True(Play.Shows(552));
-        Press("Store.Buy 2");
+        Play.Click("Store.Buy 2");
         Assert.True(Play.Shows(546));
         Assert.False(Play.Shown("Canvas/UI/ui_restore"));
         Assert.Equal(gem, GameData.Player.Gem);
         try
         {
             Store.SetPaid(true);
-            Press("GameLogic2.ShowBuyMask 0");
-            Press("Store.Buy 2");
+            Play.Click("GameLogic2.ShowBuyMask 0");
+            Play.Click("Store.Buy 2");
             Assert.True(Play.Shows(545));
             Assert.Equal(gem + 550, GameData.Player.Gem);
-            Press("UI_Award2.OpenWindow");
+            Play.Click("UI_Award2.OpenWindow");
             Assert.True(Play.Shown("Canvas/UI/ui_award2/window/btn_removeAD"));
-            Press("Store.Buy 0");
+            Play.Click("Store.Buy 0");
             Assert.Equal("buy", PlayerPrefs.GetString("removedAD"));
             Assert.Equal("buy", PlayerPrefs.GetString(GameConfig.Pay.IAPID[0]));
             Assert.False(Play.Shown("Canvas/UI/ui_award2/window/btn_removeAD"));
@@ -279,23 +256,23 @@ public class Game2Tests
         GameData.Player.Gem = 100;
         long energy = GameData.Player.Energy;
         int rate = (int)(GameDefine.StartGemExchangeEnergy * GameData.GetEnergyScale());
-        Press("UI_Pay2.OpenWindow");
-        Press("UI_Pay2.OpenExchangeUI");
+        Play.Click("UI_Pay2.OpenWindow");
+        Play.Click("UI_Pay2.OpenExchangeUI");
         Slider slider = GameObject.Find("Canvas/UI/ui_pay2/window/exchange/img_back/Slider").GetComponent<Slider>();
         Assert.Equal(100, slider.maxValue);
-        Press("UI_Pay2.Exchange");
+        Play.Click("UI_Pay2.Exchange");
         slider.value = 50;
         GameData.Player.Gem = 10;
-        Press("UI_Pay2.Exchange");
+        Play.Click("UI_Pay2.Exchange");
         Assert.Equal(10, GameData.Player.Gem);
         Assert.Equal(energy, GameData.Player.Energy);
         Assert.False(Play.Shows(448));
         GameData.Player.Gem = 100;
         slider.value = 30;
-        Press("UI_Pay2.OnExchange");
+        Play.Click("UI_Pay2.OnExchange");
         Assert.Equal("30", Play.Text("Canvas/UI/ui_pay2/window/exchange/img_back/gem/change"));
         Assert.Equal((30 * rate).ToString(), Play.Text("Canvas/UI/ui_pay2/window/exchange/img_back/money/change"));
-        Press("UI_Pay2.Exchange");
+        Play.Click("UI_Pay2.Exchange");
         Assert.Equal(70, GameData.Player.Gem);
         Assert.Equal(energy + 30 * rate, GameData.Player.Energy);
         Assert.True(Play.Shows(448));
@@ -308,22 +285,22 @@ public class Game2Tests
     public void TheMenuAndBackKeepProgressAndPayTheTimeAway()
     {
         ChooseRace();
-        Press("GameLogic2.ApplyCooperation 0");
+        Play.Click("GameLogic2.ApplyCooperation 0");
         long energy = GameData.Player.Energy;
-        Press("GameLogic2.EnterMenu");
+        Play.Click("GameLogic2.EnterMenu");
         Assert.True(Play.Shown("Canvas/UI/loading"));
         Play.Wait(1.5f);
         Assert.Equal("menu", Play.Scene);
         string left = PlayerPrefs.GetString("LeaveGame_Time");
         Assert.True(Math.Abs(GameLogic.GetRealTimeLong(left)) < 60);
-        Press("Menu.EnterGame");
+        Play.Click("Menu.EnterGame");
         Play.Wait(3);
         Assert.Equal("game", Play.Scene);
         Assert.Equal(left, GameData.Player.LeaveGame_Time);
         // An hour away.
         GameData.Player.LeaveGame_Time = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss");
         long temp = GameData.Player.TempEnergy;
-        Press("GameLogic.EnterGame2");
+        Play.Click("GameLogic.EnterGame2");
         Play.Wait(2);
         Assert.Equal("game2", Play.Scene);
         Assert.InRange(GameData.Player.TempEnergy - temp, 360000, 370000);

@@ -12,43 +12,12 @@ public class LabTests
     const string Earn = "Canvas/UI/ui_earn/window/list/scroll/grid#";
     const string Device = "Canvas/UI/ui_labdevice/window/list/scroll/grid#";
 
-    // Whether an active Text shows exactly this (formatted) message.
-    static bool Shows(string text)
-    {
-        foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
-            if (Shows(root.transform, text)) return true;
-        return false;
-    }
-
-    static bool Shows(Transform t, string text)
-    {
-        if (!t.gameObject.activeSelf) return false;
-        foreach (Text label in t.gameObject.GetComponents<Text>())
-            if (label.text == text) return true;
-        foreach (Transform child in t)
-            if (Shows(child, text)) return true;
-        return false;
-    }
-
     // The lab robot object of a robot, or null.
     static Transform NpcObject(int npcId)
     {
         foreach (Transform npc in GameLogic.Npc)
             if (npc.GetComponent<OptionData>().ID == npcId) return npc;
         return null;
-    }
-
-    // A press as the host makes it; it must not throw.
-    static void Do(string line)
-    {
-        string output = Play.Do(line);
-        Assert.DoesNotContain("exception", output);
-        Assert.DoesNotContain("error:", output);
-    }
-
-    static void Click(string call)
-    {
-        Do("click " + call);
     }
 
     // A new game with the welcome notice closed, so world time runs.
@@ -62,22 +31,22 @@ public class LabTests
     public void RebuildSendsAWorkingRobotBackToIdle()
     {
         Start();
-        Click("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab0/Canvas/npc/btn_leave");
+        Play.Click("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab0/Canvas/npc/btn_leave");
         Play.CloseTips();
-        Click("UI_SelectWork.SelectWork Canvas/UI/ui_selectwork/window/list/scroll/grid#0");
+        Play.Click("UI_SelectWork.SelectWork Canvas/UI/ui_selectwork/window/list/scroll/grid#0");
         Assert.Equal(2, GameData.Npc.State[0]);
         Assert.Equal(0, GameData.Npc.WorkId[0]);
 
-        Click("UI_NpcDetail.OpenWindow2 0");
-        Click("UI_NpcDetail.OpenRebuild");
+        Play.Click("UI_NpcDetail.OpenWindow2 0");
+        Play.Click("UI_NpcDetail.OpenRebuild");
         Assert.False(GameLogic.TimeGo);
-        Click("UI_NpcDetail.CloseRebuild");
+        Play.Click("UI_NpcDetail.CloseRebuild");
         Assert.True(GameLogic.TimeGo);
         Assert.Equal(2, GameData.Npc.State[0]);
 
-        Click("UI_NpcDetail.OpenRebuild");
-        Click("UI_NpcDetail.ConfirmRebuild");
-        Assert.True(Shows(string.Format(LanguageBase.GetString(433), GameData.Npc.Name[0])));
+        Play.Click("UI_NpcDetail.OpenRebuild");
+        Play.Click("UI_NpcDetail.ConfirmRebuild");
+        Assert.True(Play.Shows(string.Format(LanguageBase.GetString(433), GameData.Npc.Name[0])));
         Assert.Equal(0, GameData.Npc.State[0]);
         Assert.Equal(-1, GameData.Npc.WorkId[0]);
         Assert.Equal(-1, GameData.Npc.WorkState[0]);
@@ -90,8 +59,8 @@ public class LabTests
     public void RobotsMoveThroughTheLabs()
     {
         Start();
-        Click("GameLogic.SetAutoStudyNpc false");
-        Click("GameLogic.NpcMovetoLab_BtnClick Scene/Lab/lab0/Canvas/btn_next");
+        Play.Click("GameLogic.SetAutoStudyNpc false");
+        Play.Click("GameLogic.NpcMovetoLab_BtnClick Scene/Lab/lab0/Canvas/btn_next");
         Assert.Equal(1, GameData.Npc.Lab[0]);
         Assert.Equal(0, GameData.Lab.NpcId[1]);
         Assert.Equal(1, GameData.Npc.LabStudiedMark[0][0]);
@@ -100,24 +69,24 @@ public class LabTests
         Assert.Equal(-1, GameData.Lab.NpcId[0]);
 
         // With auto study on, an idle robot fills the empty lab 0 by itself.
-        Click("GameLogic.SetAutoStudyNpc true");
+        Play.Click("GameLogic.SetAutoStudyNpc true");
         Play.Wait(3);
         Assert.Equal(1, GameData.Lab.NpcId[0]);
         Assert.Equal(1, GameData.Npc.State[1]);
         Assert.NotNull(NpcObject(1));
 
         // Lab 1 is taken by robot 0: the move is refused.
-        Click("GameLogic.NpcMovetoLab_BtnClick Scene/Lab/lab0/Canvas/btn_next");
-        Assert.True(Shows(string.Format(LanguageBase.GetString(339), GameData.Npc.Name[0])));
+        Play.Click("GameLogic.NpcMovetoLab_BtnClick Scene/Lab/lab0/Canvas/btn_next");
+        Assert.True(Play.Shows(string.Format(LanguageBase.GetString(339), GameData.Npc.Name[0])));
         Assert.Equal(1, GameData.Lab.NpcId[0]);
         Assert.Equal(0, GameData.Lab.NpcId[1]);
 
-        Click("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab1/Canvas/npc/btn_leave");
+        Play.Click("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab1/Canvas/npc/btn_leave");
         Assert.Equal(2, GameData.Npc.State[0]);
         Assert.Equal(-1, GameData.Npc.Lab[0]);
         Assert.Equal(-1, GameData.Lab.NpcId[1]);
         Assert.Null(NpcObject(0));
-        Assert.True(Shows(string.Format(LanguageBase.GetString(340), GameData.Npc.Name[0])));
+        Assert.True(Play.Shows(string.Format(LanguageBase.GetString(340), GameData.Npc.Name[0])));
         Assert.True(Play.Shown("Canvas/UI/ui_selectwork"));
         Play.NoErrors();
     }
@@ -128,18 +97,18 @@ public class LabTests
         Start();
         long money = GameData.Player.Money;
         int exp = GameData.Npc.TalentExp[0][0];
-        Click("UI_Study.OpenWindow Scene/Lab/lab0/Canvas/npc/btn_study");
+        Play.Click("UI_Study.OpenWindow Scene/Lab/lab0/Canvas/npc/btn_study");
         // A locked course leads to the device that unlocks it.
-        Click("UI_Study.GotoStudy " + Study + "1");
+        Play.Click("UI_Study.GotoStudy " + Study + "1");
         Assert.True(Play.Shown("Canvas/UI/ui_labdevice"));
-        Click("UI_LabDevice.CloseWindow");
+        Play.Click("UI_LabDevice.CloseWindow");
         GameData.Player.Money = 1000;
-        Click("UI_Study.GotoStudy " + Study + "0");
+        Play.Click("UI_Study.GotoStudy " + Study + "0");
         Assert.True(Play.Shows(294));
         Assert.Equal(1000, GameData.Player.Money);
         GameData.Player.Money = money;
 
-        Click("UI_Study.GotoStudy " + Study + "0");
+        Play.Click("UI_Study.GotoStudy " + Study + "0");
         Assert.Equal(money - GameConfig.Study.Cost[0], GameData.Player.Money);
         Assert.False(Play.Shown("Canvas/UI/ui_study"));
         Play.Wait(3.5f);
@@ -150,25 +119,25 @@ public class LabTests
         // A faulted robot is sent to repair: it pays and is fixed after 4 s.
         GameData.Npc.ErrorState[0] = 1;
         money = GameData.Player.Money;
-        Click("UI_Study.GotoStudy " + Study + "0");
+        Play.Click("UI_Study.GotoStudy " + Study + "0");
         Assert.True(Play.Shows(443));
         Assert.True(Play.Shown("Canvas/UI/ui_npcdetail"));
         Assert.Equal(money - GameDefine.DealNpcErrorCost[0], GameData.Player.Money);
         Play.Wait(4.5f);
         Assert.Equal(0, GameData.Npc.ErrorState[0]);
-        Click("UI_NpcDetail.CloseWindow");
+        Play.Click("UI_NpcDetail.CloseWindow");
 
         // Consciousness at its top: the lab 2 course is refused.
-        Click("GameLogic.NpcMovetoLab_BtnClick Scene/Lab/lab0/Canvas/btn_next");
-        Click("GameLogic.NpcMovetoLab_BtnClick Scene/Lab/lab1/Canvas/btn_next");
+        Play.Click("GameLogic.NpcMovetoLab_BtnClick Scene/Lab/lab0/Canvas/btn_next");
+        Play.Click("GameLogic.NpcMovetoLab_BtnClick Scene/Lab/lab1/Canvas/btn_next");
         Play.Wait(3);
         GameData.Npc.Consciousness[0] = GameDefine.maxNpcConsciousness;
         money = GameData.Player.Money;
-        Click("UI_Study.OpenWindow Scene/Lab/lab2/Canvas/npc/btn_study");
-        Click("UI_Study.GotoStudy " + Study + "9");
+        Play.Click("UI_Study.OpenWindow Scene/Lab/lab2/Canvas/npc/btn_study");
+        Play.Click("UI_Study.GotoStudy " + Study + "9");
         Assert.True(Play.Shows(445));
         Assert.Equal(money, GameData.Player.Money);
-        Click("UI_Study.CloseWindow");
+        Play.Click("UI_Study.CloseWindow");
 
         // Once lab 0's auto-study device is built, its robot studies every 3 ticks by itself.
         int npc = GameData.Lab.NpcId[0];
@@ -187,18 +156,18 @@ public class LabTests
     {
         Start();
         long money = GameData.Player.Money;
-        Click("UI_Earn.OpenWindow Scene/Lab/lab0/Canvas/npc/btn_earn");
+        Play.Click("UI_Earn.OpenWindow Scene/Lab/lab0/Canvas/npc/btn_earn");
         // A locked errand leads to the research that unlocks it.
-        Click("UI_Earn.GotoEarn " + Earn + "1");
+        Play.Click("UI_Earn.GotoEarn " + Earn + "1");
         Assert.True(Play.Shown("Canvas/UI/ui_technology"));
-        Click("UI_Technology.CloseWindow");
+        Play.Click("UI_Technology.CloseWindow");
         GameData.Npc.curEnergy[0] = 100;
-        Click("UI_Earn.GotoEarn " + Earn + "0");
+        Play.Click("UI_Earn.GotoEarn " + Earn + "0");
         Assert.True(Play.Shows(444));
         Assert.Equal(money, GameData.Player.Money);
         GameData.Npc.curEnergy[0] = GameData.Npc.maxEnergy[0];
 
-        Click("UI_Earn.GotoEarn " + Earn + "0");
+        Play.Click("UI_Earn.GotoEarn " + Earn + "0");
         Play.Wait(6.5f);
         long earned = GameData.Player.Money - money;
         Assert.InRange(earned, 2700, 16500);
@@ -207,7 +176,7 @@ public class LabTests
 
         // A faulted robot goes to repair instead.
         GameData.Npc.ErrorState[0] = 1;
-        Click("UI_Earn.GotoEarn " + Earn + "0");
+        Play.Click("UI_Earn.GotoEarn " + Earn + "0");
         Assert.True(Play.Shows(443));
         Assert.False(Play.Shown("Canvas/UI/ui_earn"));
         Assert.True(Play.Shown("Canvas/UI/ui_npcdetail"));
@@ -221,27 +190,27 @@ public class LabTests
     {
         Start();
         long money = GameData.Player.Money;
-        Click("UI_LabDevice.OpenWindow Scene/Lab/lab0/Canvas/lab/btn_device");
-        Click("UI_LabDevice.Build " + Device + "1");
+        Play.Click("UI_LabDevice.OpenWindow Scene/Lab/lab0/Canvas/lab/btn_device");
+        Play.Click("UI_LabDevice.Build " + Device + "1");
         Assert.True(Play.Shows(466));
-        Click("UI_LabDevice.Build " + Device + "0");
+        Play.Click("UI_LabDevice.Build " + Device + "0");
         Assert.Equal(money - GameConfig.LabDevice.Cost[0], GameData.Player.Money);
         Assert.Equal(0, GameData.Player.LabBuildId[0]);
         Assert.True(Play.Shows(463));
-        Click("UI_LabDevice.Build " + Device + "4");
+        Play.Click("UI_LabDevice.Build " + Device + "4");
         Assert.True(Play.Shows(465));
-        Click("UI_LabDevice.CloseWindow");
+        Play.Click("UI_LabDevice.CloseWindow");
 
         GameData.Player.Money = 100;
-        Click("UI_LabDevice.OpenWindow Scene/Lab/lab1/Canvas/lab/btn_device");
-        Click("UI_LabDevice.Build " + Device + "5");
+        Play.Click("UI_LabDevice.OpenWindow Scene/Lab/lab1/Canvas/lab/btn_device");
+        Play.Click("UI_LabDevice.Build " + Device + "5");
         Assert.True(Play.Shows(294));
-        Click("UI_LabDevice.CloseWindow");
-        Click("UI_LabDevice.OpenWindow Scene/Lab/lab2/Canvas/lab/btn_device");
-        Click("UI_LabDevice.Build " + Device + "8");
+        Play.Click("UI_LabDevice.CloseWindow");
+        Play.Click("UI_LabDevice.OpenWindow Scene/Lab/lab2/Canvas/lab/btn_device");
+        Play.Click("UI_LabDevice.Build " + Device + "8");
         Assert.True(Play.Shows(464));
         Play.CloseTips();
-        Click("UI_LabDevice.CloseWindow");
+        Play.Click("UI_LabDevice.CloseWindow");
         Assert.Equal(100, GameData.Player.Money);
         Assert.Equal(new[] { 0, -1, -1 }, GameData.Player.LabBuildId);
 
@@ -255,12 +224,12 @@ public class LabTests
         Assert.Equal(ashcan + 1, GameData.Lab.Ashcan[0]);
         Assert.Equal(-1, GameData.Player.LabBuildId[0]);
         Assert.Equal(1, GameData.Player.StudyUnlock[1]);
-        Assert.True(Shows(string.Format(LanguageBase.GetString(323), LanguageBase.GetString(GameConfig.Lab.NameId[0]),
+        Assert.True(Play.Shows(string.Format(LanguageBase.GetString(323), LanguageBase.GetString(GameConfig.Lab.NameId[0]),
             LanguageBase.GetString(GameConfig.Study.NameId[1]))));
         Play.CloseTips();
 
-        Click("UI_LabDevice.OpenWindow Scene/Lab/lab0/Canvas/lab/btn_device");
-        Click("UI_LabDevice.Build " + Device + "0");
+        Play.Click("UI_LabDevice.OpenWindow Scene/Lab/lab0/Canvas/lab/btn_device");
+        Play.Click("UI_LabDevice.Build " + Device + "0");
         Assert.True(Play.Shows(536));
         Play.NoErrors();
     }
@@ -269,7 +238,7 @@ public class LabTests
     public void TappingAFullBinCleansItForAReward()
     {
         Start();
-        Do("touch Scene/Lab/lab0/ashcan");
+        Play.Do("touch Scene/Lab/lab0/ashcan");
         Play.Wait(0.2f);
         Assert.True(Play.Shows(494));
         Assert.True(GameLogic.TimeGo);
@@ -280,7 +249,7 @@ public class LabTests
         Assert.True(Play.Shown("Scene/Lab/lab0/ashcan/full"));
         long money = GameData.Player.Money;
         int gem = GameData.Player.Gem;
-        Do("touch Scene/Lab/lab0/ashcan");
+        Play.Do("touch Scene/Lab/lab0/ashcan");
         Play.Wait(0.2f);
         Assert.False(GameLogic.TimeGo);
         Assert.True(Play.Shown("SmallScene/Effect/Rubbish"));
@@ -301,9 +270,9 @@ public class LabTests
         UnityEngine.Random.InitState(6);
         GameData.Player.GuideTipIndex = GameDefine.GuideIndex_02 + 1;
         // Robot 0 goes to work; robot 1 takes lab 0 by itself.
-        Click("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab0/Canvas/npc/btn_leave");
+        Play.Click("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab0/Canvas/npc/btn_leave");
         Play.CloseTips();
-        Click("UI_SelectWork.SelectWork Canvas/UI/ui_selectwork/window/list/scroll/grid#0");
+        Play.Click("UI_SelectWork.SelectWork Canvas/UI/ui_selectwork/window/list/scroll/grid#0");
         Play.Wait(1);
         Assert.Equal(1, GameData.Lab.NpcId[0]);
 

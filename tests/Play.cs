@@ -56,11 +56,14 @@ public static class Play
         EngineLoop.Run(seconds);
     }
 
-    // A typed host command, e.g. "click UI_Npc.ProduceNpc"; returns what the host printed.
+    // A typed host command, e.g. "click UI_Npc.ProduceNpc", that must not throw; returns what the
+    // host printed.
     public static string Do(string line)
     {
         StringWriter output = new StringWriter();
         Commands.Execute(line, output);
+        Assert.DoesNotContain("exception", output.ToString());
+        Assert.DoesNotContain("error:", output.ToString());
         return output.ToString();
     }
 
@@ -88,19 +91,48 @@ public static class Play
     public static bool Shows(int id)
     {
         string text = LanguageBase.GetString(id).Split('{')[0];
+        return Shows(label => label.Contains(text));
+    }
+
+    // Whether an active Text of the scene shows exactly this line.
+    public static bool Shows(string text)
+    {
+        return Shows(label => label == text);
+    }
+
+    static bool Shows(Func<string, bool> match)
+    {
         foreach (GameObject root in SceneManager.GetActiveScene().GetRootGameObjects())
-            if (Shows(root.transform, text)) return true;
+            if (Shows(root.transform, match)) return true;
         return false;
     }
 
-    static bool Shows(Transform t, string text)
+    static bool Shows(Transform t, Func<string, bool> match)
     {
         if (!t.gameObject.activeSelf) return false;
         foreach (UnityEngine.UI.Text label in t.gameObject.GetComponents<UnityEngine.UI.Text>())
-            if (label.text != null && label.text.Contains(text)) return true;
+            if (label.text != null && match(label.text)) return true;
         foreach (Transform child in t)
-            if (Shows(child, text)) return true;
+            if (Shows(child, match)) return true;
         return false;
+    }
+
+    // The child of parent (a list, the world map) whose OptionData ID is id, or null.
+    public static Transform Row(string parent, int id)
+    {
+        Transform t = Scenes.Walk(null, parent);
+        for (int i = 0; i < t.childCount; i++)
+        {
+            OptionData option = t.GetChild(i).GetComponent<OptionData>();
+            if (option != null && option.ID == id) return t.GetChild(i);
+        }
+        return null;
+    }
+
+    // A wall-clock start time that many seconds ago, for the timers that run on DateTime.Now.
+    public static string Ago(double seconds)
+    {
+        return DateTime.Now.AddSeconds(-seconds).ToString("yyyy-MM-dd HH:mm:ss");
     }
 
     // Closes every open popup with its confirm button, as the player would.

@@ -14,10 +14,6 @@ public class RobotTests
         return t != null && t.gameObject.activeSelf;
     }
 
-    static string Ago(double seconds)
-    {
-        return DateTime.Now.AddSeconds(-seconds).ToString("yyyy-MM-dd HH:mm:ss");
-    }
 
     [Fact]
     public void WelcomeChatShowsItsLinesThenTheLabAndNeverAgain()
@@ -121,7 +117,7 @@ public class RobotTests
         Assert.False(On("Canvas/UI/ui_npc/window/reduce"));
         Play.Click("GameLogic.ViewAd 1");
         Assert.True(Play.Shows(374));
-        GameData.Player.ProduceNpc_Time = Ago(GameDefine.ProduceNpcTime * 0.65);
+        GameData.Player.ProduceNpc_Time = Play.Ago(GameDefine.ProduceNpcTime * 0.65);
         Play.Wait(1);
         Assert.Equal(4, GameData.Npcs.Count);
         Assert.Equal("D-004", GameData.Npc.Name[3]);
@@ -194,7 +190,7 @@ public class RobotTests
         Play.Click("UI_Mystery.OpenWindow");
         Assert.True(Play.Shows(468));
         Assert.False(On("Canvas/UI/ui_mystery"));
-        GameData.Player.Chou_Time = Ago(GameDefine.ChouTime + 1);
+        GameData.Player.Chou_Time = Play.Ago(GameDefine.ChouTime + 1);
         Play.Wait(1);
         Assert.Equal(string.Empty, GameData.Player.Chou_Time);
         Play.Click("UI_Mystery.OpenWindow");
@@ -286,7 +282,7 @@ public class RobotTests
         Assert.True(Play.Shows(431));
         Assert.Equal(100 - cost, GameData.Player.Gem);
 
-        GameData.Npc.UpgradeWork_Time[1] = Ago(GameDefine.UpgradeWorkTime + 1);
+        GameData.Npc.UpgradeWork_Time[1] = Play.Ago(GameDefine.UpgradeWorkTime + 1);
         Play.Wait(1);
         Assert.Equal(GameDefine.MaxStudyLevel + 1, GameData.Npc.Talent[talent][1]);
         Assert.Equal(-1, GameData.Npc.UpgradeWorkId[1]);

@@ -16,14 +16,6 @@ public class ShopTests
         Play.Wait(0.2f);
     }
 
-    // Whether a toast under Canvas/UI/msg shows this text.
-    static bool Toast(string text)
-    {
-        foreach (Transform t in GameObject.Find("Canvas/UI/msg").transform)
-            if (t.Find("msg").GetComponent<Text>().text == text) return true;
-        return false;
-    }
-
     static int TipCount { get { return GameObject.Find("Canvas/UI/tip").transform.childCount; } }
 
     [Fact]
@@ -211,12 +203,12 @@ public class ShopTests
         Play.Click("UI_Focus.OpenWindow");
         Assert.False(GameLogic.TimeGo);
         Play.Click("UI_Focus.GetAward WRONG");
-        Assert.True(Toast("兑换码错误"));
+        Assert.True(Play.Shows("兑换码错误"));
         Assert.Equal(gem, GameData.Player.Gem);
         Assert.Equal(0, GameData.Player.GetFocusAward);
 
         Play.Click("UI_Focus.GetAward " + GameDefine.focusCode);
-        Assert.True(Toast("兑换成功"));
+        Assert.True(Play.Shows("兑换成功"));
         Assert.Equal(gem + 300, GameData.Player.Gem);
         Assert.Equal(1, GameData.Player.GetFocusAward);
         Assert.False(Play.Shown("Canvas/UI/ui_focus"));
@@ -224,7 +216,7 @@ public class ShopTests
         Assert.True(GameLogic.TimeGo);
 
         Play.Click("UI_Focus.GetAward " + GameDefine.focusCode);
-        Assert.True(Toast("已经兑换过了"));
+        Assert.True(Play.Shows("已经兑换过了"));
         Assert.Equal(gem + 300, GameData.Player.Gem);
         Play.NoErrors();
     }
@@ -274,9 +266,9 @@ public class ShopTests
     {
         Ready();
         Play.Click("GameLogic.SystemMsg hello");
-        Assert.True(Toast("hello"));
+        Assert.True(Play.Shows("hello"));
         Play.Wait(3.2f);
-        Assert.False(Toast("hello"));
+        Assert.False(Play.Shows("hello"));
 
         Play.Click("GameLogic.SystemTip_Npc nobody -1");
         Play.Click("GameLogic.SystemTip_Npc robot 0");

@@ -12,35 +12,18 @@ public class WorldTests
     {
         Play.NewGame();
         Play.CloseTips();
-        Press("UI_News.CloseWindow");
-    }
-
-    // A button press that must not throw.
-    static void Press(string call)
-    {
-        string said = Play.Click(call);
-        Assert.StartsWith("clicked", said);
-        Assert.DoesNotContain("exception", said);
+        Play.Click("UI_News.CloseWindow");
     }
 
     // Robot 0 leaves lab 0 and takes its first (Hardware) job.
     static void SendToWork()
     {
-        Press("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab0/Canvas/npc/btn_leave");
+        Play.Click("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab0/Canvas/npc/btn_leave");
         Play.CloseTips();
-        Press("UI_SelectWork.SelectWork Canvas/UI/ui_selectwork/window/list/scroll/grid#0");
+        Play.Click("UI_SelectWork.SelectWork Canvas/UI/ui_selectwork/window/list/scroll/grid#0");
     }
 
-    static string Ago(int seconds)
-    {
-        return DateTime.Now.AddSeconds(-seconds).ToString("yyyy-MM-dd HH:mm:ss");
-    }
 
-    static Transform Row(string grid, int id)
-    {
-        Transform t = GameObject.Find(grid).transform;
-        return Enumerable.Range(0, t.childCount).Select(t.GetChild).First(c => c.GetComponent<OptionData>().ID == id);
-    }
 
     [Fact]
     public void ClockTicksEverySecondAndTheHudShowsIt()
@@ -58,15 +41,15 @@ public class WorldTests
 
         // Ten billion and more is shortened; a running research takes the research badge away.
         GameData.Player.Money = 12500000000;
-        Press("UI_Technology.OpenWindow");
-        Press("UI_Technology.GotoResearch Canvas/UI/ui_technology/window/list/scroll/grid#0");
-        Press("UI_Technology.CloseWindow");
+        Play.Click("UI_Technology.OpenWindow");
+        Play.Click("UI_Technology.GotoResearch Canvas/UI/ui_technology/window/list/scroll/grid#0");
+        Play.Click("UI_Technology.CloseWindow");
         Play.Wait(1);
         Assert.Equal("12.50 B", Play.Text("Canvas/UI/information/money/num"));
         Assert.False(Play.Shown("Canvas/UI/function/img_back/btn_tech/tip"));
 
         // A tip (here: the research is done) stops the clock until it is closed.
-        GameData.Player.Research_Time = Ago(31);
+        GameData.Player.Research_Time = Play.Ago(31);
         Play.Wait(1);
         int[] held = (int[])GameData.World.Time.Clone();
         Play.Wait(5);
@@ -81,13 +64,13 @@ public class WorldTests
     public void ALeavingRobotChoosesItsJobAndTheFirstOpensTheBoard()
     {
         Begin();
-        Press("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab0/Canvas/npc/btn_leave");
+        Play.Click("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab0/Canvas/npc/btn_leave");
         Assert.True(Play.Shown("Canvas/UI/ui_selectwork"));
         Assert.False(GameLogic.TimeGo);
         // Only the talents it has are offered: a new robot has Hardware only.
         Assert.Equal(2, GameObject.Find("Canvas/UI/ui_selectwork/window/list/scroll/grid").transform.childCount);
         Play.CloseTips();
-        Press("UI_SelectWork.SelectWork Canvas/UI/ui_selectwork/window/list/scroll/grid#0");
+        Play.Click("UI_SelectWork.SelectWork Canvas/UI/ui_selectwork/window/list/scroll/grid#0");
         Assert.True(Play.Shows(321));
         Assert.Equal(0, GameData.Npc.WorkId[0]);
         Assert.Equal(2, GameData.Npc.State[0]);
@@ -101,7 +84,7 @@ public class WorldTests
         Assert.False(Play.Shown("Canvas/UI/ui_selectwork"));
 
         // The next robot (auto-study took it into lab 0) gets its job without the board opening.
-        Press("UI_Outside.CloseWindow");
+        Play.Click("UI_Outside.CloseWindow");
         Play.CloseTips();
         Play.Wait(4);
         Assert.Equal(1, GameData.Lab.NpcId[0]);
@@ -121,7 +104,7 @@ public class WorldTests
     {
         Begin();
         UnityEngine.Random.InitState(3);
-        Press("UI_Outside.OpenWindow");
+        Play.Click("UI_Outside.OpenWindow");
         Assert.True(Play.Shows(405));
         Play.Wait(1);
         Assert.False(Play.Shown("Canvas/UI/ui_outside"));
@@ -129,30 +112,30 @@ public class WorldTests
         SendToWork();
         Play.Wait(1);
         Play.CloseTips();
-        GameData.Npc.StartWork_Time[0] = Ago(301);
+        GameData.Npc.StartWork_Time[0] = Play.Ago(301);
         Play.Wait(1);
         int pool = GameData.World.WorkIncome[0];
         Assert.InRange(pool, 4500, 5500);
         Assert.True(Play.Shown("Canvas/UI/ui_outside/window/info/income/btn_getincome"));
         long money = GameData.Player.Money;
-        Press("UI_Outside.ObtainIncome Canvas/UI/ui_outside/window/info");
+        Play.Click("UI_Outside.ObtainIncome Canvas/UI/ui_outside/window/info");
         Assert.Equal(money + pool, GameData.Player.Money);
         Assert.Equal(pool, GameData.Player.MonthMoney);
         Assert.Equal(0, GameData.World.WorkIncome[0]);
         Assert.Equal("0", Play.Text("Canvas/UI/ui_outside/window/info/income/num"));
 
-        Press("UI_Outside.OpenBotList");
+        Play.Click("UI_Outside.OpenBotList");
         Assert.True(Play.Shown("Canvas/UI/ui_outside/window/botlist"));
-        Assert.Equal(GameData.Npc.Name[0], Row("Canvas/UI/ui_outside/window/botlist/list/scroll/grid", 0).Find("name").GetComponent<Text>().text);
-        Press("UI_Outside.CloseBotList");
+        Assert.Equal(GameData.Npc.Name[0], Play.Row("Canvas/UI/ui_outside/window/botlist/list/scroll/grid", 0).Find("name").GetComponent<Text>().text);
+        Play.Click("UI_Outside.CloseBotList");
 
         // Resistance at level 1: the cheap deal costs 10000 and takes about 500 off it.
         GameData.World.HumanReplyLevel[0] = 1;
         GameData.World.HumanReplyExp[0] = 1500;
-        Press("UI_Outside.OpenHumanUI");
+        Play.Click("UI_Outside.OpenHumanUI");
         Assert.Equal(LanguageBase.GetString(GameConfig.Human.LongInfoId[1]), Play.Text("Canvas/UI/ui_outside/window/humanUI/content/info"));
         money = GameData.Player.Money;
-        Press("UI_Outside.HumanDeal 0");
+        Play.Click("UI_Outside.HumanDeal 0");
         Assert.True(Play.Shows(410));
         Assert.Equal(money - 10000, GameData.Player.Money);
         Assert.InRange(GameData.World.HumanReplyExp[0], 900, 1100);
@@ -160,8 +143,8 @@ public class WorldTests
         Assert.False(Play.Shown("Canvas/UI/ui_outside/window/humanUI"));
 
         GameData.Player.Money = 1000;
-        Press("UI_Outside.OpenHumanUI");
-        Press("UI_Outside.HumanDeal 1");
+        Play.Click("UI_Outside.OpenHumanUI");
+        Play.Click("UI_Outside.HumanDeal 1");
         Assert.True(Play.Shows(294));
         Assert.Equal(1000, GameData.Player.Money);
         Assert.Equal(1.5f, GameData.World.HumanDealCostFactor[0]);
@@ -169,11 +152,11 @@ public class WorldTests
         // A faulted robot: repairing all costs a gem each.
         GameData.Npc.ErrorState[0] = 2;
         GameData.Player.Gem = 0;
-        Press("UI_Outside.RepairAll");
+        Play.Click("UI_Outside.RepairAll");
         Assert.True(Play.Shows(295));
         Assert.Equal(2, GameData.Npc.ErrorState[0]);
         GameData.Player.Gem = 1;
-        Press("UI_Outside.RepairAll");
+        Play.Click("UI_Outside.RepairAll");
         Assert.Equal(0, GameData.Npc.ErrorState[0]);
         Assert.Equal(0, GameData.Player.Gem);
         Play.NoErrors();
@@ -183,56 +166,56 @@ public class WorldTests
     public void ResearchPaysRunsAndUnlocks()
     {
         Begin();
-        Press("UI_Technology.OpenWindow");
+        Play.Click("UI_Technology.OpenWindow");
         const string grid = "UI_Technology.GotoResearch Canvas/UI/ui_technology/window/list/scroll/grid#";
-        Press(grid + "12");
+        Play.Click(grid + "12");
         Assert.True(Play.Shows(475));
         Assert.Equal(-1, GameData.Player.ResearchTechId);
         Assert.Equal(150000, GameData.Player.Money);
 
-        Press(grid + "0");
+        Play.Click(grid + "0");
         Assert.Equal(0, GameData.Player.ResearchTechId);
         Assert.Equal(120000, GameData.Player.Money);
-        Press(grid + "9");
+        Play.Click(grid + "9");
         Assert.True(Play.Shows(473));
         Assert.Equal(0, GameData.Player.ResearchTechId);
         Play.Wait(1);
         Assert.True(Play.Shown("Canvas/UI/ui_technology/window/research"));
 
         int energy = GameData.Npc.maxEnergy[0];
-        GameData.Player.Research_Time = Ago(31);
+        GameData.Player.Research_Time = Play.Ago(31);
         Play.Wait(1);
         Assert.True(Play.Shows(324));
         Assert.Equal(1, GameData.Player.TechUnlock[0]);
         Assert.Equal(1, GameData.Player.UnlockTechNum);
         Assert.Equal(-1, GameData.Player.ResearchTechId);
         Assert.Equal(energy + 500, GameData.Npc.maxEnergy[0]);
-        Assert.True(Row("Canvas/UI/ui_technology/window/list/scroll/grid", 0).Find("unLock").gameObject.activeSelf);
+        Assert.True(Play.Row("Canvas/UI/ui_technology/window/list/scroll/grid", 0).Find("unLock").gameObject.activeSelf);
         Play.CloseTips();
-        Press(grid + "0");
+        Play.Click(grid + "0");
         Assert.True(Play.Shows(474));
 
         // The next one is cut by a video (once), then finished with gems.
-        Press(grid + "9");
-        Press("GameLogic.ViewAd 2");
+        Play.Click(grid + "9");
+        Play.Click("GameLogic.ViewAd 2");
         Assert.Equal(1, GameData.Player.IsViewAD_ReduceResearchTime);
         Assert.Equal(45 * 0.6f, GameLogic.GetResearchTechTime(9), 3);
-        Press("GameLogic.ViewAd 2");
+        Play.Click("GameLogic.ViewAd 2");
         Assert.True(Play.Shows(374));
-        Press("UI_Technology.OpenReduce");
+        Play.Click("UI_Technology.OpenReduce");
         GameData.Player.Gem = 99;
-        Press("UI_Technology.FinishResearch");
+        Play.Click("UI_Technology.FinishResearch");
         Assert.True(Play.Shows(295));
         Assert.Equal(9, GameData.Player.ResearchTechId);
         GameData.Player.Gem = 100;
-        Press("UI_Technology.FinishResearch");
+        Play.Click("UI_Technology.FinishResearch");
         Assert.Equal(1, GameData.Player.TechUnlock[9]);
         Assert.Equal(0, GameData.Player.Gem);
         Assert.Equal(-1, GameData.Player.IsViewAD_ReduceResearchTime);
         Assert.False(Play.Shown("Canvas/UI/ui_technology/window/reduce"));
 
         GameData.Player.Money = 1000;
-        Press(grid + "13");
+        Play.Click(grid + "13");
         Assert.True(Play.Shows(294));
         Assert.Equal(-1, GameData.Player.ResearchTechId);
         Assert.Equal(1000, GameData.Player.Money);
@@ -240,9 +223,9 @@ public class WorldTests
         // A dark technology (held half through its company) opens that company.
         GameData.World.CompanyBuyProgress[0] = 60;
         GameData.Player.TechUnlock[31] = 2;
-        Press("UI_Technology.ChangeSelectType true");
-        Assert.True(Row("Canvas/UI/ui_technology/window/list/scroll/grid", 31).Find("half_black").gameObject.activeSelf);
-        Press(grid + "31");
+        Play.Click("UI_Technology.ChangeSelectType true");
+        Assert.True(Play.Row("Canvas/UI/ui_technology/window/list/scroll/grid", 31).Find("half_black").gameObject.activeSelf);
+        Play.Click(grid + "31");
         Assert.True(Play.Shown("Canvas/UI/ui_company"));
         Assert.Equal(-1, GameData.Player.ResearchTechId);
 
@@ -255,26 +238,26 @@ public class WorldTests
     public void TheWorldMapOpensWithNineRobots()
     {
         Begin();
-        Press("GameLogic.OpenWorldMap 1");
+        Play.Click("GameLogic.OpenWorldMap 1");
         Assert.True(Play.Shows(325));
         Play.Wait(2);
         Assert.Equal(0, GameLogic.OpenSceneIndex);
 
         for (int i = 0; i < 6; i++) GameLogic.CreateNpc(GameLogic.GetNpcRandomPrefab(0));
-        Press("GameLogic.OpenWorldMap 1");
+        Play.Click("GameLogic.OpenWorldMap 1");
         Play.Wait(2);
         Assert.Equal(1, GameLogic.OpenSceneIndex);
         Assert.Equal(GameDefine.SceneInitPos[1][0], Camera.main.transform.position.x);
         Assert.True(Play.Shown("Canvas/UI/function2/btn_companyrank"));
         Assert.False(Play.Shown("Canvas/UI/function2/btn_backtoworld"));
-        Assert.Equal(GameData.GetCompanyName(3), Row("World/map", 3).Find("Canvas/info_back/name").GetComponent<Text>().text);
+        Assert.Equal(GameData.GetCompanyName(3), Play.Row("World/map", 3).Find("Canvas/info_back/name").GetComponent<Text>().text);
 
-        Press("GameLogic.OpenCompanyUI World/map#3");
+        Play.Click("GameLogic.OpenCompanyUI World/map#3");
         Assert.True(Play.Shown("Canvas/UI/ui_company"));
         Assert.Equal(LanguageBase.GetString(GameConfig.Company.InfoId[3]), Play.Text("Canvas/UI/ui_company/window/company/info"));
-        Press("UI_Company.CloseWindow");
+        Play.Click("UI_Company.CloseWindow");
 
-        Press("GameLogic.OpenLab");
+        Play.Click("GameLogic.OpenLab");
         Play.Wait(2);
         Assert.Equal(0, GameLogic.OpenSceneIndex);
         Assert.Equal(GameDefine.SceneInitPos[0][1], Camera.main.transform.position.y);
@@ -295,7 +278,7 @@ public class WorldTests
         Assert.True(Play.Shows(GameConfig.News.InfoId[1]));
         Assert.Equal(0.1f, GameData.Player.TaxFactor);
         Play.CloseTips();
-        Press("UI_News.CloseWindow");
+        Play.Click("UI_News.CloseWindow");
 
         // Month 4: the item sale, then the tax on 200000 earned this month.
         GameData.World.Time = new[] { 2030, 4, 4, 1, 3 };
@@ -306,14 +289,14 @@ public class WorldTests
         Assert.Equal(3, GameData.News.Info.Count);
         Play.CloseTips();
         Assert.True(Play.Shown("Canvas/UI/ui_news"));
-        Press("UI_News.SelectYes " + news + "2");
+        Play.Click("UI_News.SelectYes " + news + "2");
         Assert.True(Play.Shows(295));
         Assert.Equal(0, GameData.News.State[2]);
         Assert.Equal(10, GameData.Player.Gem);
-        Press("UI_News.SelectNo " + news + "2");
+        Play.Click("UI_News.SelectNo " + news + "2");
         Assert.True(Play.Shows(564));
         Assert.Equal(1, GameData.News.State[2]);
-        Press("UI_News.CloseWindow");
+        Play.Click("UI_News.CloseWindow");
 
         Play.Wait(7);
         Assert.Equal(new[] { 2030, 4, 4, 3, 1 }, GameData.World.Time);
@@ -322,20 +305,20 @@ public class WorldTests
         Assert.True(Play.Shown("Canvas/UI/function/img_back/btn_news/tip"));
         Play.CloseTips();
         long money = GameData.Player.Money;
-        Press("UI_News.SelectYes " + news + "3");
+        Play.Click("UI_News.SelectYes " + news + "3");
         Assert.Equal(money - 20000, GameData.Player.Money);
         Assert.Equal(1, GameData.Player.PayTaxCount);
-        Assert.True(Row("Canvas/UI/ui_news/window/list/img_back/scroll/grid", 3).Find("solved").gameObject.activeSelf);
-        Press("UI_News.CloseWindow");
+        Assert.True(Play.Row("Canvas/UI/ui_news/window/list/img_back/scroll/grid", 3).Find("solved").gameObject.activeSelf);
+        Play.Click("UI_News.CloseWindow");
 
         // A tax left open past its 300 s costs 20% more.
         GameData.World.Time = new[] { 2030, 5, 4, 2, 5 };
         GameData.Player.MonthMoney = 100000;
         Play.Wait(1);
         Play.CloseTips();
-        Press("UI_News.CloseWindow");
+        Play.Click("UI_News.CloseWindow");
         Assert.Equal(0, GameData.News.State[4]);
-        GameData.News.CreateTime[4] = Ago(301);
+        GameData.News.CreateTime[4] = Play.Ago(301);
         money = GameData.Player.Money;
         Play.Wait(1);
         Assert.Equal(2, GameData.News.State[4]);
@@ -383,24 +366,24 @@ public class WorldTests
         Assert.True(Play.Shown("Canvas/UI/function2/btn_newgame"));
         Assert.True(GameObject.Find("Canvas/UI/function2/btn_newgame").GetComponent<Animator>().GetBool("over"));
         Play.Wait(1);
-        Press("UI_Outside.CloseWindow");
+        Play.Click("UI_Outside.CloseWindow");
         Play.CloseTips();
 
-        Press("UI_Goal.OpenWindow");
+        Play.Click("UI_Goal.OpenWindow");
         Assert.True(Play.Shown("Canvas/UI/ui_goal/window/list/scroll/grid/type1/tip"));
         Assert.False(Play.Shown("Canvas/UI/ui_goal/window/list/scroll/grid/type0/tip"));
-        Press("UI_Goal.LoadGoals Canvas/UI/ui_goal/window/list/scroll/grid#1");
+        Play.Click("UI_Goal.LoadGoals Canvas/UI/ui_goal/window/list/scroll/grid#1");
         Assert.True(Play.Shown("Canvas/UI/ui_goal/window/content"));
-        Transform row = Row("Canvas/UI/ui_goal/window/content/list/scroll/grid", 8);
+        Transform row = Play.Row("Canvas/UI/ui_goal/window/content/list/scroll/grid", 8);
         Assert.True(row.Find("processing/award/btn_get").gameObject.activeSelf);
         long money = GameData.Player.Money;
-        Press("UI_Goal.GetAward Canvas/UI/ui_goal/window/content/list/scroll/grid#8");
+        Play.Click("UI_Goal.GetAward Canvas/UI/ui_goal/window/content/list/scroll/grid#8");
         Assert.Equal(money + 20000, GameData.Player.Money);
         Assert.Equal(2, GameData.Player.Goal[8]);
         Play.Wait(0.1f);
-        Assert.True(Row("Canvas/UI/ui_goal/window/content/list/scroll/grid", 8).Find("finish").gameObject.activeSelf);
+        Assert.True(Play.Row("Canvas/UI/ui_goal/window/content/list/scroll/grid", 8).Find("finish").gameObject.activeSelf);
         Assert.False(Play.Shown("Canvas/UI/function/img_back/btn_goal/tip"));
-        Press("UI_Goal.CloseWindow");
+        Play.Click("UI_Goal.CloseWindow");
 
         // With all done the goals open at the next start.
         Play.Do("pause");
