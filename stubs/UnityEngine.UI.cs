@@ -31,21 +31,8 @@ namespace UnityEngine.UI
         public bool isOn { get; set; }
     }
 
-    // Writing text also writes the bound textComponent, as Unity's InputField shows it there.
     public class InputField : Behaviour
     {
-        string _text = "";
-
-        public Text textComponent;
-
-        public string text
-        {
-            get { return _text; }
-            set
-            {
-                _text = value ?? "";
-                if (textComponent != null) textComponent.text = _text;
-            }
-        }
+        public string text { get; set; } = "";
     }
 }

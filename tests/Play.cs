@@ -28,6 +28,7 @@ public static class Play
         EngineLoop.Step(EngineLoop.FrameTime);
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
         PlayerPrefs.Reload();
+        UnityEngine.Random.InitState(0);
         Restart();
     }
 

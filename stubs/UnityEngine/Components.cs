@@ -33,19 +33,10 @@ namespace UnityEngine
 
         public float speed { get; set; } = 1f;
 
-        public string lastTrigger { get; private set; }
-
         public void SetTrigger(string name)
         {
-            lastTrigger = name;
             triggers.TryGetValue(name, out int n);
             triggers[name] = n + 1;
-        }
-
-        public int TriggerCount(string name)
-        {
-            triggers.TryGetValue(name, out int n);
-            return n;
         }
 
         public void SetBool(string name, bool value) { bools[name] = value; }

@@ -98,7 +98,6 @@ namespace UnityEngine
 
         public bool activeSelf { get { return activeSelf_; } }
 
-        public bool activeInHierarchy { get { return ActiveIH; } }
 
         internal bool ActiveIH
         {
