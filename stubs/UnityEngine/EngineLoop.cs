@@ -58,44 +58,34 @@ namespace UnityEngine
         static List<Component> built;
         static double now;
         static int frame;
-        internal static bool inStep;
 
         public static void Step(float dt)
         {
-            inStep = true;
-            try
+            Time.deltaTime = dt;
+            now += dt;
+            frame++;
+            int n = behaviours.Count;
+            for (int i = 0; i < n; i++)
             {
-                Time.deltaTime = dt;
-                now += dt;
-                frame++;
-                int n = behaviours.Count;
-                for (int i = 0; i < n; i++)
-                {
-                    MonoBehaviour b = behaviours[i];
-                    if (b.started || !b.awoken || !b.enabledSelf || !b.IsAlive || !b.go.ActiveIH) continue;
-                    b.started = true;
-                    if (b.info.start != null) Call(b, b.info.start, null);
-                }
-                n = behaviours.Count;
-                for (int i = 0; i < n; i++)
-                {
-                    MonoBehaviour b = behaviours[i];
-                    if (!b.started || b.info.update == null || !b.enabledSelf || !b.IsAlive || !b.go.ActiveIH) continue;
-                    if (b.updateCall == null) b.updateCall = (Action)Delegate.CreateDelegate(typeof(Action), b, b.info.update);
-                    try { b.updateCall(); }
-                    catch (Exception e) { Report(e, b, "Update"); }
-                }
-                RunInvokes();
-                RunRoutines();
-                DG.Tweening.DOTween.Advance(dt);
-                ApplyDestroys();
-                if (SceneManager.pending != null) LoadNow();
+                MonoBehaviour b = behaviours[i];
+                if (b.started || !b.awoken || !b.enabledSelf || !b.IsAlive || !b.go.ActiveIH) continue;
+                b.started = true;
+                if (b.info.start != null) Call(b, b.info.start, null);
             }
-            finally
+            n = behaviours.Count;
+            for (int i = 0; i < n; i++)
             {
-                inStep = false;
-                PlayerPrefs.Flush();
+                MonoBehaviour b = behaviours[i];
+                if (!b.started || b.info.update == null || !b.enabledSelf || !b.IsAlive || !b.go.ActiveIH) continue;
+                if (b.updateCall == null) b.updateCall = (Action)Delegate.CreateDelegate(typeof(Action), b, b.info.update);
+                try { b.updateCall(); }
+                catch (Exception e) { Report(e, b, "Update"); }
             }
+            RunInvokes();
+            RunRoutines();
+            DG.Tweening.DOTween.Advance(dt);
+            ApplyDestroys();
+            if (SceneManager.pending != null) LoadNow();
         }
 
         public static void Run(float seconds)

@@ -12,7 +12,6 @@ namespace UnityEngine
     {
         static Dictionary<string, object> values;
         static string path;
-        static bool dirty;
 
         static Dictionary<string, object> Values
         {
@@ -42,7 +41,6 @@ namespace UnityEngine
         public static void Reload()
         {
             values = null;
-            dirty = false;
         }
 
         static void Set(string key, object value)
@@ -51,17 +49,9 @@ namespace UnityEngine
             Changed();
         }
 
-        // Written at once, or at the end of the frame when set from inside a frame.
+        // Every change is written at once, so the save lives across runs.
         static void Changed()
         {
-            dirty = true;
-            if (!EngineLoop.inStep) Flush();
-        }
-
-        internal static void Flush()
-        {
-            if (!dirty || values == null) return;
-            dirty = false;
             StringBuilder sb = new StringBuilder();
             foreach (KeyValuePair<string, object> kv in values)
             {
