@@ -118,7 +118,7 @@ public static class Commands
     }
 
     // The object at a path in the active scene; "path#N" is the child of path whose OptionData.ID is N.
-    static GameObject Object(string path)
+    public static GameObject Object(string path)
     {
         if (path == null) throw new ArgumentException("a path is needed");
         string[] parts = path.Split('#');

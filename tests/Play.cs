@@ -83,9 +83,11 @@ public static class Play
         return GameObject.Find(path).GetComponent<UnityEngine.UI.Text>().text;
     }
 
+    // Whether the object exists and is active (a look that creates nothing on demand).
     public static bool Shown(string path)
     {
-        return GameObject.Find(path).activeSelf;
+        Transform t = Scenes.Walk(null, path);
+        return t != null && t.gameObject.activeSelf;
     }
 
     // Whether an active Text of the scene shows the string id (its fixed part before any "{0}").
@@ -118,16 +120,10 @@ public static class Play
         return false;
     }
 
-    // The child of parent (a list, the world map) whose OptionData ID is id, or null.
+    // The child of parent (a list, the world map) whose OptionData ID is id, as the host finds "path#N".
     public static Transform Row(string parent, int id)
     {
-        Transform t = Scenes.Walk(null, parent);
-        for (int i = 0; i < t.childCount; i++)
-        {
-            OptionData option = t.GetChild(i).GetComponent<OptionData>();
-            if (option != null && option.ID == id) return t.GetChild(i);
-        }
-        return null;
+        return Commands.Object(parent + "#" + id).transform;
     }
 
     // A wall-clock start time that many seconds ago, for the timers that run on DateTime.Now.

@@ -7,41 +7,34 @@ using Xunit;
 // talent training and repair.
 public class RobotTests
 {
-    // Whether the object exists and is active (a look that creates nothing on demand).
-    static bool On(string path)
-    {
-        Transform t = Scenes.Walk(null, path);
-        return t != null && t.gameObject.activeSelf;
-    }
-
 
     [Fact]
     public void WelcomeChatShowsItsLinesThenTheLabAndNeverAgain()
     {
         Play.NewGame();
         Play.CloseTips();
-        Assert.True(On("Canvas/UI/ui_start"));
+        Assert.True(Play.Shown("Canvas/UI/ui_start"));
         Assert.Equal("yes", PlayerPrefs.GetString("firstenter"));
         Play.Wait(2);
-        Assert.True(On("Canvas/UI/ui_start/window/chat_left/child (0)"));
+        Assert.True(Play.Shown("Canvas/UI/ui_start/window/chat_left/child (0)"));
         for (int i = 0; i < 3; i++)
         {
             Play.Click("UI_Start.Reply");
-            Assert.True(On("Canvas/UI/ui_start/window/chat_right/child (" + i + ")"));
-            Assert.False(On("Canvas/UI/ui_start/window/chat_left/child (" + (i + 1) + ")"));
+            Assert.True(Play.Shown("Canvas/UI/ui_start/window/chat_right/child (" + i + ")"));
+            Assert.False(Play.Shown("Canvas/UI/ui_start/window/chat_left/child (" + (i + 1) + ")"));
             Play.Wait(2);
-            Assert.True(On("Canvas/UI/ui_start/window/chat_left/child (" + (i + 1) + ")"));
+            Assert.True(Play.Shown("Canvas/UI/ui_start/window/chat_left/child (" + (i + 1) + ")"));
         }
         Play.Click("UI_Start.Reply");
-        Assert.False(On("Canvas/UI/ui_start"));
-        Assert.False(On("Canvas/UI/ui_start/window/chat_left/child (0)"));
+        Assert.False(Play.Shown("Canvas/UI/ui_start"));
+        Assert.False(Play.Shown("Canvas/UI/ui_start/window/chat_left/child (0)"));
         Assert.Equal(0, GameLogic.OpenSceneIndex);
         Assert.Equal(GameDefine.SceneInitPos[0][0], Camera.main.transform.position.x);
 
         Play.Restart();
         Play.Wait(1);
         Assert.Equal("game", Play.Scene);
-        Assert.False(On("Canvas/UI/ui_start"));
+        Assert.False(Play.Shown("Canvas/UI/ui_start"));
         Play.NoErrors();
     }
 
@@ -51,15 +44,15 @@ public class RobotTests
         Play.NewGame();
         Play.CloseTips();
         Assert.Equal(0, GameData.Player.GuideTipIndex);
-        Assert.True(On(GameConfig.Guide.Path[0]));
+        Assert.True(Play.Shown(GameConfig.Guide.Path[0]));
         Play.Click("GameLogic.OpenLab");
         Play.Wait(2);
         Assert.Equal(0, GameData.Player.GuideTipIndex);
         Play.Click("UI_Npc.OpenWindow");
         Assert.Equal(1, GameData.Player.GuideTipIndex);
-        Assert.False(On(GameConfig.Guide.Path[0]));
+        Assert.False(Play.Shown(GameConfig.Guide.Path[0]));
         Play.Wait(1);
-        Assert.True(On(GameConfig.Guide.Path[1]));
+        Assert.True(Play.Shown(GameConfig.Guide.Path[1]));
         Play.Click("UI_Npc.ProduceNpc");
         Assert.Equal(2, GameData.Player.GuideTipIndex);
         Play.Click("UI_Npc.CloseWindow");
@@ -68,8 +61,8 @@ public class RobotTests
         // Leaving the study window before step 3 is done goes back to its start step.
         Play.Click("UI_Study.CloseWindow");
         Assert.Equal(2, GameData.Player.GuideTipIndex);
-        Assert.True(On(GameConfig.Guide.Path[2]));
-        Assert.False(On(GameConfig.Guide.Path[3]));
+        Assert.True(Play.Shown(GameConfig.Guide.Path[2]));
+        Assert.False(Play.Shown(GameConfig.Guide.Path[3]));
 
         // Step 13 ends on the job board with tip 513; the last step ends with the lab.
         GameData.Player.GuideTipIndex = GameDefine.GuideIndex_03;
@@ -84,7 +77,7 @@ public class RobotTests
         Play.Click("GameLogic.OpenLab");
         Play.Wait(2);
         Assert.Equal(16, GameData.Player.GuideTipIndex);
-        Assert.False(On(GameConfig.Guide.Path[15]));
+        Assert.False(Play.Shown(GameConfig.Guide.Path[15]));
         Play.NoErrors();
     }
 
@@ -94,7 +87,7 @@ public class RobotTests
         Play.NewGame();
         Play.CloseTips();
         Play.Click("UI_Npc.OpenWindow");
-        Assert.False(On("Canvas/UI/ui_npc/window/reduce"));
+        Assert.False(Play.Shown("Canvas/UI/ui_npc/window/reduce"));
         GameData.Player.Money = 1000;
         Play.Click("UI_Npc.ProduceNpc");
         Assert.True(Play.Shows(294));
@@ -111,10 +104,10 @@ public class RobotTests
 
         // The ad cuts the build by 40%, once.
         Play.Click("UI_Npc.OpenReduce");
-        Assert.True(On("Canvas/UI/ui_npc/window/reduce"));
+        Assert.True(Play.Shown("Canvas/UI/ui_npc/window/reduce"));
         Play.Click("GameLogic.ViewAd 1");
         Assert.Equal(1, GameData.Player.IsViewAD_ReduceProduceTime);
-        Assert.False(On("Canvas/UI/ui_npc/window/reduce"));
+        Assert.False(Play.Shown("Canvas/UI/ui_npc/window/reduce"));
         Play.Click("GameLogic.ViewAd 1");
         Assert.True(Play.Shows(374));
         GameData.Player.ProduceNpc_Time = Play.Ago(GameDefine.ProduceNpcTime * 0.65);
@@ -178,9 +171,9 @@ public class RobotTests
         Assert.Equal(100, GameData.Player.Gem);
         Play.Wait(6.1f);
         Assert.Equal(4, GameData.Npcs.Count);
-        Assert.False(On("Canvas/UI/ui_mystery"));
-        Assert.False(On("Canvas/UI/ui_npc"));
-        Assert.True(On("Canvas/UI/ui_npcdetail"));
+        Assert.False(Play.Shown("Canvas/UI/ui_mystery"));
+        Assert.False(Play.Shown("Canvas/UI/ui_npc"));
+        Assert.True(Play.Shown("Canvas/UI/ui_npcdetail"));
         Assert.Equal("D-004", Play.Text("Canvas/UI/ui_npcdetail/window/img_infoback/name"));
         int top = GameConfig.Work.UpgradeNeedExp.Length - 1;
         Assert.Equal(3, GameData.Npc.Talent.Count(t => t[3] == top));
@@ -189,12 +182,12 @@ public class RobotTests
 
         Play.Click("UI_Mystery.OpenWindow");
         Assert.True(Play.Shows(468));
-        Assert.False(On("Canvas/UI/ui_mystery"));
+        Assert.False(Play.Shown("Canvas/UI/ui_mystery"));
         GameData.Player.Chou_Time = Play.Ago(GameDefine.ChouTime + 1);
         Play.Wait(1);
         Assert.Equal(string.Empty, GameData.Player.Chou_Time);
         Play.Click("UI_Mystery.OpenWindow");
-        Assert.True(On("Canvas/UI/ui_mystery"));
+        Assert.True(Play.Shown("Canvas/UI/ui_mystery"));
         Play.NoErrors();
     }
 
@@ -211,8 +204,8 @@ public class RobotTests
         Play.Click("UI_NpcList.ChangeSelectType true");
         Play.Click("UI_NpcList.ChangeSelectType true");
         Assert.Empty(Rows(grid));
-        Assert.True(On("Canvas/UI/ui_npclist/window/tip/tip3"));
-        Assert.False(On("Canvas/UI/ui_npclist/window/tip/tip2"));
+        Assert.True(Play.Shown("Canvas/UI/ui_npclist/window/tip/tip3"));
+        Assert.False(Play.Shown("Canvas/UI/ui_npclist/window/tip/tip2"));
         Play.Click("UI_NpcList.ChangeSelectType false");
         Play.Click("UI_NpcList.ChangeSelectType false");
 
@@ -227,15 +220,15 @@ public class RobotTests
         Assert.Equal("Ace", Play.Text("Canvas/UI/ui_npcdetail/window/img_infoback/name"));
         Assert.Equal("Ace", GameObject.Find(grid).transform.Cast<Transform>().Last().Find("name").GetComponent<UnityEngine.UI.Text>().text);
         Assert.Equal("Ace", GameLogic.Npc.GetChild(0).Find("info/name").GetComponent<TextMesh>().text);
-        Assert.False(On("Canvas/UI/ui_npcdetail/window/changename"));
+        Assert.False(Play.Shown("Canvas/UI/ui_npcdetail/window/changename"));
         Play.Click("UI_NpcDetail.GotoEarn");
-        Assert.True(On("Canvas/UI/ui_earn"));
-        Assert.False(On("Canvas/UI/ui_npcdetail"));
-        Assert.False(On("Canvas/UI/ui_npclist"));
+        Assert.True(Play.Shown("Canvas/UI/ui_earn"));
+        Assert.False(Play.Shown("Canvas/UI/ui_npcdetail"));
+        Assert.False(Play.Shown("Canvas/UI/ui_npclist"));
         Play.Click("UI_Earn.CloseWindow");
         Play.Click("UI_NpcDetail.OpenWindow2 0");
         Play.Click("UI_NpcDetail.GotoStudy");
-        Assert.True(On("Canvas/UI/ui_study"));
+        Assert.True(Play.Shown("Canvas/UI/ui_study"));
         Play.Click("UI_Study.CloseWindow");
 
         // Sending an idle robot to the first lab.
@@ -268,7 +261,7 @@ public class RobotTests
         int cost = GameConfig.Work.UpgradeCost[GameDefine.MaxStudyLevel];
         string row = "Canvas/UI/ui_npcdetail/window/list/scroll/grid#" + talent;
         Play.Click("UI_NpcDetail.OpenWindow2 1");
-        Assert.True(On("Canvas/UI/ui_npcdetail/window/list/scroll/grid/child(Clone)/btn_upgrade"));
+        Assert.True(Play.Shown("Canvas/UI/ui_npcdetail/window/list/scroll/grid/child(Clone)/btn_upgrade"));
 
         GameData.Player.Gem = cost - 1;
         Play.Click("UI_NpcDetail.UpgradeWork " + row);
@@ -298,7 +291,7 @@ public class RobotTests
         Play.CloseTips();
         GameData.Npc.ErrorState[0] = 1;
         Play.Click("UI_NpcDetail.OpenWindow2 0");
-        Assert.True(On("Canvas/UI/ui_npcdetail/window/btn_dealerror"));
+        Assert.True(Play.Shown("Canvas/UI/ui_npcdetail/window/btn_dealerror"));
         GameData.Player.Money = 1000;
         Play.Click("UI_NpcDetail.RepairNpc");
         Assert.True(Play.Shows(294));
@@ -328,7 +321,7 @@ public class RobotTests
         Play.Wait(1);
         Play.Click("UI_Outside.OpenWindow");
         Play.Wait(1);
-        Assert.True(On("Canvas/UI/ui_outside"));
+        Assert.True(Play.Shown("Canvas/UI/ui_outside"));
         GameData.Npc.ErrorState[0] = 2;
         GameData.Npc.ErrorState[1] = 2;
         GameData.Player.Gem = 1;

@@ -41,7 +41,6 @@ namespace UnityEngine
         sealed class Pending
         {
             public MonoBehaviour owner;
-            public Object target;
             public string method;
             public double due;
         }
@@ -239,7 +238,7 @@ namespace UnityEngine
             for (int i = 0; i < invokes.Count; i++)
             {
                 Pending p = invokes[i];
-                bool dead = p.owner is null ? !p.target.IsAlive : !p.owner.IsAlive;
+                bool dead = !p.owner.IsAlive;
                 if (!dead && p.due > now + Eps) continue;
                 if (!dead) (due = due ?? new List<Pending>()).Add(p);
                 invokes.RemoveAt(i--);
@@ -248,7 +247,6 @@ namespace UnityEngine
             due.Sort((a, b) => a.due.CompareTo(b.due));
             foreach (Pending p in due)
             {
-                if (p.owner is null) { toDestroy.Add(p.target); continue; }
                 if (!p.owner.IsAlive) continue;
                 MethodInfo m = Method(p.owner.GetType(), p.method, 0);
                 if (m == null) Report(new MissingMethodException("Trying to Invoke method: " + p.owner.GetType().Name + "." + p.method + " couldn't be called."), p.owner, p.method);
@@ -291,10 +289,9 @@ namespace UnityEngine
 
         // ---- Destroy ----
 
-        internal static void QueueDestroy(Object obj, float t)
+        internal static void QueueDestroy(Object obj)
         {
-            if (t > 0f) invokes.Add(new Pending { target = obj, due = now + t });
-            else toDestroy.Add(obj);
+            toDestroy.Add(obj);
         }
 
         static void ApplyDestroys()

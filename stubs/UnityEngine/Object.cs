@@ -54,12 +54,7 @@ namespace UnityEngine
 
         public static void Destroy(Object obj)
         {
-            if (!(obj is null)) EngineLoop.QueueDestroy(obj, 0f);
-        }
-
-        public static void Destroy(Object obj, float t)
-        {
-            if (!(obj is null)) EngineLoop.QueueDestroy(obj, t);
+            if (!(obj is null)) EngineLoop.QueueDestroy(obj);
         }
     }
 
@@ -72,8 +67,6 @@ namespace UnityEngine
 
         public string tag { get; set; }
         public int layer { get; set; }
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name) : this(name, null) { }
 
@@ -174,15 +167,6 @@ namespace UnityEngine
             return list.ToArray();
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            Check();
-            List<Component> list = new List<Component>();
-            foreach (Component c in components)
-                if (!c.destroyed && type.IsInstanceOfType(c)) list.Add(c);
-            return list.ToArray();
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             Check();
@@ -252,7 +236,7 @@ namespace UnityEngine
 
         public Quaternion rotation { get { return _localRotation; } set { _localRotation = value; } }
 
-        public Transform parent { get { return _parent; } set { SetParent(value, true); } }
+        public Transform parent { get { return _parent; } }
 
         public int childCount { get { return children.Count; } }
 
@@ -272,8 +256,6 @@ namespace UnityEngine
             }
             return cur;
         }
-
-        public void SetParent(Transform p) { SetParent(p, true); }
 
         public void SetParent(Transform p, bool worldPositionStays)
         {
