@@ -283,6 +283,7 @@ public static class Scenes
         GameLogic2 logic = OnGame<GameLogic2>();
         logic.Award = Obj("Canvas/UI/function/btn_award").transform;
         logic.UI_Restore = Obj("Canvas/UI/ui_restore", false).transform;
+        OnGame<GameData>();
         Shared();
         Window<UI_NewGameStart>("ui_newgamestart");
         Window<UI_ChooseRace>("ui_chooserace");

@@ -248,7 +248,7 @@ public class GameLogic : MonoBehaviour
                 temp.Add(i);
             }
         }
-        return UnityEngine.Random.Range(temp[0], temp[temp.Count - 1]);
+        return UnityEngine.Random.Range(temp[0], temp[temp.Count - 1] + 1);
     }
 
     //生成npc信息id
@@ -312,12 +312,12 @@ public class GameLogic : MonoBehaviour
     //给npc生成名子
     public static string GetNpcName(int npcId)
     {
-        if(npcId > 99)
+        if(npcId + 1 > 99)
         {
             // Names are "D-" plus id + 1, padded to three digits. Example: id 5 gives "D-006" and
             // id 42 gives "D-043".
             return "D-" + (npcId + 1).ToString();
-        }else if(npcId > 9)
+        }else if(npcId + 1 > 9)
         {
             return "D-0" + (npcId + 1).ToString();
         }else
@@ -1882,6 +1882,7 @@ public class GameLogic : MonoBehaviour
                 if(GameData.Npc.Talent[i][npcId] > 0)
                 {
                     GameData.Npc.WorkId[npcId] = i;
+                    GameData.Npc.WorkPlaceId[npcId] = GetNpcWorkPlace(npcId);
                     NpcGotoWork(npcId);
                     break;
                 }
@@ -2599,7 +2600,8 @@ public class GameLogic : MonoBehaviour
 
         if (allDone)
         {
-            GameData.Player.AllDone = 1;
+            // Only the first stage: game2's stages 2 and 3 stay once reached.
+            if (GameData.Player.AllDone == 0) GameData.Player.AllDone = 1;
             GameUI.Find("function2/btn_newgame").gameObject.SetActive(true);
             GameUI.Find("function2/btn_newgame").GetComponent<Animator>().SetBool("over",true);
         }
@@ -3494,10 +3496,10 @@ public class GameLogic : MonoBehaviour
         }
         if (h > 0)
         {
-            // Minutes and seconds are not zero-padded, so 3605 seconds shows as "1:0:5".
-            return h.ToString() + ":" + m.ToString() + ":" + s.ToString();
+            // Minutes and seconds are padded to two digits, so 3605 seconds shows as "1:00:05".
+            return h.ToString() + ":" + m.ToString("00") + ":" + s.ToString("00");
         }
-        return m.ToString() + ":" + s.ToString();
+        return m.ToString() + ":" + s.ToString("00");
     }
 
     //按钮是否出现

@@ -287,6 +287,8 @@ public class Game2Tests
         ChooseRace();
         Play.Click("GameLogic2.ApplyCooperation 0");
         long energy = GameData.Player.Energy;
+        // All goals done: "game" must not take the save back to its first stage.
+        for (int i = 0; i < GameData.Player.Goal.Count; i++) GameData.Player.Goal[i] = 2;
         Play.Click("GameLogic2.EnterMenu");
         Assert.True(Play.Shown("Canvas/UI/loading"));
         Play.Wait(1.5f);
@@ -297,8 +299,11 @@ public class Game2Tests
         Play.Wait(3);
         Assert.Equal("game", Play.Scene);
         Assert.Equal(left, GameData.Player.LeaveGame_Time);
+        Play.Wait(2);
+        Assert.Equal(3, GameData.Player.AllDone);
+        Assert.False(Play.Shown("Canvas/UI/ui_goal"));
         // An hour away.
-        GameData.Player.LeaveGame_Time = DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss");
+        PlayerPrefs.SetString("LeaveGame_Time", DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss"));
         long temp = GameData.Player.TempEnergy;
         Play.Click("GameLogic.EnterGame2");
         Play.Wait(2);
@@ -313,6 +318,29 @@ public class Game2Tests
         Assert.Equal(energy, GameData.Player.Energy);
         Assert.True(Play.Shown(Rows + "0/img_coo"));
         Assert.Equal("child1 child2", Icons(1));
+        Play.NoErrors();
+    }
+
+    [Fact]
+    public void APauseInGame2SavesItAndTheNextStartReturnsToIt()
+    {
+        ChooseRace();
+        Play.Wait(2);
+        Play.Click("GameLogic2.Collect");
+        long energy = GameData.Player.Energy;
+        Play.Do("pause");
+        Assert.Equal(3, PlayerPrefs.GetInt("0AllDone"));
+        Assert.Equal(energy.ToString(), PlayerPrefs.GetString("0Energy"));
+        PlayerPrefs.SetString("LeaveGame_Time", DateTime.Now.AddHours(-1).ToString("yyyy-MM-dd HH:mm:ss"));
+        Play.Restart();
+        Assert.Equal("game", Play.Scene);
+        Play.Click("GameLogic.EnterGame2");
+        Play.Wait(3);
+        Assert.Equal("game2", Play.Scene);
+        Assert.False(Play.Shown("Canvas/UI/ui_newgamestart"));
+        Assert.Equal(new[] { 0, 2, 3 }, GameData.World.OtherRaceID);
+        Assert.Equal(energy, GameData.Player.Energy);
+        Assert.InRange(GameData.Player.TempEnergy, 360000, 370000);
         Play.NoErrors();
     }
 }

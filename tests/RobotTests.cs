@@ -98,6 +98,8 @@ public class RobotTests
         Play.Click("UI_Npc.ProduceNpc");
         Assert.Equal(1, GameData.Player.IsProduceNpc);
         Assert.Equal(100000, GameData.Player.Money);
+        Play.Wait(1);
+        Assert.Matches("^(24:00|23:59)$", Play.Text("Canvas/UI/ui_npc/window/Slider/lefttime"));
         Play.Click("UI_Npc.ProduceNpc");
         Assert.True(Play.Shows(469));
         Assert.Equal(100000, GameData.Player.Money);
@@ -147,6 +149,8 @@ public class RobotTests
         GameData.Player.IsProduceNpc = 0;
         GameData.Player.Money = 150000;
         while (GameData.Npcs.Count <= GameDefine.MaxProduceRobotCount) GameLogic.CreateNpc(0);
+        Assert.Equal("D-010", GameData.Npc.Name[9]);
+        Assert.Equal("D-100", GameData.Npc.Name[99]);
         Play.Click("UI_Npc.ProduceNpc");
         Assert.True(Play.Shows(565));
         Assert.Equal(0, GameData.Player.IsProduceNpc);

@@ -83,15 +83,23 @@ public class WorldTests
         Assert.True(Play.Shown("Canvas/UI/ui_outside"));
         Assert.False(Play.Shown("Canvas/UI/ui_selectwork"));
 
-        // The next robot (auto-study took it into lab 0) gets its job without the board opening.
+        // The next robot (auto-study took it into lab 0) leaves with the picker closed unchosen: the
+        // tick gives it its job and a work place, without the board opening.
         Play.Click("UI_Outside.CloseWindow");
         Play.CloseTips();
         Play.Wait(4);
         Assert.Equal(1, GameData.Lab.NpcId[0]);
-        SendToWork();
+        Play.Click("GameLogic.NpcLeaveLab_BtnClick Scene/Lab/lab0/Canvas/npc/btn_leave");
+        Play.CloseTips();
+        Play.Click("UI_SelectWork.CloseWindow");
         Play.Wait(1);
         Assert.Equal(0, GameData.Npc.WorkId[1]);
+        Assert.InRange(GameData.Npc.WorkPlaceId[1], 0, GameDefine.maxWorkPlace - 1);
         Assert.False(Play.Shown("Canvas/UI/ui_outside"));
+        Play.Click("UI_Outside.OpenWindow");
+        Play.Wait(1);
+        Assert.True(Play.Shown("Canvas/UI/ui_outside/window/world/map/portrait (" + GameData.Npc.WorkPlaceId[1] + ")"));
+        Play.Click("UI_Outside.CloseWindow");
 
         Play.Do("pause");
         Assert.Equal(1, PlayerPrefs.GetInt("0IsFirstRobotGotoWork"));
