@@ -33,6 +33,12 @@ public static class Commands
                     target.SendMessage("OnMouseUp");
                     output.WriteLine("touched " + arg);
                     break;
+                case "slide":
+                    // The player drags a slider to a value (clamped to its range).
+                    Slider slider = Object(arg).GetComponent<Slider>();
+                    slider.value = float.Parse(words[2], CultureInfo.InvariantCulture);
+                    output.WriteLine("slid " + arg + " to " + slider.value);
+                    break;
                 case "wait":
                     float seconds = float.Parse(arg, CultureInfo.InvariantCulture);
                     EngineLoop.Run(seconds);
@@ -51,7 +57,7 @@ public static class Commands
                     output.WriteLine(words[0] == "resume" ? "resumed" : "paused");
                     break;
                 default:
-                    output.WriteLine("unknown command: " + words[0] + " (click, touch, wait, show, pause, resume, quit)");
+                    output.WriteLine("unknown command: " + words[0] + " (click, touch, slide, wait, show, pause, resume, quit)");
                     break;
             }
         }

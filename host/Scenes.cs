@@ -294,6 +294,7 @@ public static class Scenes
         Window<UI_Award2>("ui_award2");
         Template("Canvas/UI/ui_technology2/window/list/scroll/grid/child");
         PayRows("ui_pay2");
+        Obj("Canvas/UI/ui_pay2/window/exchange", false);
         // Race options (ID2 = race) and one row per other race (ID = index into OtherRaceID), each
         // with the relation icon template.
         int races = GameConfig.Race.NameId.Length;

@@ -103,7 +103,7 @@ public class ShopTests
     public void ExchangeTradesTheSlidersGemsForMoney()
     {
         Ready();
-        UI_Pay pay = Play.Get<UI_Pay>();
+        const string slide = "slide Canvas/UI/ui_pay/window/exchange/img_back/Slider ";
         Play.Click("UI_Pay.OpenWindow");
         Assert.False(Play.Shown("Canvas/UI/ui_pay/window/exchange"));
         Play.Click("UI_Pay.OpenExchangeUI");
@@ -113,16 +113,16 @@ public class ShopTests
         int gem = GameData.Player.Gem;
         long per = (long)(GameDefine.StartGemExchangeMoney * GameData.GetMoneyScale());
 
-        pay.Exchange();
+        Play.Click("UI_Pay.Exchange");
         Assert.Equal(gem, GameData.Player.Gem);
         Assert.False(Play.Shows(448));
 
-        slider.value = 30;
-        pay.OnExchange();
+        Play.Do(slide + 30);
+        Play.Click("UI_Pay.OnExchange");
         Assert.Equal("30", Play.Text("Canvas/UI/ui_pay/window/exchange/img_back/gem/change"));
         Assert.Equal((30 * per).ToString(), Play.Text("Canvas/UI/ui_pay/window/exchange/img_back/money/change"));
         long money = GameData.Player.Money;
-        pay.Exchange();
+        Play.Click("UI_Pay.Exchange");
         Assert.Equal(gem - 30, GameData.Player.Gem);
         Assert.Equal(money + 30 * per, GameData.Player.Money);
         Assert.True(Play.Shows(448));
@@ -130,10 +130,10 @@ public class ShopTests
         Assert.Equal(gem - 30, (int)slider.maxValue);
 
         // The slider still holds all the gems when some are spent elsewhere.
-        slider.value = gem - 30;
+        Play.Do(slide + (gem - 30));
         GameData.SetGem(-10);
         money = GameData.Player.Money;
-        pay.Exchange();
+        Play.Click("UI_Pay.Exchange");
         Assert.Equal(gem - 40, GameData.Player.Gem);
         Assert.Equal(money, GameData.Player.Money);
         Play.NoErrors();
