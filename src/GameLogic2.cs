@@ -121,7 +121,10 @@ public class GameLogic2 : MonoBehaviour {
 		int playerkillMin = Mathf.Max(GameDefine.minBattleArmy, (int)(playerArmySum * GameDefine.BattleArmyFactor));
 		int enemykillMin = Mathf.Max(GameDefine.minBattleArmy, (int)(enemyArmySum * GameDefine.BattleArmyFactor));
 		bool alive = true;
-		int playerkill = 0;
+		// The player kills playerkillMin of the enemy's army and loses enemykillMin of its own.
+		int playerkill = playerkillMin;
+		GameData.SetRaceArmy(race, -playerkill);
+		GameData.SetRaceArmy(playerRace, -enemykillMin);
 		GameData.SetKillArmy(playerkill);
 		if(GameData.World.RaceArmy[playerRace] <= 0){
 			alive = false;
@@ -329,9 +332,24 @@ public class GameLogic2 : MonoBehaviour {
 
 	void Working(){
 		CheckAward();
+		CheckFutureResearch();
 		AutoAddEnergy();
 		RefreshInformation();
 		RefreshMainUI();
+	}
+
+	//检查未来科技研究进度
+	void CheckFutureResearch(){
+		int techId = GameData.Player.ResearchFutureTechId;
+		if(techId == -1){
+			return;
+		}
+		if(GameData.IsTimeReady(GameData.Player.ResearchFutureTech_Time, GameConfig.Technology2.NeedTime[techId])){
+			GameData.Player.FutureTechUnlock[techId] = 1;
+			GameData.Player.ResearchFutureTechId = -1;
+			GameData.Player.ResearchFutureTech_Time = string.Empty;
+			GameLogic.SystemTip(string.Format(LanguageBase.GetString(324), LanguageBase.GetString(GameConfig.Technology2.NameId[techId])));
+		}
 	}
 
 	void InitUI(){

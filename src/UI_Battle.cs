@@ -31,13 +31,13 @@ public class UI_Battle : MonoBehaviour
     public void LoadData()
     {
         // World time stays paused for the whole battle screen until CloseWindow resumes it.
-        GameLogic.WorldTimePause();
+        GameLogic2.WorldTimePause();
         ShowBattle();
     }
 
     public void DealWithData()
     {
-        GameLogic.WorldTimeContinue();
+        GameLogic2.WorldTimeContinue();
     }
 
     void ShowBattle()

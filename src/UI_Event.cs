@@ -48,12 +48,12 @@ public class UI_Event : MonoBehaviour
     public void LoadData()
     {
         // World time is paused while the dialog is open and resumed when it closes.
-        GameLogic.WorldTimePause();
+        GameLogic2.WorldTimePause();
     }
 
     public void DealWithData()
     {
-        GameLogic.WorldTimeContinue();
+        GameLogic2.WorldTimeContinue();
     }
 
     #endregion

@@ -104,20 +104,33 @@ public class Game2Tests
     }
 
     [Fact]
-    public void ABattleIsRecordedAndRefusedTwiceInARound()
+    public void BattlesCostBothArmiesOnceARoundAndHoldTheClock()
     {
         ChooseRace();
+        long temp = GameData.Player.TempEnergy;
         Play.Click("GameLogic2.ApplyBattle 1");
         Assert.True(Play.Shown("Canvas/UI/ui_battle"));
         Assert.Equal(0, GameData.Player.BattleRecord[2]);
         Play.Wait(5);
+        Assert.Equal(temp, GameData.Player.TempEnergy);
         Assert.Equal(1, GameData.Player.BattleRecord[2]);
         Assert.True(Play.Shows("战斗结果"));
+        // Race 1 (60000) against race 2 (40000): each loses a tenth of the other's army.
+        Assert.Equal(new[] { 50000, 56000, 34000, 80000 }, GameData.World.RaceArmy);
+        Assert.Equal(6000, GameData.Player.AllKillArmy);
         Play.CloseTips();
         Play.Click("UI_Battle.CloseWindow");
+        Play.Wait(2);
+        Assert.True(GameData.Player.TempEnergy > temp);
         Play.Click("GameLogic2.ApplyBattle 1");
         Assert.True(Play.Shows("已经战斗过"));
         Assert.False(Play.Shown("Canvas/UI/ui_battle"));
+        Play.Click("GameLogic2.ApplyBattle 2");
+        Play.Wait(5);
+        Assert.Equal(new[] { 50000, 48000, 34000, 74400 }, GameData.World.RaceArmy);
+        Assert.Equal(11600, GameData.Player.AllKillArmy);
+        Play.CloseTips();
+        Play.Click("UI_Battle.CloseWindow");
         Play.NoErrors();
     }
 
@@ -130,6 +143,9 @@ public class Game2Tests
         int year = GameData.World.Time[0], gem = GameData.Player.Gem;
         Play.Click("UI_Event.NextEvent");
         Assert.True(Play.Shown("Canvas/UI/ui_event"));
+        long temp = GameData.Player.TempEnergy;
+        Play.Wait(2);
+        Assert.Equal(temp, GameData.Player.TempEnergy);
         Assert.True(Play.Shows(GameConfig.Event.InfoId[0]));
         Assert.Equal("20", Play.Text("Canvas/UI/ui_event/window/ask/option2/reward/num"));
         Assert.False(Play.Shown("Canvas/UI/ui_event/window/ask/option1/reward"));
@@ -144,7 +160,9 @@ public class Game2Tests
         Assert.True(GameData.World.RaceFighting[0] > GameConfig.Race.InitRaceFighting[0]);
         Assert.Equal(GameConfig.Race.InitRaceFighting[1], GameData.World.RaceFighting[1]);
         Assert.Equal("child1 child2 child3", Icons(1));
+        Play.Click("UI_Event.CloseWindow");
         Play.Wait(3.5f);
+        Assert.True(GameData.Player.TempEnergy > temp);
         Assert.Equal("child1", Icons(0));
         Assert.Equal("child1 child2 child3", Icons(1));
         Assert.Equal("child1 child2", Icons(2));
@@ -152,7 +170,7 @@ public class Game2Tests
     }
 
     [Fact]
-    public void FutureTechnologyResearchStartsWithItsOwnUnlocks()
+    public void FutureTechnologyResearchStartsWithItsOwnUnlocksAndEndsInTime()
     {
         ChooseRace();
         // The first phase's technology 0 is unlocked; the future technology 0 is not, 3 is.
@@ -184,6 +202,16 @@ public class Game2Tests
         Assert.Equal(0, GameData.Player.ResearchFutureTechId);
         Play.Wait(1);
         Assert.True(first.Find("unLocking").gameObject.activeSelf);
+
+        GameData.Player.ResearchFutureTech_Time = Play.Ago(GameConfig.Technology2.NeedTime[0] + 1);
+        Play.Wait(2);
+        Assert.True(Play.Shows(string.Format(LanguageBase.GetString(324), LanguageBase.GetString(GameConfig.Technology2.NameId[0]))));
+        Assert.Equal(1, GameData.Player.FutureTechUnlock[0]);
+        Assert.Equal(-1, GameData.Player.ResearchFutureTechId);
+        Assert.True(first.Find("unLock").gameObject.activeSelf);
+        GameData.Player.Energy = 200000;
+        Play.Click("UI_Technology2.GotoResearch " + list + "#1");
+        Assert.Equal(1, GameData.Player.ResearchFutureTechId);
         Play.NoErrors();
     }
 

@@ -29,6 +29,8 @@ public static class Play
         Environment.SetEnvironmentVariable("PLAYERPREFS_PATH", Path.GetTempFileName());
         PlayerPrefs.Reload();
         UnityEngine.Random.InitState(0);
+        // As in a new process: game2's clock runs (only its windows pause and resume it).
+        GameLogic2.TimeGo = true;
         Restart();
     }
 
