@@ -177,7 +177,7 @@ public static class Scenes
         Obj("Canvas/UI/function");
         Obj("Canvas/UI/ui_newgame", false);
         Obj("Canvas/UI/function2/btn_newgame", false);
-        foreach (string path in GameConfig.Guide.Path) Obj(path, false);
+        foreach (string path in GameConfig.Guide.Path) Obj("Canvas/UI/" + path, false);
 
         Window<UI_Start>("ui_start");
         Window<UI_Npc>("ui_npc");

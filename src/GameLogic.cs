@@ -1490,7 +1490,8 @@ public class GameLogic : MonoBehaviour
             GameData.SetMoney(money);
         }
         GameData.Lab.Ashcan[rubbishLabId] = 0;
-        CheckLab();
+        Labs[rubbishLabId].Find("ashcan/full").gameObject.SetActive(false);
+        Labs[rubbishLabId].Find("ashcan/half").gameObject.SetActive(false);
     }
     public void PlayRubbishAni(int labId)
     {
@@ -3173,6 +3174,7 @@ public class GameLogic : MonoBehaviour
     //关闭
     public void CloseBuyMask()
     {
+        CancelInvoke("CloseBuyMask");
         WorldTimeContinue();
         UI_Restore.gameObject.SetActive(false);
     }

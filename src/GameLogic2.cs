@@ -79,11 +79,11 @@ public class GameLogic2 : MonoBehaviour {
 
 	public void ApplyCooperation(int index){
 		int race = GameData.World.OtherRaceID[index];
-		// Only the check uses CooperationCost. No cost is deducted on this path.
 		if(GameData.Player.Energy < GameConfig.Race.CooperationCost[race]){
 			GameLogic.SystemMsg("钱不够");
 			return;
 		}
+		GameData.SetEnergy(-GameConfig.Race.CooperationCost[race]);
 		// Switching partners early costs the yearly punishment times the rounds left, e.g. 100 per
 		// round with 3 left deducts 300.
 		if(GameData.Player.PartnerRace != -1){
@@ -326,6 +326,7 @@ public class GameLogic2 : MonoBehaviour {
 	}
 
 	public void CloseBuyMask() {
+		CancelInvoke("CloseBuyMask");
 		WorldTimeContinue();
 		UI_Restore.gameObject.SetActive(false);
 	}

@@ -28,7 +28,7 @@ public class GameNews : MonoBehaviour {
             }
             tempTax -= techEffect;
             // A fully offset rate is raised to 1% instead of zero, so the tax still fires.
-            if(tempTax < 0) tempTax = 0.01f;
+            if(tempTax <= 0) tempTax = 0.01f;
             int taxNum = (int)(tempTax * GameData.Player.MonthMoney);
             // Above three times the cap the amount is fixed at 2,100,000,000 so the int does not
             // overflow. Between the cap and that threshold the cast is unchecked.

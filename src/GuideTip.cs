@@ -8,9 +8,9 @@ public class GuideTip : MonoBehaviour {
     /// </summary>
     void ShowGuideTip()
     {
-        if (!GameObject.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).activeSelf)
+        if (!GameLogic.GameUI.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).gameObject.activeSelf)
         {
-            GameObject.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).SetActive(true);
+            GameLogic.GameUI.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).gameObject.SetActive(true);
         }        
     }
 
@@ -21,15 +21,15 @@ public class GuideTip : MonoBehaviour {
         // -99 hides the current tip and jumps back to the StartId set for it.
         if (index == -99)
         {
-            GameObject.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).SetActive(false);
+            GameLogic.GameUI.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).gameObject.SetActive(false);
             GameData.Player.GuideTipIndex = GameConfig.Guide.StartId[GameData.Player.GuideTipIndex];
-            GameObject.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).SetActive(true);
+            GameLogic.GameUI.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).gameObject.SetActive(true);
             return;
         }
         // Only closing the current tip advances the guide. Any other index is ignored.
         if (index == GameData.Player.GuideTipIndex)
         {
-            GameObject.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).SetActive(false);
+            GameLogic.GameUI.Find(GameConfig.Guide.Path[GameData.Player.GuideTipIndex]).gameObject.SetActive(false);
             if (GameData.Player.GuideTipIndex == GameDefine.GuideIndex_03)
             {
                 GameLogic.SystemTip(LanguageBase.GetString(513));

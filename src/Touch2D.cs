@@ -33,11 +33,10 @@ public class Touch2D : MonoBehaviour {
     void MouseUpEffect()
     {
         if (clickedUI) return;
-        // With -1 the alpha is not restored, so the sprite stays half faded.
-        if (index == -1) return;        
             
         Color color = gameObject.GetComponent<SpriteRenderer>().color;
         gameObject.GetComponent<SpriteRenderer>().color = new Color(color.r, color.g, color.b, 1f);
+        if (index == -1) return;        
         if (index >= 1000)
         {
             GameObject.Find("Game").GetComponent<UI_NpcDetail>().OpenWindow2(index - 1000);

@@ -23,6 +23,7 @@ public class UI_Battle : MonoBehaviour
     public void CloseWindow()
     {
         thisUI.gameObject.SetActive(false);
+        CancelInvoke("BattleOver");
         DealWithData();
     }
     #endregion
@@ -42,8 +43,7 @@ public class UI_Battle : MonoBehaviour
 
     void ShowBattle()
     {
-        // The battle resolves after a fixed 5 s delay, and nothing cancels it if the window closes
-        // earlier.
+        // The battle resolves after a fixed 5 s delay; closing the window earlier cancels it.
         Invoke("BattleOver", 5f);
     }
 

@@ -556,9 +556,7 @@ public class UI_Company : MonoBehaviour
             {
                 GameData.World.CompanyRobotState[curCompany] = 1; 
             }
-            // Unity's int Random.Range excludes its max, so the last entry of CompanyPostInfoId is
-            // never picked.
-            GameData.Npc.CompanyPostId[curInterviewNpcId] = GameDefine.CompanyPostInfoId[UnityEngine.Random.Range(0, GameDefine.CompanyPostInfoId.Length - 1)];
+            GameData.Npc.CompanyPostId[curInterviewNpcId] = GameDefine.CompanyPostInfoId[UnityEngine.Random.Range(0, GameDefine.CompanyPostInfoId.Length)];
             GameData.Npc.CompanySalary[curInterviewNpcId] = GameData.GetNpcCompanyPay(curInterviewNpcId, 0);
             GameData.Npc.CompanyId[curInterviewNpcId] = curCompany;
             // The staff member leaves their job: State 3, and their work and income fields are

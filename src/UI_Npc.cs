@@ -118,7 +118,7 @@ public class UI_Npc : MonoBehaviour
     public void ProduceNpc()
     {
         //机器人数量达到上限
-        if(GameData.Npcs.Count > GameDefine.MaxProduceRobotCount)
+        if(GameData.Npcs.Count >= GameDefine.MaxProduceRobotCount)
         {
             GameLogic.SystemMsg(LanguageBase.GetString(565));
             return;

@@ -524,7 +524,7 @@ public class UI_Outside : MonoBehaviour {
 		foreach(int num in GameData.Npcs) {
 			if(GameData.Npc.WorkId[num]==listIndex)
 			{
-				if(GameData.Npc.ErrorState[num]==2)
+				if(GameData.Npc.ErrorState[num]>0)
 				{
 					Repair(num);
 				}
@@ -561,7 +561,7 @@ public class UI_Outside : MonoBehaviour {
 			timekeeping=0;
 			UpdateUI();
 			
-			if(humanInfo.gameObject.activeSelf)
+			if(humanUI.gameObject.activeSelf)
 			{
 				UpdateHumanUI();
 			}

@@ -102,6 +102,7 @@ public class UI_Technology2 : MonoBehaviour
 
         //系统提示
         GameLogic.SystemMsg(string.Format(LanguageBase.GetString(476), LanguageBase.GetString(GameConfig.Technology2.NameId[index])));
+        UpdateUnlock();
     }
 
     public void UpdateUnlock()

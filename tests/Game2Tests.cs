@@ -93,11 +93,12 @@ public class Game2Tests
         Play.Click("GameLogic2.ApplyCooperation 0");
         Assert.Equal(0, GameData.Player.PartnerRace);
         Assert.Equal(GameConfig.Race.CooperationRound[0], GameData.Player.PartnerLeftTime);
+        Assert.Equal(2000000 - GameConfig.Race.CooperationCost[0], GameData.Player.Energy);
         Assert.True(Play.Shown(Rows + "0/img_coo"));
         Assert.False(Play.Shown(Rows + "0/btn_coo"));
         Play.Click("GameLogic2.ApplyCooperation 1");
         Assert.Equal(2, GameData.Player.PartnerRace);
-        Assert.Equal(2000000 - GameDefine.perYearCooperationPunishment * GameConfig.Race.CooperationRound[0], GameData.Player.Energy);
+        Assert.Equal(2000000 - GameConfig.Race.CooperationCost[0] - GameDefine.perYearCooperationPunishment * GameConfig.Race.CooperationRound[0] - GameConfig.Race.CooperationCost[2], GameData.Player.Energy);
         Assert.True(Play.Shown(Rows + "0/btn_coo"));
         Assert.True(Play.Shown(Rows + "1/img_coo"));
         Play.NoErrors();

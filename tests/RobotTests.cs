@@ -44,15 +44,15 @@ public class RobotTests
         Play.NewGame();
         Play.CloseTips();
         Assert.Equal(0, GameData.Player.GuideTipIndex);
-        Assert.True(Play.Shown(GameConfig.Guide.Path[0]));
+        Assert.True(Play.Shown("Canvas/UI/" + GameConfig.Guide.Path[0]));
         Play.Click("GameLogic.OpenLab");
         Play.Wait(2);
         Assert.Equal(0, GameData.Player.GuideTipIndex);
         Play.Click("UI_Npc.OpenWindow");
         Assert.Equal(1, GameData.Player.GuideTipIndex);
-        Assert.False(Play.Shown(GameConfig.Guide.Path[0]));
+        Assert.False(Play.Shown("Canvas/UI/" + GameConfig.Guide.Path[0]));
         Play.Wait(1);
-        Assert.True(Play.Shown(GameConfig.Guide.Path[1]));
+        Assert.True(Play.Shown("Canvas/UI/" + GameConfig.Guide.Path[1]));
         Play.Click("UI_Npc.ProduceNpc");
         Assert.Equal(2, GameData.Player.GuideTipIndex);
         Play.Click("UI_Npc.CloseWindow");
@@ -61,8 +61,8 @@ public class RobotTests
         // Leaving the study window before step 3 is done goes back to its start step.
         Play.Click("UI_Study.CloseWindow");
         Assert.Equal(2, GameData.Player.GuideTipIndex);
-        Assert.True(Play.Shown(GameConfig.Guide.Path[2]));
-        Assert.False(Play.Shown(GameConfig.Guide.Path[3]));
+        Assert.True(Play.Shown("Canvas/UI/" + GameConfig.Guide.Path[2]));
+        Assert.False(Play.Shown("Canvas/UI/" + GameConfig.Guide.Path[3]));
 
         // Step 13 ends on the job board with tip 513; the last step ends with the lab.
         GameData.Player.GuideTipIndex = GameDefine.GuideIndex_03;
@@ -77,7 +77,7 @@ public class RobotTests
         Play.Click("GameLogic.OpenLab");
         Play.Wait(2);
         Assert.Equal(16, GameData.Player.GuideTipIndex);
-        Assert.False(Play.Shown(GameConfig.Guide.Path[15]));
+        Assert.False(Play.Shown("Canvas/UI/" + GameConfig.Guide.Path[15]));
         Play.NoErrors();
     }
 
@@ -148,7 +148,7 @@ public class RobotTests
         // No build past the robot cap.
         GameData.Player.IsProduceNpc = 0;
         GameData.Player.Money = 150000;
-        while (GameData.Npcs.Count <= GameDefine.MaxProduceRobotCount) GameLogic.CreateNpc(0);
+        while (GameData.Npcs.Count < GameDefine.MaxProduceRobotCount) GameLogic.CreateNpc(0);
         Assert.Equal("D-010", GameData.Npc.Name[9]);
         Assert.Equal("D-100", GameData.Npc.Name[99]);
         Play.Click("UI_Npc.ProduceNpc");

@@ -231,6 +231,11 @@ namespace UnityEngine
             invokes.Add(new Pending { owner = owner, method = method, due = now + time });
         }
 
+        internal static void CancelInvoke(MonoBehaviour owner, string method)
+        {
+            invokes.RemoveAll(p => p.owner == owner && p.method == method);
+        }
+
         static void RunInvokes()
         {
             if (invokes.Count == 0) return;

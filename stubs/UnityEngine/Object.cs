@@ -304,6 +304,11 @@ namespace UnityEngine
             EngineLoop.AddInvoke(this, methodName, time);
         }
 
+        public void CancelInvoke(string methodName)
+        {
+            EngineLoop.CancelInvoke(this, methodName);
+        }
+
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return EngineLoop.StartRoutine(this, routine);
