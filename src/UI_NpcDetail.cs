@@ -59,25 +59,25 @@ public class UI_NpcDetail : MonoBehaviour
 		this.thisUI.Find("window/img_infoback/name").GetComponent<Text>().text = GameData.Npc.Name[this.curNpcId];
 		this.thisUI.Find("window/img_infoback/ability/num").GetComponent<Text>().text = GameData.Npc.Ability[this.curNpcId].ToString("f3");
 		this.thisUI.Find("window/img_infoback/consciousness/num").GetComponent<Text>().text = GameData.Npc.Consciousness[this.curNpcId].ToString("f0");
-		Texture2D texture2D = (Texture2D)Resources.Load(GameConfig.Npc.modelPath[GameData.Npc.PrefabId[this.curNpcId]]);
-		Sprite sprite = Sprite.Create(texture2D, new Rect(new Vector2(0f, 0f), new Vector2((float)texture2D.width, (float)texture2D.height)), new Vector2(0.5f, 0.5f));
-		this.thisUI.Find("window/img_infoback/model").GetComponent<Image>().sprite = sprite;
+		Texture2D modelTexture = (Texture2D)Resources.Load(GameConfig.Npc.modelPath[GameData.Npc.PrefabId[this.curNpcId]]);
+		Sprite modelSprite = Sprite.Create(modelTexture, new Rect(new Vector2(0f, 0f), new Vector2((float)modelTexture.width, (float)modelTexture.height)), new Vector2(0.5f, 0.5f));
+		this.thisUI.Find("window/img_infoback/model").GetComponent<Image>().sprite = modelSprite;
 		// Talent is indexed [talent][worker]; a row is made only for talents whose level is above
 		// zero.
 		for (int i = 0; i < GameData.Npc.Talent.Count; i++)
 		{
-			int num = GameData.Npc.Talent[i][this.curNpcId];
-			if (num > 0)
+			int talentLv = GameData.Npc.Talent[i][this.curNpcId];
+			if (talentLv > 0)
 			{
-				Transform transform = UnityEngine.Object.Instantiate<Transform>(this.TalentList.Find("child"));
-				transform.SetParent(this.TalentList, false);
+				Transform row = UnityEngine.Object.Instantiate<Transform>(this.TalentList.Find("child"));
+				row.SetParent(this.TalentList, false);
 				// The row keeps the talent index so UpdateDetail and UpgradeWork can read it back.
-				transform.GetComponent<OptionData>().ID = i;
-				Texture2D texture2D2 = (Texture2D)Resources.Load(GameConfig.Work.iconPath[i]);
-				Sprite sprite2 = Sprite.Create(texture2D2, new Rect(new Vector2(0f, 0f), new Vector2((float)texture2D2.width, (float)texture2D2.height)), new Vector2(0.5f, 0.5f));
-				transform.Find("icon").GetComponent<Image>().sprite = sprite2;
-				transform.Find("name").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.Work.TalentNameId[i]);
-				transform.gameObject.SetActive(true);
+				row.GetComponent<OptionData>().ID = i;
+				Texture2D iconTexture = (Texture2D)Resources.Load(GameConfig.Work.iconPath[i]);
+				Sprite iconSprite = Sprite.Create(iconTexture, new Rect(new Vector2(0f, 0f), new Vector2((float)iconTexture.width, (float)iconTexture.height)), new Vector2(0.5f, 0.5f));
+				row.Find("icon").GetComponent<Image>().sprite = iconSprite;
+				row.Find("name").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.Work.TalentNameId[i]);
+				row.gameObject.SetActive(true);
 			}
 		}
 		this.UpdateDetail();
@@ -85,14 +85,13 @@ public class UI_NpcDetail : MonoBehaviour
 
 	public void DealWithData()
 	{
-		foreach (object obj in this.TalentList)
+		foreach (Transform row in this.TalentList)
 		{
-			Transform transform = (Transform)obj;
-			int id = transform.GetComponent<OptionData>().ID;
+			int id = row.GetComponent<OptionData>().ID;
 			// -99 marks the template row.
 			if (id != -99)
 			{
-				UnityEngine.Object.Destroy(transform.gameObject);
+				UnityEngine.Object.Destroy(row.gameObject);
 			}
 		}
 	}
@@ -164,21 +163,20 @@ public class UI_NpcDetail : MonoBehaviour
 			this.thisUI.Find("window/btn_rebuild").gameObject.SetActive(true);
 			this.thisUI.Find("window/info").GetComponent<Text>().text = this.GetNpcInfo();
 		}
-		foreach (object obj in this.TalentList)
+		foreach (Transform row in this.TalentList)
 		{
-			Transform transform = (Transform)obj;
-			int id = transform.GetComponent<OptionData>().ID;
+			int id = row.GetComponent<OptionData>().ID;
 			if (id != -99)
 			{
-				int num = GameData.Npc.Talent[id][this.curNpcId];
-				transform.Find("exp").GetComponent<Text>().text = string.Format("[{0}/{1}]", GameData.Npc.TalentExp[id][this.curNpcId].ToString(), GameConfig.Work.UpgradeNeedExp[num].ToString());
-				transform.Find("btn_upgrade").gameObject.SetActive(false);
+				int talentLv = GameData.Npc.Talent[id][this.curNpcId];
+				row.Find("exp").GetComponent<Text>().text = string.Format("[{0}/{1}]", GameData.Npc.TalentExp[id][this.curNpcId].ToString(), GameConfig.Work.UpgradeNeedExp[talentLv].ToString());
+				row.Find("btn_upgrade").gameObject.SetActive(false);
 				if (GameData.Npc.UpgradeWorkId[this.curNpcId] == id)
 				{
-					transform.Find("Slider").gameObject.SetActive(true);
+					row.Find("Slider").gameObject.SetActive(true);
 					// Progress is elapsed time over UpgradeWorkTime, capped at 1.
-					float num2 = Mathf.Min(1f, GameLogic.GetRealTimeLong(GameData.Npc.UpgradeWork_Time[this.curNpcId]) / GameDefine.UpgradeWorkTime);
-					transform.Find("Slider").GetComponent<Slider>().value = num2;
+					float progress = Mathf.Min(1f, GameLogic.GetRealTimeLong(GameData.Npc.UpgradeWork_Time[this.curNpcId]) / GameDefine.UpgradeWorkTime);
+					row.Find("Slider").GetComponent<Slider>().value = progress;
 				}
 				else
 				{
@@ -186,72 +184,72 @@ public class UI_NpcDetail : MonoBehaviour
 					// is hidden.
 					if (GameData.Npc.Talent[id][this.curNpcId] == GameConfig.Work.UpgradeNeedExp.Length - 1)
 					{
-						transform.Find("exp").gameObject.SetActive(false);
+						row.Find("exp").gameObject.SetActive(false);
 					}
-					else if (num >= GameDefine.MaxStudyLevel)
+					else if (talentLv >= GameDefine.MaxStudyLevel)
 					{
-						transform.Find("btn_upgrade").gameObject.SetActive(true);
-						int num3 = GameConfig.Work.UpgradeCost[num];
-						transform.Find("btn_upgrade/cost/num").GetComponent<Text>().text = num3.ToString();
-						GameLogic.ColorCost(num3, -1L, 1, transform.Find("btn_upgrade/cost/num").gameObject);
+						row.Find("btn_upgrade").gameObject.SetActive(true);
+						int upgradeCost = GameConfig.Work.UpgradeCost[talentLv];
+						row.Find("btn_upgrade/cost/num").GetComponent<Text>().text = upgradeCost.ToString();
+						GameLogic.ColorCost(upgradeCost, -1L, 1, row.Find("btn_upgrade/cost/num").gameObject);
 					}
 					else
 					{
-						transform.Find("btn_upgrade").gameObject.SetActive(false);
+						row.Find("btn_upgrade").gameObject.SetActive(false);
 					}
-					transform.Find("Slider").gameObject.SetActive(false);
+					row.Find("Slider").gameObject.SetActive(false);
 				}
-				transform.Find("lv").GetComponent<Text>().text = GameData.GetTalentLv(num);
+				row.Find("lv").GetComponent<Text>().text = GameData.GetTalentLv(talentLv);
 			}
 		}
 	}
 
 	private string GetNpcStateInfo()
 	{
-		int num = GameData.Npc.State[this.curNpcId];
-		string text = string.Empty;
-		if (num == 0)
+		int state = GameData.Npc.State[this.curNpcId];
+		string stateInfo = string.Empty;
+		if (state == 0)
 		{
-			text = LanguageBase.GetString(422);
+			stateInfo = LanguageBase.GetString(422);
 		}
-		else if (num == 1)
+		else if (state == 1)
 		{
-			text = LanguageBase.GetString(423);
+			stateInfo = LanguageBase.GetString(423);
 		}
-		else if (num == 2)
+		else if (state == 2)
 		{
-			text = LanguageBase.GetString(424);
+			stateInfo = LanguageBase.GetString(424);
 		}
-		else if (num == 3)
+		else if (state == 3)
 		{
-			text = LanguageBase.GetString(424);
+			stateInfo = LanguageBase.GetString(424);
 		}
 		// An error overrides whichever State text was chosen above.
 		if (GameData.Npc.ErrorState[this.curNpcId] > 0)
 		{
-			text = LanguageBase.GetString(425);
+			stateInfo = LanguageBase.GetString(425);
 		}
-		return text;
+		return stateInfo;
 	}
 
 	private string GetNpcInfo()
 	{
-		int num = GameData.Npc.State[this.curNpcId];
-		string text = string.Empty;
-		if (num == 2)
+		int state = GameData.Npc.State[this.curNpcId];
+		string info = string.Empty;
+		if (state == 2)
 		{
-			string arg = LanguageBase.GetString(GameConfig.Work.TypeNameId[GameData.Npc.WorkId[this.curNpcId]]);
+			string workName = LanguageBase.GetString(GameConfig.Work.TypeNameId[GameData.Npc.WorkId[this.curNpcId]]);
 			int npcIncome = GameData.GetNpcIncome(this.curNpcId);
-			text = string.Format(LanguageBase.GetString(426), arg, npcIncome);
+			info = string.Format(LanguageBase.GetString(426), workName, npcIncome);
 		}
-		else if (num == 3)
+		else if (state == 3)
 		{
-			string arg2 = GameData.GetCompanyName(GameData.Npc.CompanyId[this.curNpcId]);
-			string arg3 = LanguageBase.GetString(GameData.Npc.CompanyPostId[this.curNpcId]);
-			int num2 = GameData.Npc.CompanySalary[this.curNpcId];
-			text = string.Format(LanguageBase.GetString(427), arg2, arg3, num2);
+			string companyName = GameData.GetCompanyName(GameData.Npc.CompanyId[this.curNpcId]);
+			string postName = LanguageBase.GetString(GameData.Npc.CompanyPostId[this.curNpcId]);
+			int salary = GameData.Npc.CompanySalary[this.curNpcId];
+			info = string.Format(LanguageBase.GetString(427), companyName, postName, salary);
 		}
-		return text;
+		return info;
 	}
 
 	/// <summary>
@@ -260,13 +258,13 @@ public class UI_NpcDetail : MonoBehaviour
 	/// </summary>
 	private string GetNpcErrorInfo()
 	{
-		int num = this.curError;
+		int errorIndex = this.curError;
 		if (this.curError == -1)
 		{
-			num = UnityEngine.Random.Range(0, this.errorInfo.Length);
-			this.curError = num;
+			errorIndex = UnityEngine.Random.Range(0, this.errorInfo.Length);
+			this.curError = errorIndex;
 		}
-		return this.errorInfo[num];
+		return this.errorInfo[errorIndex];
 	}
 
 	public void UpgradeWork(GameObject child)
@@ -321,25 +319,24 @@ public class UI_NpcDetail : MonoBehaviour
 		}
 		GameLogic.ChangeNpcName(this.curNpcId, name.text);
 		this.thisUI.Find("window/img_infoback/name").GetComponent<Text>().text = GameData.Npc.Name[this.curNpcId];
-		Transform transform = null;
+		Transform grid = null;
 		// Renames the matching row in whichever list screen is open, so that list shows the new
 		// name without a reload.
 		if (this.thisUI.parent.Find("ui_npclist").gameObject.activeSelf)
 		{
-			transform = this.thisUI.parent.Find("ui_npclist/window/list/scroll/grid");
+			grid = this.thisUI.parent.Find("ui_npclist/window/list/scroll/grid");
 		}
 		else if (this.thisUI.parent.Find("ui_outside").gameObject.activeSelf)
 		{
-			transform = this.thisUI.parent.Find("ui_outside/window/list/scroll/grid");
+			grid = this.thisUI.parent.Find("ui_outside/window/list/scroll/grid");
 		}
-		if (transform != null)
+		if (grid != null)
 		{
-			foreach (object obj in transform)
+			foreach (Transform row in grid)
 			{
-				Transform transform2 = (Transform)obj;
-				if (transform2.GetComponent<OptionData>().ID == this.curNpcId)
+				if (row.GetComponent<OptionData>().ID == this.curNpcId)
 				{
-					transform2.Find("name").GetComponent<Text>().text = GameData.Npc.Name[this.curNpcId];
+					row.Find("name").GetComponent<Text>().text = GameData.Npc.Name[this.curNpcId];
 				}
 			}
 		}
@@ -464,10 +461,10 @@ public class UI_NpcDetail : MonoBehaviour
 	{
 		// The old state is kept because ErrorState is set to 0 below, and the close-window branch
 		// still needs it.
-		int num = GameData.Npc.ErrorState[this.curNpcId];
+		int oldErrorState = GameData.Npc.ErrorState[this.curNpcId];
 		GameLogic.RepairNpc_Time = string.Empty;
 		this.thisUI.Find("window/Slider").gameObject.SetActive(false);
-		string text = LanguageBase.GetString(436);
+		string msg = LanguageBase.GetString(436);
 		// DealNpcErrorEffectProb[0] is the roll range and is indexed by raw ErrorState. Talent
 		// experience changes only when the roll is above the threshold.
 		if (UnityEngine.Random.Range(0, GameDefine.DealNpcErrorEffectProb[0]) > GameDefine.DealNpcErrorEffectProb[GameData.Npc.ErrorState[this.curNpcId]])
@@ -479,12 +476,12 @@ public class UI_NpcDetail : MonoBehaviour
 					GameLogic.SetNpcTalentExp(this.curNpcId, i, GameDefine.DealNpcErrorEffect[GameData.Npc.ErrorState[this.curNpcId] - 1]);
 				}
 			}
-			text += string.Format(LanguageBase.GetString(437), GameDefine.DealNpcErrorEffect[GameData.Npc.ErrorState[this.curNpcId] - 1]);
-			GameLogic.SystemMsg_Big(text);
+			msg += string.Format(LanguageBase.GetString(437), GameDefine.DealNpcErrorEffect[GameData.Npc.ErrorState[this.curNpcId] - 1]);
+			GameLogic.SystemMsg_Big(msg);
 		}
 		else
 		{
-			GameLogic.SystemMsg(text);
+			GameLogic.SystemMsg(msg);
 		}
 		GameData.Npc.ErrorState[this.curNpcId] = 0;
 		if (GameData.Npc.WorkId[this.curNpcId] > -1)
@@ -492,17 +489,16 @@ public class UI_NpcDetail : MonoBehaviour
 			GameLogic.NpcGotoWork(this.curNpcId);
 		}
 		// Resets the scene character's error animation so it matches the cleared data.
-		foreach (object obj in GameLogic.Npc)
+		foreach (Transform npc in GameLogic.Npc)
 		{
-			Transform transform = (Transform)obj;
-			if (transform.GetComponent<OptionData>().ID == this.curNpcId)
+			if (npc.GetComponent<OptionData>().ID == this.curNpcId)
 			{
-				transform.GetComponent<RoleAni>().STATE_ERROR = 0;
-				transform.GetComponent<RoleAni>().GotoIdle();
+				npc.GetComponent<RoleAni>().STATE_ERROR = 0;
+				npc.GetComponent<RoleAni>().GotoIdle();
 				break;
 			}
 		}
-		if (num == 2)
+		if (oldErrorState == 2)
 		{
 			this.CloseWindow();
 			if (this.Game.GetComponent<UI_Outside>().thisUI.gameObject.activeSelf)
@@ -516,8 +512,8 @@ public class UI_NpcDetail : MonoBehaviour
 
 	private void UpdateRepairProgress()
 	{
-		float num = Mathf.Min(1f, GameLogic.GetRealTimeLong(GameLogic.RepairNpc_Time) / GameDefine.RepairNpcTime);
-		this.thisUI.Find("window/Slider").GetComponent<Slider>().value = num;
+		float progress = Mathf.Min(1f, GameLogic.GetRealTimeLong(GameLogic.RepairNpc_Time) / GameDefine.RepairNpcTime);
+		this.thisUI.Find("window/Slider").GetComponent<Slider>().value = progress;
 	}
 
 	public void LettoStudy()
