@@ -61,28 +61,28 @@ public class UI_Outside : MonoBehaviour {
 	{
 		listIndex=-1;
 		npcs=new List<int>();
-		bool haswork=false;
+		bool hasaward=false;
 		
-		foreach(int num in GameData.Npcs) {
-			if(GameData.Npc.State[num]==2)
+		foreach(int npcId in GameData.Npcs) {
+			if(GameData.Npc.State[npcId]==2)
 			{
-				npcs.Add(num);
+				npcs.Add(npcId);
 				if(listIndex==-1)
 				{
-					listIndex=GameData.Npc.WorkId[num];
+					listIndex=GameData.Npc.WorkId[npcId];
 				}
-				if(GameData.Npc.WorkState[num]==1)//有奖励吗？
+				if(GameData.Npc.WorkState[npcId]==1)//有奖励吗？
 				{
-					listIndex=GameData.Npc.WorkId[num];
-					haswork=true;
+					listIndex=GameData.Npc.WorkId[npcId];
+					hasaward=true;
 				}
-				if((!haswork)&&(GameData.Npc.ErrorState[num]==2))//有错误状态就先显示
+				if((!hasaward)&&(GameData.Npc.ErrorState[npcId]==2))//有错误状态就先显示
 				{
-					listIndex=GameData.Npc.WorkId[num];
+					listIndex=GameData.Npc.WorkId[npcId];
 				}
 			}
 		}
-		if(!haswork)//没奖励的话看看有没有新闻
+		if(!hasaward)//没奖励的话看看有没有新闻
 		{
 			for(int i=0;i<GameData.World.HumanReplyLevel.Length;i++)
 			{
@@ -136,8 +136,8 @@ public class UI_Outside : MonoBehaviour {
 	private void HideOldUI()
 	{
 		foreach(Transform child in list) {
-			int num=child.GetComponent<OptionData>().ID;
-			if(num!=-99)
+			int id=child.GetComponent<OptionData>().ID;
+			if(id!=-99)
 			{
 				Destroy(child.gameObject);
 			}
@@ -155,25 +155,25 @@ public class UI_Outside : MonoBehaviour {
 		npcnum=0;
 		needrepairnum=0;
 		cangetawardnum=0;
-		foreach(int num in npcs) {
-			if(GameData.Npc.WorkId[num]==listIndex)
+		foreach(int npcId in npcs) {
+			if(GameData.Npc.WorkId[npcId]==listIndex)
 			{
 				Transform child = Instantiate(list.Find("child"));
 				child.SetParent(list, false);
-				child.GetComponent<OptionData>().ID=num;
-				Texture2D texture = (Texture2D)Resources.Load(GameConfig.Npc.iconPath[GameData.Npc.PrefabId[num]]);
+				child.GetComponent<OptionData>().ID=npcId;
+				Texture2D texture = (Texture2D)Resources.Load(GameConfig.Npc.iconPath[GameData.Npc.PrefabId[npcId]]);
 				Sprite sprite = Sprite.Create(texture, new Rect(new Vector2(0, 0), new Vector2(texture.width, texture.height)), new Vector2(0.5f, 0.5f));
 				child.Find("icon").GetComponent<Image>().sprite=sprite;
 				child.gameObject.SetActive(true);
 
-				UpdateWorkPlace(num);
+				UpdateWorkPlace(npcId);
 				
 				npcnum++;
-				if(GameData.Npc.ErrorState[num]>0)
+				if(GameData.Npc.ErrorState[npcId]>0)
 				{
 					needrepairnum++;
 				}
-				if(GameData.Npc.WorkState[num]==1)
+				if(GameData.Npc.WorkState[npcId]==1)
 				{
 					cangetawardnum++;
 				}
@@ -205,9 +205,9 @@ public class UI_Outside : MonoBehaviour {
 
 	public void ObtainIncome(GameObject info)
 	{
-		int npcNum=info.GetComponent<OptionData>().ID;
+		int npcId=info.GetComponent<OptionData>().ID;
 		
-		GameLogic.ObtainWorkIncome(npcNum);//领取奖励
+		GameLogic.ObtainWorkIncome(npcId);//领取奖励
 		
 		UpdateNeedRepairNum();
 		
@@ -241,10 +241,10 @@ public class UI_Outside : MonoBehaviour {
 
 	private void UpdateNpcInfo(Transform child)
 	{
-		int num=child.GetComponent<OptionData>().ID;
-		if(num>=0)
+		int npcId=child.GetComponent<OptionData>().ID;
+		if(npcId>=0)
 		{
-			if(GameData.Npc.State[num]!=2)
+			if(GameData.Npc.State[npcId]!=2)
 			{
 				Destroy(child.gameObject);
 				npcnum--;
@@ -252,9 +252,9 @@ public class UI_Outside : MonoBehaviour {
 				return;
 			}
 			
-			child.Find("name").GetComponent<Text>().text=GameData.Npc.Name[num];
+			child.Find("name").GetComponent<Text>().text=GameData.Npc.Name[npcId];
 			
-			if(GameData.Npc.ErrorState[num]>0)
+			if(GameData.Npc.ErrorState[npcId]>0)
 			{
 				child.Find("state").GetComponent<Text>().text=LanguageBase.GetString(406);//需修理
 				child.Find("finishwork").gameObject.SetActive(false);
@@ -262,12 +262,12 @@ public class UI_Outside : MonoBehaviour {
 			}
 			else
 			{
-				child.Find("state").GetComponent<Text>().text=GetWorkStateName(GameData.Npc.WorkState[num]);
-				if(GameData.Npc.WorkState[num]==1)//工作完毕 
+				child.Find("state").GetComponent<Text>().text=GetWorkStateName(GameData.Npc.WorkState[npcId]);
+				if(GameData.Npc.WorkState[npcId]==1)//工作完毕 
 				{
 					child.Find("finishwork").gameObject.SetActive(true);
 					child.Find("work").gameObject.SetActive(false);
-					child.Find("finishwork/money/num").GetComponent<Text>().text=GameData.Npc.WorkIncome[num].ToString();
+					child.Find("finishwork/money/num").GetComponent<Text>().text=GameData.Npc.WorkIncome[npcId].ToString();
 				}
 				else
 				{
@@ -278,9 +278,9 @@ public class UI_Outside : MonoBehaviour {
 					Sprite sprite = Sprite.Create(texture, new Rect(new Vector2(0, 0), new Vector2(texture.width, texture.height)), new Vector2(0.5f, 0.5f));
 					child.Find("work/talent").GetComponent<Image>().sprite=sprite;
 					
-					child.Find("work/talent/lv").GetComponent<Text>().text=GameData.GetTalentLv(GameData.Npc.Talent[listIndex][num]);
+					child.Find("work/talent/lv").GetComponent<Text>().text=GameData.GetTalentLv(GameData.Npc.Talent[listIndex][npcId]);
 					//--进度
-					child.Find("work/Slider").GetComponent<Slider>().value=GameLogic.GetRealTimeLong(GameData.Npc.StartWork_Time[num])/GameLogic.GetNpcWorkNeedTime();
+					child.Find("work/Slider").GetComponent<Slider>().value=GameLogic.GetRealTimeLong(GameData.Npc.StartWork_Time[npcId])/GameLogic.GetNpcWorkNeedTime();
 				}
 			}
 		}
@@ -325,10 +325,10 @@ public class UI_Outside : MonoBehaviour {
 	public void UpdateNeedRepairNum()
 	{
 		needrepairnum=0;
-		foreach(int num in npcs) {
-			if(GameData.Npc.WorkId[num]==listIndex)
+		foreach(int npcId in npcs) {
+			if(GameData.Npc.WorkId[npcId]==listIndex)
 			{
-				if(GameData.Npc.ErrorState[num]>0)
+				if(GameData.Npc.ErrorState[npcId]>0)
 				{
 					needrepairnum++;
 				}
@@ -521,12 +521,12 @@ public class UI_Outside : MonoBehaviour {
 		
 		GameData.SetGem(-cost);
 		
-		foreach(int num in GameData.Npcs) {
-			if(GameData.Npc.WorkId[num]==listIndex)
+		foreach(int npcId in GameData.Npcs) {
+			if(GameData.Npc.WorkId[npcId]==listIndex)
 			{
-				if(GameData.Npc.ErrorState[num]>0)
+				if(GameData.Npc.ErrorState[npcId]>0)
 				{
-					Repair(num);
+					Repair(npcId);
 				}
 			}
 		}
