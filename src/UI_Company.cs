@@ -113,7 +113,7 @@ public class UI_Company : MonoBehaviour
         {
             company.Find("blacktech/txt").GetComponent<Text>().text = "???";
         }
-        bool createLeaderMultiCopies = false;
+        bool showGetGem = false;
         // For BlackTechType 0 companies, award 2 means the gem reward is available and award 1
         // means it has been claimed. Award 1 replaces the description with the claimed text.
         if (GameData.World.GetCompanyBlackAward[curCompany] == 1 && GameConfig.Company.BlackTechType[curCompany] == 0)
@@ -122,9 +122,9 @@ public class UI_Company : MonoBehaviour
         }
         if (GameData.World.GetCompanyBlackAward[curCompany] == 2 && GameConfig.Company.BlackTechType[curCompany] == 0)
         { 
-            createLeaderMultiCopies = true; 
+            showGetGem = true; 
         }
-        company.Find("blacktech/btn_getgem").gameObject.SetActive(createLeaderMultiCopies);
+        company.Find("blacktech/btn_getgem").gameObject.SetActive(showGetGem);
         // A CompanyRobotId of -1 or lower means no staff member is placed.
         if (GameData.World.CompanyRobotId[curCompany] > -1)
         {
@@ -138,7 +138,7 @@ public class UI_Company : MonoBehaviour
             robot.Find("haverobot/name").GetComponent<Text>().text = GameData.Npc.Name[curNpc];
             int workState = GameData.World.CompanyRobotState[curCompany];
             robot.Find("haverobot/tip").GetComponent<Text>().text = GetRobotTip(curNpc);
-            string infoId_tip = string.Empty;
+            string intoLeaderText = string.Empty;
             string condition = string.Empty;
             // Staff states handled below: -1 placed but idle, 0 searching for the tech, 1 ready to
             // enter leadership, 2 or 4 entering leadership, 3 in leadership, 5 done. A state with
@@ -158,7 +158,7 @@ public class UI_Company : MonoBehaviour
                 robot.Find("haverobot/btn_speedup").gameObject.SetActive(false);
                 robot.Find("haverobot/btn_intoleader").gameObject.SetActive(true);
                 robot.Find("haverobot/btn_lookingfor").gameObject.SetActive(false);
-                infoId_tip = LanguageBase.GetString(275);
+                intoLeaderText = LanguageBase.GetString(275);
                 // CompanyRobotGetSharesCount indexes RobotGetSharesCondition directly here, so it
                 // must stay below that array's length while in state 3.
                 int shareConditionIndex = GameData.World.CompanyRobotGetSharesCount[curCompany];
@@ -173,7 +173,7 @@ public class UI_Company : MonoBehaviour
                 robot.Find("haverobot/btn_lookingfor").gameObject.SetActive(false);
                 float slider = default(float);
                 string tip = string.Empty;
-                float times = default(float);
+                float leftTime = default(float);
                 if (workState == 0)
                 {
                     // The slider is elapsed seconds over the configured duration, clamped at 1.
@@ -181,22 +181,22 @@ public class UI_Company : MonoBehaviour
                     // Min clamps to 1.
                     slider = Mathf.Min(1.0f, GameLogic.GetRealTimeLong(GameData.World.StartGetCompanyBlackTechTime[curCompany]) / GameConfig.Company.GetBlackTechTime[curCompany]);
                     tip = LanguageBase.GetString(277);
-                    times = GameLogic.GetCompanyRobotLeftTime(0, curCompany);
+                    leftTime = GameLogic.GetCompanyRobotLeftTime(0, curCompany);
                 }
                 else if (workState == 2)
                 {
                     slider = Mathf.Min(1.0f, GameLogic.GetRealTimeLong(GameData.World.StartIntoCompanyLeaderTime[curCompany]) / GameConfig.Company.IntoLeaderTime[curCompany]);
                     tip = LanguageBase.GetString(278);
-                    times = GameLogic.GetCompanyRobotLeftTime(1, curCompany);
+                    leftTime = GameLogic.GetCompanyRobotLeftTime(1, curCompany);
                 }
                 else
                 {
                     slider = Mathf.Min(1.0f, GameLogic.GetRealTimeLong(GameData.World.StartIntoCompanyLeaderTime[curCompany]) / GameConfig.Company.IntoLeaderTime[curCompany]);
                     tip = LanguageBase.GetString(279);
-                    times = GameLogic.GetCompanyRobotLeftTime(1, curCompany);
+                    leftTime = GameLogic.GetCompanyRobotLeftTime(1, curCompany);
                 }
                 robot.Find("haverobot/Slider").GetComponent<Slider>().value = slider;
-                robot.Find("haverobot/Slider/lefttime").GetComponent<Text>().text = GameLogic.GetCountdown(times);
+                robot.Find("haverobot/Slider/lefttime").GetComponent<Text>().text = GameLogic.GetCountdown(leftTime);
                 robot.Find("haverobot/Slider/txt_tip").GetComponent<Text>().text = tip;
             }
             else if (workState == 1)
@@ -212,7 +212,7 @@ public class UI_Company : MonoBehaviour
                 {
                     botAddInfo = string.Format(LanguageBase.GetString(535), GameDefine.RobotGetShares[GameData.World.CompanyRobotGetSharesCount[curCompany]]);
                 }
-                infoId_tip = string.Format(LanguageBase.GetString(269) + botAddInfo);
+                intoLeaderText = string.Format(LanguageBase.GetString(269) + botAddInfo);
                 condition = string.Format(LanguageBase.GetString(276), GetRobotGetSharesCondition());
                 robot.Find("haverobot/btn_lookingfor").gameObject.SetActive(false);
             }
@@ -231,7 +231,7 @@ public class UI_Company : MonoBehaviour
                 robot.Find("haverobot/btn_lookingfor").gameObject.SetActive(false);
                 robot.Find("haverobot/btn_intoleader").gameObject.SetActive(false);
             }
-            robot.Find("haverobot/btn_intoleader/Text").GetComponent<Text>().text = infoId_tip;
+            robot.Find("haverobot/btn_intoleader/Text").GetComponent<Text>().text = intoLeaderText;
             robot.Find("haverobot/btn_intoleader/tip").GetComponent<Text>().text = condition;
         }
         else
@@ -452,7 +452,7 @@ public class UI_Company : MonoBehaviour
     public void OpenRobotList()
     {
         robotlist.gameObject.SetActive(true);
-        List<int> tmp = new List<int>();
+        List<int> npcIds = new List<int>();
         int index = 0;
         for (int i = 0; i < GameData.Npcs.Count; i++)
         {
@@ -461,7 +461,7 @@ public class UI_Company : MonoBehaviour
             // The list is capped at 30 entries.
             if (GameData.Npc.State[curNpcId] == 2 && GameData.Npc.CompanyId[curNpcId] == -1 && GameData.Npc.Ability[curNpcId] >= GameDefine.InterviewCondition)
             {
-                tmp.Add(curNpcId);
+                npcIds.Add(curNpcId);
                 index++;
                 if (index >= 30)
                 {
@@ -469,15 +469,15 @@ public class UI_Company : MonoBehaviour
                 }
             }
         }
-        Transform t = robotlist.Find("window/list/scroll/grid");
-        for (int i = 0; i < tmp.Count; i++)
+        Transform grid = robotlist.Find("window/list/scroll/grid");
+        for (int i = 0; i < npcIds.Count; i++)
         {
             // The hidden "child" template is cloned for each entry. CloseRobotList destroys the
             // clones but keeps the template, which is identified by ID -99.
-            Transform newChild = Instantiate(t.Find("child"));
-            newChild.SetParent(t, false);
-            newChild.GetComponent<OptionData>().ID = tmp[i];
-            int curNpc = tmp[i];
+            Transform newChild = Instantiate(grid.Find("child"));
+            newChild.SetParent(grid, false);
+            newChild.GetComponent<OptionData>().ID = npcIds[i];
+            int curNpc = npcIds[i];
             Texture2D icon = (Texture2D)Resources.Load(GameConfig.Npc.iconPath[GameData.Npc.PrefabId[curNpc]]);
             Sprite sicon = Sprite.Create(icon, new Rect(new Vector2(), new Vector2(icon.width, icon.height)), new Vector2(0.5f, 0.5f));
             newChild.Find("icon").GetComponent<Image>().sprite = sicon;
@@ -489,7 +489,7 @@ public class UI_Company : MonoBehaviour
             newChild.Find("ability/num").GetComponent<Text>().text = GameData.Npc.Ability[curNpc].ToString("f2");
             newChild.gameObject.SetActive(true);
         }
-        if (tmp.Count == 0)
+        if (npcIds.Count == 0)
         {
             robotlist.Find("window/norobottip").gameObject.SetActive(true);
         }
@@ -502,10 +502,10 @@ public class UI_Company : MonoBehaviour
 
     public void CloseRobotList()
     {
-        Transform t = robotlist.Find("window/list/scroll/grid");
+        Transform grid = robotlist.Find("window/list/scroll/grid");
         // Destroy is deferred to the end of the frame, so removing children while iterating the
         // grid does not disturb this loop.
-        foreach (Transform child in t)
+        foreach (Transform child in grid)
         {
             int curNpc = child.GetComponent<OptionData>().ID;
             if (curNpc == -99)
@@ -587,16 +587,16 @@ public class UI_Company : MonoBehaviour
         OtherCamera.gameObject.SetActive(true);
         UICamera.gameObject.SetActive(false);
         GameObject prefab = Resources.Load<GameObject>(GameConfig.Npc.prefabPath[GameData.Npc.PrefabId[curInterviewNpcId]]);
-        GameObject obj = Instantiate(prefab);
-        obj.transform.position = new Vector3(GameDefine.SmallSceneX, GameDefine.SmallSceneY, 0);
-        obj.transform.SetParent(SmallScene.Find("Npc"), false);
-        obj.GetComponent<OptionData>().ID = curInterviewNpcId;
-        obj.GetComponent<Touch2D>().index = -1;
-        obj.GetComponent<RoleAni>().STATE_INTERVIEW = 1;
-        obj.layer = 8;
+        GameObject npcObj = Instantiate(prefab);
+        npcObj.transform.position = new Vector3(GameDefine.SmallSceneX, GameDefine.SmallSceneY, 0);
+        npcObj.transform.SetParent(SmallScene.Find("Npc"), false);
+        npcObj.GetComponent<OptionData>().ID = curInterviewNpcId;
+        npcObj.GetComponent<Touch2D>().index = -1;
+        npcObj.GetComponent<RoleAni>().STATE_INTERVIEW = 1;
+        npcObj.layer = 8;
         // GetComponentsInChildren includes inactive children and the root itself, so every part of
         // the prefab moves to layer 8.
-        foreach (Transform child in obj.transform.GetComponentsInChildren<Transform>(true))
+        foreach (Transform child in npcObj.transform.GetComponentsInChildren<Transform>(true))
         {
             child.gameObject.layer = 8;
         }
@@ -682,18 +682,18 @@ public class UI_Company : MonoBehaviour
     private int GetReduceCost()
     {
         float maxWorkTime = GameConfig.Company.GetBlackTechTime[curCompany];
-        string dataTxt = GameData.World.StartGetCompanyBlackTechTime[curCompany];
+        string startTimeTxt = GameData.World.StartGetCompanyBlackTechTime[curCompany];
         // Staff in state 2 or later are priced on the leadership timer, and earlier states on the
         // tech-search timer.
         if (GameData.World.CompanyRobotState[curCompany] >= 2)
         {
             maxWorkTime = GameConfig.Company.IntoLeaderTime[curCompany];
-            dataTxt = GameData.World.StartIntoCompanyLeaderTime[curCompany];
+            startTimeTxt = GameData.World.StartIntoCompanyLeaderTime[curCompany];
         }
         // Remaining seconds divided by the base time, times the base cost, clamped to the range
         // from MinCompanyRightNowCost to CompanyRightNowCostBase. For example, 1800 s left with a
         // base of 3600 s and a base cost of 100 gives 50. The result is truncated to int.
-        float cost = (maxWorkTime - GameLogic.GetRealTimeLong(dataTxt)) / GameDefine.CompanyRightNowCostBaseTime * GameDefine.CompanyRightNowCostBase;
+        float cost = (maxWorkTime - GameLogic.GetRealTimeLong(startTimeTxt)) / GameDefine.CompanyRightNowCostBaseTime * GameDefine.CompanyRightNowCostBase;
         if (cost > GameDefine.CompanyRightNowCostBase)
         {
             cost = GameDefine.CompanyRightNowCostBase;
