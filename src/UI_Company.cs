@@ -243,8 +243,7 @@ public class UI_Company : MonoBehaviour
 
     private string GetRobotTip(int botId)
     {
-        string tip = string.Format(LanguageBase.GetString(285), LanguageBase.GetString(GameData.Npc.CompanyPostId[botId]), GameData.Npc.CompanySalary[botId]);
-        return tip;
+        return string.Format(LanguageBase.GetString(285), LanguageBase.GetString(GameData.Npc.CompanyPostId[botId]), GameData.Npc.CompanySalary[botId]);
     }
 
     /// <summary>
@@ -320,8 +319,7 @@ public class UI_Company : MonoBehaviour
     {
         // Cost is price times the step, divided by 100. The step is truncated to long first. For
         // example, price 50000 with step 10 costs 5000, and a step of 2.5 is charged as 2.
-        long cost = GameData.World.CompanyPrice[curCompany] * (long)GetCanBuyProgress() / 100L;
-        return cost;
+        return GameData.World.CompanyPrice[curCompany] * (long)GetCanBuyProgress() / 100L;
     }
 
     private float GetCanBuyProgress()
