@@ -403,8 +403,7 @@ public class GameLogic2 : MonoBehaviour {
             }else if(GameData.Player.RaceRelationship[race] < temprelation[race]){  //减少
                 // The newest icon is named after the previous value, so relation 2 dropping from 3
                 // removes "child3".
-                string str = temprelation[race].ToString();
-                Transform rePrefab = grid.Find("relation/grid/child"+str);
+                Transform rePrefab = grid.Find("relation/grid/child"+temprelation[race].ToString());
                 rePrefab.GetComponent<Animator>().SetTrigger("reduce");
                 rePrefab.GetComponent<Destroy>().DestroySelf(3f);
             }
