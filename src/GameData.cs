@@ -896,15 +896,15 @@ public class GameData : MonoBehaviour {
 				// Unlock, NpcId and Ashcan are padded together from the length of Unlock alone, so
 				// the three arrays are expected to stay the same length.
 				if(GameData.Lab.Unlock.Length<i+1){
-					List<int> temp=new List<int>(GameData.Lab.Unlock);
-					temp.Add(0);
-					GameData.Lab.Unlock=temp.ToArray();
-					List<int> temp2=new List<int>(GameData.Lab.NpcId);
-					temp2.Add(-1);
-					GameData.Lab.NpcId=temp2.ToArray();
-					List<int> temp3=new List<int>(GameData.Lab.Ashcan);
-					temp3.Add(0);
-					GameData.Lab.Ashcan=temp3.ToArray();
+					List<int> unlockList=new List<int>(GameData.Lab.Unlock);
+					unlockList.Add(0);
+					GameData.Lab.Unlock=unlockList.ToArray();
+					List<int> npcIdList=new List<int>(GameData.Lab.NpcId);
+					npcIdList.Add(-1);
+					GameData.Lab.NpcId=npcIdList.ToArray();
+					List<int> ashcanList=new List<int>(GameData.Lab.Ashcan);
+					ashcanList.Add(0);
+					GameData.Lab.Ashcan=ashcanList.ToArray();
 				}
 			}
 		}else if(data=="EarnUnlock"){

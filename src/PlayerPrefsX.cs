@@ -54,9 +54,9 @@ public static class PlayerPrefsX
 		{
 			PlayerPrefs.SetString(key, stringBuilder.ToString());
 		}
-		catch (Exception arg)
+		catch (Exception exception)
 		{
-			Debug.Log(arg);
+			Debug.Log(exception);
 			return false;
 		}
 		return true;
@@ -66,17 +66,17 @@ public static class PlayerPrefsX
 	{
 		if (PlayerPrefs.HasKey(key))
 		{
-			string[] array = PlayerPrefs.GetString(key).Split(new char[]
+			string[] pieces = PlayerPrefs.GetString(key).Split(new char[]
 			{
 				"|"[0]
 			});
-			bool[] array2 = new bool[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			bool[] boolArray = new bool[pieces.Length];
+			for (int i = 0; i < pieces.Length; i++)
 			{
 				// Convert.ToBoolean accepts "True"/"False" in any case. Any other text throws.
-				array2[i] = Convert.ToBoolean(array[i]);
+				boolArray[i] = Convert.ToBoolean(pieces[i]);
 			}
-			return array2;
+			return boolArray;
 		}
 		return new bool[0];
 	}
@@ -89,12 +89,12 @@ public static class PlayerPrefsX
 	{
 		if (!PlayerPrefs.HasKey(key))
 		{
-			bool[] array = new bool[defaultSize];
+			bool[] boolArray = new bool[defaultSize];
 			for (int i = 0; i < defaultSize; i++)
 			{
-				array[i] = defaultValue;
+				boolArray[i] = defaultValue;
 			}
-			return array;
+			return boolArray;
 		}
 		return PlayerPrefsX.GetBoolArray(key);
 	}
@@ -115,9 +115,9 @@ public static class PlayerPrefsX
 		{
 			PlayerPrefs.SetString(key, stringBuilder.ToString());
 		}
-		catch (Exception arg)
+		catch (Exception exception)
 		{
-			Debug.Log(arg);
+			Debug.Log(exception);
 			return false;
 		}
 		return true;
@@ -127,17 +127,17 @@ public static class PlayerPrefsX
 	{
 		if (PlayerPrefs.HasKey(key))
 		{
-			string[] array = PlayerPrefs.GetString(key).Split(new char[]
+			string[] pieces = PlayerPrefs.GetString(key).Split(new char[]
 			{
 				"|"[0]
 			});
-			int[] array2 = new int[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			int[] intArray = new int[pieces.Length];
+			for (int i = 0; i < pieces.Length; i++)
 			{
 				// A piece that is not an integer throws FormatException.
-				array2[i] = Convert.ToInt32(array[i]);
+				intArray[i] = Convert.ToInt32(pieces[i]);
 			}
-			return array2;
+			return intArray;
 		}
 		return new int[0];
 	}
@@ -146,12 +146,12 @@ public static class PlayerPrefsX
 	{
 		if (!PlayerPrefs.HasKey(key))
 		{
-			int[] array = new int[defaultSize];
+			int[] intArray = new int[defaultSize];
 			for (int i = 0; i < defaultSize; i++)
 			{
-				array[i] = defaultValue;
+				intArray[i] = defaultValue;
 			}
-			return array;
+			return intArray;
 		}
 		return PlayerPrefsX.GetIntArray(key);
 	}
@@ -172,9 +172,9 @@ public static class PlayerPrefsX
 		{
 			PlayerPrefs.SetString(key, stringBuilder.ToString());
 		}
-		catch (Exception arg)
+		catch (Exception exception)
 		{
-			Debug.Log(arg);
+			Debug.Log(exception);
 			return false;
 		}
 		return true;
@@ -184,18 +184,18 @@ public static class PlayerPrefsX
 	{
 		if (PlayerPrefs.HasKey(key))
 		{
-			string[] array = PlayerPrefs.GetString(key).Split(new char[]
+			string[] pieces = PlayerPrefs.GetString(key).Split(new char[]
 			{
 				"|"[0]
 			});
-			float[] array2 = new float[array.Length];
-			for (int i = 0; i < array.Length; i++)
+			float[] floatArray = new float[pieces.Length];
+			for (int i = 0; i < pieces.Length; i++)
 			{
 				// Append and Convert.ToSingle both use the current culture, so stored text parses
 				// back only while that culture stays the same.
-				array2[i] = Convert.ToSingle(array[i]);
+				floatArray[i] = Convert.ToSingle(pieces[i]);
 			}
-			return array2;
+			return floatArray;
 		}
 		return new float[0];
 	}
@@ -204,12 +204,12 @@ public static class PlayerPrefsX
 	{
 		if (!PlayerPrefs.HasKey(key))
 		{
-			float[] array = new float[defaultSize];
+			float[] floatArray = new float[defaultSize];
 			for (int i = 0; i < defaultSize; i++)
 			{
-				array[i] = defaultValue;
+				floatArray[i] = defaultValue;
 			}
-			return array;
+			return floatArray;
 		}
 		return PlayerPrefsX.GetFloatArray(key);
 	}
@@ -227,9 +227,9 @@ public static class PlayerPrefsX
 		{
 			PlayerPrefs.SetString(key, string.Join(separator.ToString(), stringArray));
 		}
-		catch (Exception arg)
+		catch (Exception exception)
 		{
-			Debug.Log(arg);
+			Debug.Log(exception);
 			return false;
 		}
 		return true;
@@ -270,12 +270,12 @@ public static class PlayerPrefsX
 	{
 		if (!PlayerPrefs.HasKey(key))
 		{
-			string[] array = new string[defaultSize];
+			string[] stringArray = new string[defaultSize];
 			for (int i = 0; i < defaultSize; i++)
 			{
-				array[i] = defaultValue;
+				stringArray[i] = defaultValue;
 			}
-			return array;
+			return stringArray;
 		}
 		return PlayerPrefs.GetString(key).Split(new char[]
 		{
