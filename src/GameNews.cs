@@ -33,7 +33,7 @@ public class GameNews : MonoBehaviour {
             // Above three times the cap the amount is fixed at 2,100,000,000 so the int does not
             // overflow. Between the cap and that threshold the cast is unchecked.
             if(GameData.Player.MonthMoney > (long)2100000000*3){
-                taxNum = (int)2100000000;
+                taxNum = 2100000000;
             }
             // No news is sent when the tax rounds to zero or less.
             if(taxNum <= 0){
