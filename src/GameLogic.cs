@@ -2127,7 +2127,7 @@ public class GameLogic : MonoBehaviour
                 com.localPosition = new Vector3(GameConfig.Company.Pos_X[i], GameConfig.Company.Pos_Y[i], -1);
                 com.GetComponent<OptionData>().ID = i;
 
-                Texture2D tex = (Texture2D)Resources.Load<Texture2D>(GameConfig.Company.iconPath[i]);
+                Texture2D tex = Resources.Load<Texture2D>(GameConfig.Company.iconPath[i]);
                 Sprite sprite = Sprite.Create(tex, new Rect(new Vector2(0, 0), new Vector2(tex.width, tex.height)), new Vector2(0.5f, 0.5f));
                 com.GetComponent<SpriteRenderer>().sprite = sprite;
 
@@ -2182,7 +2182,7 @@ public class GameLogic : MonoBehaviour
                 int robotId = GameData.World.CompanyRobotId[comId];
                 if (robotId > -1)
                 {
-                    Texture2D tex = (Texture2D)Resources.Load<Texture2D>(GameConfig.Npc.iconPath[GameData.Npc.PrefabId[robotId]]);
+                    Texture2D tex = Resources.Load<Texture2D>(GameConfig.Npc.iconPath[GameData.Npc.PrefabId[robotId]]);
                     Sprite sprite = Sprite.Create(tex, new Rect(new Vector2(0, 0), new Vector2(tex.width, tex.height)), new Vector2(0.5f, 0.5f));
                     com.Find("Canvas/bottip").GetComponent<Image>().sprite = sprite;
 
