@@ -74,8 +74,8 @@ public class GameLogic : MonoBehaviour
             GameUI.Find("function/img_back/btn_npc/tip_idle").gameObject.SetActive(false);
             // The production time already includes the tech reduction and any watched-ad
             // reduction, so watching the ad mid-build shortens the running build.
-            float cool = GetProduceNpcTime();
-            if (GameData.IsTimeReady(GameData.Player.ProduceNpc_Time, cool))
+            float needTime = GetProduceNpcTime();
+            if (GameData.IsTimeReady(GameData.Player.ProduceNpc_Time, needTime))
             {
                 ProduceNpc();
             }
@@ -240,15 +240,15 @@ public class GameLogic : MonoBehaviour
     {
         // Collects prefab indexes whose type matches. The random pick uses the first and last
         // matching index as bounds, so matching prefabs are assumed to sit in one contiguous run.
-        List<int> temp = new List<int>();
+        List<int> prefabIds = new List<int>();
         for(int i = 0;i < GameConfig.Npc.NpcType.Length;i++)
         {
             if(GameConfig.Npc.NpcType[i] == npcType)
             {
-                temp.Add(i);
+                prefabIds.Add(i);
             }
         }
-        return UnityEngine.Random.Range(temp[0], temp[temp.Count - 1] + 1);
+        return UnityEngine.Random.Range(prefabIds[0], prefabIds[prefabIds.Count - 1] + 1);
     }
 
     //生成npc信息id
@@ -268,14 +268,14 @@ public class GameLogic : MonoBehaviour
         // The level given to each rolled talent is 1 plus all unlocked difficulty-tech effects,
         // truncated to int.
         int level = (int)GetTechEffect(6);//有难度
-        List<int> temp = new List<int>();
+        List<int> talentIds = new List<int>();
         // Candidate talents are those whose study is unlocked. The loop runs over Talent.Count, so
         // StudyUnlock must have at least that many entries.
         for(int i = 0; i < GameData.Npc.Talent.Count;i++)
         {
             if (GameData.Player.StudyUnlock[i] == 1)
             {
-                temp.Add(i);
+                talentIds.Add(i);
             }
         }
         //理论等级和经验值
@@ -291,19 +291,19 @@ public class GameLogic : MonoBehaviour
         for(int i = 0;i < talentNum;i++)
         {
             // If no study is unlocked yet, talent 1 is used as the fallback candidate.
-            if(temp.Count == 0)
+            if(talentIds.Count == 0)
             {
-                temp.Add(1);
+                talentIds.Add(1);
             }
             // Picks without repeats: the chosen index is removed, so two talents (tech 39) are
             // always different ones.
-            int j = UnityEngine.Random.Range(0, temp.Count);
+            int j = UnityEngine.Random.Range(0, talentIds.Count);
 
-            talent[temp[j]][0] = level;
+            talent[talentIds[j]][0] = level;
             // Experience is set to the threshold of the level below. Level 1 reads
             // UpgradeNeedExp[0], so level must be at least 1 here.
-            talent[temp[j]][1] = GameConfig.Work.UpgradeNeedExp[level - 1];
-            temp.RemoveAt(j);
+            talent[talentIds[j]][1] = GameConfig.Work.UpgradeNeedExp[level - 1];
+            talentIds.RemoveAt(j);
         }
         
         return talent;
@@ -384,12 +384,12 @@ public class GameLogic : MonoBehaviour
         
         // Progress is capped at 1. A robot whose lab course is marked studied always shows a full
         // bar.
-        float process = Mathf.Min(1,GameData.Npc.curStudy[npcId] / GameData.Npc.maxStudy[npcId]);
+        float progress = Mathf.Min(1,GameData.Npc.curStudy[npcId] / GameData.Npc.maxStudy[npcId]);
         if(GameData.Npc.LabStudiedMark[labId][npcId] == 1)
         {
-            process = 1;
+            progress = 1;
         }
-        Labs[labId].Find("Canvas/npc/study/Slider").GetComponent<Slider>().value = process;
+        Labs[labId].Find("Canvas/npc/study/Slider").GetComponent<Slider>().value = progress;
     }
 
     //Npc完成学习课程
@@ -402,7 +402,7 @@ public class GameLogic : MonoBehaviour
         float addValue = 0;
         string showAddValue = string.Empty; 
 
-        int havaTechId = 28; //博士
+        int doctorTechId = 28; //博士
         // Effect types 0 to 4 are talent experience, 5 is ability and 6 is consciousness. Any
         // other type changes no stat but still advances progress.
         if(addType < 5 && addType > -1)
@@ -411,7 +411,7 @@ public class GameLogic : MonoBehaviour
             addValue = GameConfig.Study.Effect[studyId] * UnityEngine.Random.Range(1, 1.3f);
 
             int maxLevel = GameDefine.MaxStudyLevel;
-            if (GameData.Player.TechUnlock[havaTechId] == 1)
+            if (GameData.Player.TechUnlock[doctorTechId] == 1)
             {
                 maxLevel = GameDefine.MaxStudyLevel_Tech;
             }
@@ -437,9 +437,9 @@ public class GameLogic : MonoBehaviour
                     rate = GameDefine.LabDeviceEffect_AddStudyFactor2;
                 }
             }
-            if (GameData.Player.TechUnlock[havaTechId] == 1)
+            if (GameData.Player.TechUnlock[doctorTechId] == 1)
             {
-                rate += GameConfig.Technology.Effect[havaTechId];
+                rate += GameConfig.Technology.Effect[doctorTechId];
             }
             addValue *= rate;
             SetNpcTalentExp(npcId, addType, (int)addValue);
@@ -503,28 +503,28 @@ public class GameLogic : MonoBehaviour
         GameData.SetNpcCurStudy(npcId, progress);
 
         //显示特效
-        GameObject obj = null;
+        GameObject effectObj = null;
         foreach (Transform i in Npc)
         {
             if (npcId == i.GetComponent<OptionData>().ID)
             {
                 if (isBig)
                 {
-                    obj = Effect.PlayEffect2(i, 7);
+                    effectObj = Effect.PlayEffect2(i, 7);
                 }else
                 {
-                    obj = Effect.PlayEffect2(i, 6);
+                    effectObj = Effect.PlayEffect2(i, 6);
                 }
                 
                 break;
             }
         }
-        if(obj != null)
+        if(effectObj != null)
         {
             Texture2D tex = (Texture2D)Resources.Load(GameConfig.Study.effectIconPath[studyId]);
             Sprite sprite = Sprite.Create(tex, new Rect(new Vector2(0, 0), new Vector2(tex.width, tex.height)), new Vector2(0.5f, 0.5f));
-            obj.transform.Find("img").GetComponent<SpriteRenderer>().sprite = sprite;
-            obj.transform.Find("img/txt").GetComponent<TextMesh>().text = "+" + showAddValue;
+            effectObj.transform.Find("img").GetComponent<SpriteRenderer>().sprite = sprite;
+            effectObj.transform.Find("img/txt").GetComponent<TextMesh>().text = "+" + showAddValue;
 
             RefreshNpcStudy(npcId, GameData.Npc.Lab[npcId]);
             RefreshLabUI();
@@ -642,18 +642,18 @@ public class GameLogic : MonoBehaviour
         float baseIncome = 0;
         for (int i = 0; i < GameData.Npc.Talent.Count; i++)
         {
-            int j = GameData.Npc.Talent[i][npcId];
+            int level = GameData.Npc.Talent[i][npcId];
             // Level 0 and levels outside the EarnMoney table add nothing. Talents other than the
             // assigned job earn half.
-            if (j > 0 && j < GameConfig.Work.EarnMoney.Length)
+            if (level > 0 && level < GameConfig.Work.EarnMoney.Length)
             {
                 if (GameData.Npc.WorkId[npcId] == i)//当npc是所学范畴
                 {
-                    baseIncome += UnityEngine.Random.Range(0.9f, 1.1f) * GameConfig.Work.EarnMoney[j];
+                    baseIncome += UnityEngine.Random.Range(0.9f, 1.1f) * GameConfig.Work.EarnMoney[level];
                 }
                 else//npc不是所学范畴
                 {
-                    baseIncome += 0.5f * UnityEngine.Random.Range(0.9f, 1.1f) * GameConfig.Work.EarnMoney[j];
+                    baseIncome += 0.5f * UnityEngine.Random.Range(0.9f, 1.1f) * GameConfig.Work.EarnMoney[level];
                 }
             }
         }
@@ -663,15 +663,15 @@ public class GameLogic : MonoBehaviour
             baseIncome *= GameDefine.BigIncomeFactor;
         }
         //职位定级
-        int talentId = 38;
-        if (GameData.Player.TechUnlock[talentId] == 1)
+        int techId = 38;
+        if (GameData.Player.TechUnlock[techId] == 1)
         {
             // Tech 38 multiplies income by its full effect. Without it, a half-owned company gives
             // half the extra. Example: effect 1.5 and half-factor 0.5 give 1.25.
-            baseIncome *= GameConfig.Technology.Effect[talentId];
-        }else if(CanGetHalfBlackTechEffect(GameConfig.Technology.CompanyId[talentId]))
+            baseIncome *= GameConfig.Technology.Effect[techId];
+        }else if(CanGetHalfBlackTechEffect(GameConfig.Technology.CompanyId[techId]))
         {
-            baseIncome *= (GameConfig.Technology.Effect[talentId] - 1) * GameDefine.HalfBlackTechFactor + 1;
+            baseIncome *= (GameConfig.Technology.Effect[techId] - 1) * GameDefine.HalfBlackTechFactor + 1;
         }
         //人类阻力
         int humanReplyLevel = GameData.World.HumanReplyLevel[GameData.Npc.WorkId[npcId]];
@@ -1184,8 +1184,8 @@ public class GameLogic : MonoBehaviour
     {
         GameData.Lab.Unlock[index] = 1;
         RefreshLabLockState();
-        string str = LanguageBase.GetString(GameConfig.Lab.NameId[index]);
-        SystemTip(str + LanguageBase.GetString(338));
+        string labName = LanguageBase.GetString(GameConfig.Lab.NameId[index]);
+        SystemTip(labName + LanguageBase.GetString(338));
     }
 
     void CheckNpcInLab(int npcId)
@@ -1384,24 +1384,24 @@ public class GameLogic : MonoBehaviour
                     GameData.Player.LabBuildId[labId] = -1;
 
                     int unlockStudyId = GameConfig.LabDevice.UnlockStudyId[i];
-                    string str = string.Empty;
+                    string tip = string.Empty;
                     // unlockStudyId -1 shows the plain device message. Values below -1 show no
                     // text.
                     if (unlockStudyId <= -1)
                     {
                         if(unlockStudyId == -1)
                         {
-                            str = string.Format(LanguageBase.GetString(322), LanguageBase.GetString(GameConfig.LabDevice.NameId[i]));
+                            tip = string.Format(LanguageBase.GetString(322), LanguageBase.GetString(GameConfig.LabDevice.NameId[i]));
                         }
                     }
                     else
                     {
                         //解锁新的课程
                         GameData.Player.StudyUnlock[unlockStudyId] = 1;
-                        str = string.Format(LanguageBase.GetString(323), LanguageBase.GetString(GameConfig.Lab.NameId[labId]), LanguageBase.GetString(GameConfig.Study.NameId[unlockStudyId]));
+                        tip = string.Format(LanguageBase.GetString(323), LanguageBase.GetString(GameConfig.Lab.NameId[labId]), LanguageBase.GetString(GameConfig.Study.NameId[unlockStudyId]));
                     }
                     RefreshLabUI();
-                    SystemTip(str);
+                    SystemTip(tip);
                 }
             }
         }
@@ -1572,11 +1572,11 @@ public class GameLogic : MonoBehaviour
         }
         else if (effectType == 13)
         {
-            int i = (int)GameConfig.Technology.Effect[techId];
+            int workId = (int)GameConfig.Technology.Effect[techId];
             // Effect type 13 resets the job's human resistance to zero.
-            GameData.World.HumanObstacle[i] = 0;
-            GameData.World.HumanReplyExp[i] = 0;
-            GameData.World.HumanReplyLevel[i] = 0;
+            GameData.World.HumanObstacle[workId] = 0;
+            GameData.World.HumanReplyExp[workId] = 0;
+            GameData.World.HumanReplyLevel[workId] = 0;
         }
     }
 
@@ -1586,14 +1586,14 @@ public class GameLogic : MonoBehaviour
         if (techType == 0)
         {
             float ret = GameDefine.perAddEnergy;
-            float lucky = 1f;
+            float factor = 1f;
             int techId = 9;
             int techId2 = 11;
             if (GameData.Player.TechUnlock[techId] == 1)
-                lucky += GameConfig.Technology.Effect[techId];
+                factor += GameConfig.Technology.Effect[techId];
             if (GameData.Player.TechUnlock[techId2] == 1)
-                lucky += GameConfig.Technology.Effect[techId2];//微量能量增加数
-            return ret * lucky;
+                factor += GameConfig.Technology.Effect[techId2];//微量能量增加数
+            return ret * factor;
         }
         else if (techType == 1)
         {
@@ -1813,9 +1813,9 @@ public class GameLogic : MonoBehaviour
         // consciousness at max.
         if (type < 5)
         {
-            int havaTechId = 28; //博士
+            int doctorTechId = 28; //博士
             int maxLevel = GameDefine.MaxStudyLevel;
-            if (GameData.Player.TechUnlock[havaTechId] == 1)
+            if (GameData.Player.TechUnlock[doctorTechId] == 1)
             {
                 maxLevel = GameDefine.MaxStudyLevel_Tech;
             }
@@ -1928,11 +1928,11 @@ public class GameLogic : MonoBehaviour
             return;
         }
         // Tech 29 adds a flat amount to ability when computing experience.
-        float havaBlozz = 0;
+        float abilityBonus = 0;
         int techId = 29;
         if(GameData.Player.TechUnlock[techId] == 1)
         {
-            havaBlozz = GameConfig.Technology.Effect[techId];
+            abilityBonus = GameConfig.Technology.Effect[techId];
         }
 
         for (int i = 0; i < GameData.Npc.Talent.Count; i++)
@@ -1944,11 +1944,11 @@ public class GameLogic : MonoBehaviour
             {
                 if (GameData.Npc.WorkId[npcId] == i)
                 {
-                    SetNpcTalentExp(npcId, i, (int)(GameDefine.AddTalentExp * (GameData.Npc.Ability[npcId] + havaBlozz)));
+                    SetNpcTalentExp(npcId, i, (int)(GameDefine.AddTalentExp * (GameData.Npc.Ability[npcId] + abilityBonus)));
                 }
                 else
                 {
-                    SetNpcTalentExp(npcId, i, (int)(GameDefine.AddTalentExp * 0.5f * (GameData.Npc.Ability[npcId] + havaBlozz)));
+                    SetNpcTalentExp(npcId, i, (int)(GameDefine.AddTalentExp * 0.5f * (GameData.Npc.Ability[npcId] + abilityBonus)));
                 }
             }
 
@@ -2362,7 +2362,7 @@ public class GameLogic : MonoBehaviour
                     GameData.Npc.CompanySalary[robotId] = GameData.GetNpcCompanyPay(robotId, 1);
                     int companySalary = GameData.Npc.CompanySalary[robotId];
                     GameData.Npc.CompanyPostId[robotId] = GameDefine.CompanyPostInfoId[GameDefine.CompanyPostInfoId.Length - 1];
-                    float partGet = CheckCompanyRobotGetSahre(i);
+                    float partGet = CheckCompanyRobotGetShare(i);
                     Debug.Log(partGet);
                     if (Game.GetComponent<UI_Company>().thisUI.gameObject.activeSelf)
                     {
@@ -2380,7 +2380,7 @@ public class GameLogic : MonoBehaviour
                 if (GameData.IsTimeReady(GameData.World.StartIntoCompanyLeaderTime[i], GetCompanyRobotNeedTime(1, i)))
                 {
                     GameData.World.CompanyReduceTime[i] = 0;
-                    float partGet = CheckCompanyRobotGetSahre(i);
+                    float partGet = CheckCompanyRobotGetShare(i);
                     if (Game.GetComponent<UI_Company>().thisUI.gameObject.activeSelf)
                     {
                         Game.GetComponent<UI_Company>().UpdateUI();
@@ -2434,10 +2434,10 @@ public class GameLogic : MonoBehaviour
         {
             return 1;
         }
-        float lucky = 1;
+        float factor = 1;
         if (GameData.World.CompanyReduceTime[companyId] == 1)
         {
-            lucky -= GameDefine.ReducedCompanyRobotNeedTimeFactor_AD;
+            factor -= GameDefine.ReducedCompanyRobotNeedTimeFactor_AD;
         }
 
         float time = GameConfig.Company.GetBlackTechTime[companyId];
@@ -2446,7 +2446,7 @@ public class GameLogic : MonoBehaviour
             time = GameConfig.Company.IntoLeaderTime[companyId];
         }
 
-        return time * lucky;
+        return time * factor;
     }
 
     //获取npc剩余时间
@@ -2469,17 +2469,17 @@ public class GameLogic : MonoBehaviour
     }
 
     //检查robot获得的股份
-    float CheckCompanyRobotGetSahre(int companyId)
+    float CheckCompanyRobotGetShare(int companyId)
     {
         float partGet = 0;
         if (!IsBoughtCompany(companyId))
         {
-            int num = GameData.World.CompanyRobotGetSharesCount[companyId];
+            int shareCount = GameData.World.CompanyRobotGetSharesCount[companyId];
             // Each leader run grants the next share from RobotGetShares until the list runs out.
             // Progress is capped at CompanyProgress.
-            if (num < GameDefine.RobotGetShares.Length)
+            if (shareCount < GameDefine.RobotGetShares.Length)
             {
-                partGet = GameDefine.RobotGetShares[num];
+                partGet = GameDefine.RobotGetShares[shareCount];
                 GameData.World.CompanyBuyProgress[companyId] += partGet;
                 if (GameData.World.CompanyBuyProgress[companyId] > GameDefine.CompanyProgress)
                 {
@@ -2639,16 +2639,16 @@ public class GameLogic : MonoBehaviour
         {
             if (GameConfig.Goal.ConditionType[goal] == 0)
             {
-                int tempNum = 0;
+                int companyNum = 0;
                 for (int i = 0; i < GameData.World.CompanyRobotState.Count; i++)
                 {
                     // States 3 and up count as having gained a company position.
                     if (GameData.World.CompanyRobotState[i] >= 3)
                     {
-                        tempNum += 1;
+                        companyNum += 1;
                     }
                 }
-                progress = (float)tempNum / (float)GameConfig.Goal.Condition[goal];
+                progress = (float)companyNum / (float)GameConfig.Goal.Condition[goal];
             }
             else if (GameConfig.Goal.ConditionType[goal] == 1)
             {
@@ -2677,7 +2677,7 @@ public class GameLogic : MonoBehaviour
     //获取总体进度情况
     public static float GetGoalsProgress(int goalType)
     {
-        int tempNum = 0;
+        int doneNum = 0;
         int goalNum = 0;
         for (int i = 0; i < GameData.Player.Goal.Count; i++)
         {
@@ -2688,7 +2688,7 @@ public class GameLogic : MonoBehaviour
                 {
                     if (GameData.Player.Goal[i] != 0)
                     {
-                        tempNum += 1;
+                        doneNum += 1;
                     }
                     goalNum += 1;
                 }
@@ -2696,7 +2696,7 @@ public class GameLogic : MonoBehaviour
         }
         // Progress counts goals not equal to 0. A type with no goals left after the exclusions
         // divides by zero.
-        return (float)tempNum / (float)goalNum;
+        return (float)doneNum / (float)goalNum;
     }
 
     //获取收购公司个数
@@ -2784,37 +2784,37 @@ public class GameLogic : MonoBehaviour
         if(GameData.Npcs.Count > GameDefine.ConsciousnessEventCondition
             && UnityEngine.Random.Range(0, GameDefine.ConsciousnessEventProb[0]) > GameDefine.ConsciousnessEventProb[1])
         {
-            List<int> temp = new List<int>();
-            List<List<int>> temp2 = new List<List<int>>();
+            List<int> npcIds = new List<int>();
+            List<List<int>> npcWorkIds = new List<List<int>>();
             foreach (int npcId in GameData.Npcs)
             {
                 if (GameData.Npc.State[npcId] >= 2)
                 {
                     bool canAdd = false;
-                    List<int> temp3 = new List<int>();
+                    List<int> workIds = new List<int>();
                     for (int j = 0; j < GameData.Npc.Talent.Count; j++)
                     {
                         // Only talents below the top of the cost table are candidates.
                         if (GameData.Npc.Talent[j][npcId] < GameConfig.Work.UpgradeCost.Length - 1)
                         {
                             canAdd = true;
-                            temp3.Add(j);
+                            workIds.Add(j);
                         }
                     }
                     if (canAdd)
                     {
-                        temp.Add(npcId);
-                        temp2.Add(temp3);
+                        npcIds.Add(npcId);
+                        npcWorkIds.Add(workIds);
                     }
                 }
             }
-            if (temp.Count > 0)
+            if (npcIds.Count > 0)
             {
-                int index = UnityEngine.Random.Range(0, temp.Count);
+                int npcIndex = UnityEngine.Random.Range(0, npcIds.Count);
 
-                int npcId = temp[index];
-                int index2 = UnityEngine.Random.Range(0, temp2[index].Count);
-                int workId = temp2[index][index2];
+                int npcId = npcIds[npcIndex];
+                int workIndex = UnityEngine.Random.Range(0, npcWorkIds[npcIndex].Count);
+                int workId = npcWorkIds[npcIndex][workIndex];
 
                 int newLevel = GameData.Npc.Talent[workId][npcId];
                 if (GameData.Npc.Talent[workId][npcId] < GameConfig.Work.UpgradeCost.Length - 1)
@@ -2829,8 +2829,8 @@ public class GameLogic : MonoBehaviour
                 }
                 GameData.Npc.Talent[workId][npcId] = newLevel;
                 GameData.Npc.TalentExp[workId][npcId] = GameConfig.Work.UpgradeNeedExp[newLevel - 1];
-                string str = string.Format(LanguageBase.GetString(371), GameData.Npc.Name[npcId], LanguageBase.GetString(GameConfig.Work.TypeNameId[workId]), GameDefine.ConsciousnessEventAwardParam);
-                SystemTip_Npc(str, npcId);
+                string tip = string.Format(LanguageBase.GetString(371), GameData.Npc.Name[npcId], LanguageBase.GetString(GameConfig.Work.TypeNameId[workId]), GameDefine.ConsciousnessEventAwardParam);
+                SystemTip_Npc(tip, npcId);
             }
         }
 
@@ -2858,9 +2858,9 @@ public class GameLogic : MonoBehaviour
         {
             // The dividend paid is the outside share of last year's money. Example: 1,000,000 at
             // 80% share gives 200,000.
-            long getMoney = (long)(GameData.Player.LastYearMoney * (100 - GameData.Player.CurShare) / 100);
-            GameData.SetMoney_L(-getMoney);
-            SystemTip(string.Format(LanguageBase.GetString(372), GameData.Player.LastYearMoney, getMoney));
+            long dividend = (long)(GameData.Player.LastYearMoney * (100 - GameData.Player.CurShare) / 100);
+            GameData.SetMoney_L(-dividend);
+            SystemTip(string.Format(LanguageBase.GetString(372), GameData.Player.LastYearMoney, dividend));
         }
 
         //检查消息误导有效期
@@ -3187,8 +3187,8 @@ public class GameLogic : MonoBehaviour
         for (int i = 0; i < GameDefine.shareAwardTimes; i++)
         {
             // Marks today and the following days as claimable, one PlayerPrefs key per date.
-            DateTime dt24 = DateTime.Today.AddDays(i);//用Adddays实现加减天数
-            PlayerPrefs.SetString(dt24.ToString("yyyy-MM-dd"), "canget");
+            DateTime date = DateTime.Today.AddDays(i);//用Adddays实现加减天数
+            PlayerPrefs.SetString(date.ToString("yyyy-MM-dd"), "canget");
         }
     }
 
@@ -3615,14 +3615,14 @@ public class GameLogic : MonoBehaviour
         // Convert.ToDateTime parses with the current culture. The strings it reads are written
         // with "yyyy-MM-dd HH:mm:ss" elsewhere in this class, so that format and this parse must
         // stay in step.
-        DateTime Time1 = Convert.ToDateTime(time);
-        DateTime Time2 = System.DateTime.Now;
-        TimeSpan TimeSpan1 = new TimeSpan(Time1.Ticks); //实例化TimeSpan对象
-        TimeSpan TimeSpan2 = new TimeSpan(Time2.Ticks); //实例化TimeSpan对象
+        DateTime stampTime = Convert.ToDateTime(time);
+        DateTime nowTime = System.DateTime.Now;
+        TimeSpan stampSpan = new TimeSpan(stampTime.Ticks); //实例化TimeSpan对象
+        TimeSpan nowSpan = new TimeSpan(nowTime.Ticks); //实例化TimeSpan对象
         // Duration() makes the result absolute, so a timestamp in the future counts the same as
         // one in the past. An empty string returns 0 instead of throwing.
-        TimeSpan TimeSpan3 = TimeSpan1.Subtract(TimeSpan2).Duration();
-        return (float)TimeSpan3.TotalSeconds;
+        TimeSpan difference = stampSpan.Subtract(nowSpan).Duration();
+        return (float)difference.TotalSeconds;
     }
 
     //第几周
@@ -4225,8 +4225,8 @@ public class GameLogic : MonoBehaviour
         {
             if (i.name == "back")
                 continue;
-            int lab = i.GetComponent<OptionData>().ID;
-            Labs[lab] = i;
+            int labId = i.GetComponent<OptionData>().ID;
+            Labs[labId] = i;
         }
         Npc = GameObject.Find("Scene/Npc").transform;
 
