@@ -1629,8 +1629,7 @@ public class GameLogic : MonoBehaviour
             // The threshold slides from p1 to p0 with tech effect, and techs 2, 4 and 6 only count
             // in order. Example: p0=100, p1=95, effect 0.4 gives 97, so a roll in [0,100) errors
             // about 3% of the time.
-            float rate = GameDefine.NpcErrorProb[1] + (GameDefine.NpcErrorProb[0] - GameDefine.NpcErrorProb[1]) * effect;
-            return rate;
+            return GameDefine.NpcErrorProb[1] + (GameDefine.NpcErrorProb[0] - GameDefine.NpcErrorProb[1]) * effect;
         }
         else if (techType == 5)
         {
@@ -1652,8 +1651,7 @@ public class GameLogic : MonoBehaviour
             }
 
             // Same scheme for work errors, using p2 and techs 3, 5 and 7.
-            float rate = GameDefine.NpcErrorProb[2] + (GameDefine.NpcErrorProb[0] - GameDefine.NpcErrorProb[2]) * effect;
-            return rate;
+            return GameDefine.NpcErrorProb[2] + (GameDefine.NpcErrorProb[0] - GameDefine.NpcErrorProb[2]) * effect;
         }
         else if (techType == 6)//难度
         {
@@ -1915,9 +1913,7 @@ public class GameLogic : MonoBehaviour
     //获取Npc工作时间，目前设置为统一值
     public static float GetNpcWorkNeedTime()
     {
-        float time = GameDefine.NpcWorkTime;
-
-        return time;
+        return GameDefine.NpcWorkTime;
     }
 
     //给有能力的npc加经验
@@ -4028,8 +4024,7 @@ public class GameLogic : MonoBehaviour
     void ChangeSceneByCamera(int scene)
     {
         OpenSceneIndex = scene;
-        Vector3 cameratemp = Camera.main.transform.position;
-        Camera.main.transform.position = new Vector3(GameDefine.SceneInitPos[scene][0], GameDefine.SceneInitPos[scene][1], cameratemp.z);
+        Camera.main.transform.position = new Vector3(GameDefine.SceneInitPos[scene][0], GameDefine.SceneInitPos[scene][1], Camera.main.transform.position.z);
         if (scene == 0)
         {
             GameUI.Find("function2/btn_backtoworld").gameObject.SetActive(true);
