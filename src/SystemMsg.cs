@@ -9,7 +9,7 @@ public class SystemMsg : MonoBehaviour {
 
     public void Msg(string msg,bool big)
     {
-        Transform SysMsg_ = Instantiate(SysMsg, new Vector3(0f, 0f, 0f), SysMsg.rotation) as Transform;
+        Transform SysMsg_ = Instantiate(SysMsg, new Vector3(0f, 0f, 0f), SysMsg.rotation);
         SysMsg_.SetParent(UI_Msg, false);
         SysMsg_.Find("msg").GetComponent<Text>().text = msg;
         SysMsg_.gameObject.SetActive(true);
@@ -34,7 +34,7 @@ public class SystemMsg : MonoBehaviour {
         }
         if (timekeeping < 0) timekeeping = 0;
 
-        Transform SysMsg_Skill_ = Instantiate(SysMsg_Skill, new Vector3(0f, 0f, 0f), SysMsg.rotation) as Transform;
+        Transform SysMsg_Skill_ = Instantiate(SysMsg_Skill, new Vector3(0f, 0f, 0f), SysMsg.rotation);
         SysMsg_Skill_.SetParent(UI_Msg, false);
         SysMsg_Skill_.Find("msg").GetComponent<Text>().text = msg;
         SysMsg_Skill_.GetComponent<Ani_SkillMsg>().DelayShow(timekeeping);

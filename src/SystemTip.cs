@@ -28,7 +28,7 @@ public class SystemTip : MonoBehaviour
         GameLogic.WorldTimePause();
         UI_back.gameObject.SetActive(true);
 
-        Transform other = (Transform)Instantiate(UI_systemTip, new Vector3(0, 960, 0), UI_systemTip.rotation);
+        Transform other = Instantiate(UI_systemTip, new Vector3(0, 960, 0), UI_systemTip.rotation);
         other.SetParent(Tip, false);
         other.Find("img_back/img_txtback/txt_tip").GetComponent<Text>().text = tip;
         if (shownews) {
@@ -69,7 +69,7 @@ public class SystemTip : MonoBehaviour
         GameLogic.WorldTimePause();
 
         UI_back.gameObject.SetActive(true);
-        Transform other = (Transform)Instantiate(UI_systemTip_npc, new Vector3(0, 960, 0), UI_systemTip_npc.rotation);
+        Transform other = Instantiate(UI_systemTip_npc, new Vector3(0, 960, 0), UI_systemTip_npc.rotation);
         other.SetParent(Tip, false);
 
         other.Find("img_back/img_txtback/txt_tip").GetComponent<Text>().text = tip;
@@ -84,7 +84,7 @@ public class SystemTip : MonoBehaviour
         GameLogic.WorldTimePause();
 
         UI_back.gameObject.SetActive(true);
-        Transform other = (Transform)Instantiate(UI_systemTip_blacktech, new Vector3(0, 960, 0), UI_systemTip_blacktech.rotation);
+        Transform other = Instantiate(UI_systemTip_blacktech, new Vector3(0, 960, 0), UI_systemTip_blacktech.rotation);
         other.SetParent(Tip, false);
 
         other.Find("img_back/img_txtback/txt_tip").GetComponent<Text>().text = tip;
@@ -102,7 +102,7 @@ public class SystemTip : MonoBehaviour
         GameLogic.WorldTimePause();
 
         UI_back.gameObject.SetActive(true);
-        Transform other = (Transform)Instantiate(UI_systemTip_exchangegem, new Vector3(0, 960, 0), UI_systemTip_exchangegem.rotation);
+        Transform other = Instantiate(UI_systemTip_exchangegem, new Vector3(0, 960, 0), UI_systemTip_exchangegem.rotation);
         other.SetParent(Tip, false);
 
         other.Find("img_back/img_txtback/txt_tip").GetComponent<Text>().text = tip;

@@ -37,7 +37,7 @@ public class UI_Ani : MonoBehaviour
         if (t < 0)
             t = 0;
 
-        Transform other = (Transform)Instantiate(p);
+        Transform other = Instantiate(p);
         other.SetParent(uiAni, false);
         other.Find("back/num").GetComponent<UnityEngine.UI.Text>().text = num.ToString();
         other.gameObject.SetActive(true);
@@ -76,7 +76,7 @@ public class UI_Ani : MonoBehaviour
         if (t < 0)
             t = 0;
 
-        Transform other = (Transform)Instantiate(p);
+        Transform other = Instantiate(p);
         other.SetParent(uiAni, false);
         other.Find("back/num").GetComponent<UnityEngine.UI.Text>().text = num.ToString();
         other.gameObject.SetActive(true);

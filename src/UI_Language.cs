@@ -42,7 +42,7 @@ public class UI_Language : MonoBehaviour
         Transform goalobj = thisUI.Find("window/scroll/grid");
         for (int k = 0; k < LanguageNames.Length; k++)
         {             
-            Transform obj = (Transform)Instantiate(goalobj.Find("child"));
+            Transform obj = Instantiate(goalobj.Find("child"));
             obj.SetParent(goalobj, false);
             // Row ID k is the index into LanguageNames; the template keeps ID -99.
             obj.GetComponent<OptionData>().ID = k;

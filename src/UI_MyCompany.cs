@@ -52,7 +52,7 @@ public class UI_MyCompany : MonoBehaviour
         //record
         for (int i = GameData.Player.EventRecord.Count - 1; i >= 0; i--)
         {
-            Transform child = (Transform)Instantiate(record.Find("child"));
+            Transform child = Instantiate(record.Find("child"));
             child.SetParent(record, false);
             child.GetComponent<OptionData>().ID = i;
 

@@ -52,7 +52,7 @@ public class UI_News : MonoBehaviour
         // list.
         for (int i = GameData.News.Info.Count - 1; i >= 0; i--)
         {
-            Transform child = (Transform)Instantiate(list.Find("child"));
+            Transform child = Instantiate(list.Find("child"));
             child.SetParent(list, false);
             child.GetComponent<OptionData>().ID = i;
 
