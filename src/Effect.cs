@@ -15,15 +15,15 @@ public static class Effect {
     // Returns the effect with the children "img" (SpriteRenderer) and "img/txt" (TextMesh) for the caller to fill.
     public static GameObject PlayEffect2(Transform target, int type)
     {
-        GameObject obj = new GameObject("effect" + type);
-        obj.transform.position = target.position;
+        GameObject effect = new GameObject("effect" + type);
+        effect.transform.position = target.position;
         GameObject img = new GameObject("img");
-        img.transform.SetParent(obj.transform, false);
+        img.transform.SetParent(effect.transform, false);
         img.AddComponent<SpriteRenderer>();
         GameObject txt = new GameObject("txt");
         txt.transform.SetParent(img.transform, false);
         txt.AddComponent<TextMesh>();
-        obj.AddComponent<Destroy>().DestroySelf(GameConfig.Effect.Time[type]);
-        return obj;
+        effect.AddComponent<Destroy>().DestroySelf(GameConfig.Effect.Time[type]);
+        return effect;
     }
 }

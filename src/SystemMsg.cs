@@ -20,7 +20,7 @@ public class SystemMsg : MonoBehaviour {
 
     public void Msg_Skill(string msg)
     {        
-        float timekeeping = 0;
+        float delay = 0;
         foreach (Transform xText in UI_Msg)
         {
             if (xText.GetComponent<Ani_SkillMsg>())
@@ -29,15 +29,15 @@ public class SystemMsg : MonoBehaviour {
                 // Each pending skill message adds at most 1.5 s of delay. E.g. messages with 3 s
                 // and 0.8 s left give 2.3 s.
                 if (lefttime > 1.5f) lefttime = 1.5f;
-                timekeeping += lefttime;
+                delay += lefttime;
             }
         }
-        if (timekeeping < 0) timekeeping = 0;
+        if (delay < 0) delay = 0;
 
         Transform SysMsg_Skill_ = Instantiate(SysMsg_Skill, new Vector3(0f, 0f, 0f), SysMsg.rotation);
         SysMsg_Skill_.SetParent(UI_Msg, false);
         SysMsg_Skill_.Find("msg").GetComponent<Text>().text = msg;
-        SysMsg_Skill_.GetComponent<Ani_SkillMsg>().DelayShow(timekeeping);
+        SysMsg_Skill_.GetComponent<Ani_SkillMsg>().DelayShow(delay);
     }
 
 

@@ -87,18 +87,18 @@ public class UI_Event : MonoBehaviour
     public void Choose(int index)
     {
         // index selects option 1 or 2 (0 or 1), and each effect row holds one change per faction.
-        int[][][] temp = new int[][][] { GameConfig.Event.Option1Effect, GameConfig.Event.Option2Effect };
-        int[][] tempReward = new int[][] { GameConfig.Event.Option1Reward, GameConfig.Event.Option2Reward };
+        int[][][] optionEffects = new int[][][] { GameConfig.Event.Option1Effect, GameConfig.Event.Option2Effect };
+        int[][] optionRewards = new int[][] { GameConfig.Event.Option1Reward, GameConfig.Event.Option2Reward };
 
         // A copy: the snapshot of the old values that RaceRelationshipChange compares with.
         int[] raceRelationship = (int[])GameData.Player.RaceRelationship.Clone();
         for (int i = 0; i < GameData.Player.RaceRelationship.Length; ++i)
         {
-            GameData.SetRaceRelationship(i, temp[index][eventId][i]);
+            GameData.SetRaceRelationship(i, optionEffects[index][eventId][i]);
         }
-        if (tempReward[index][eventId] > 0)
+        if (optionRewards[index][eventId] > 0)
         {
-            GameData.SetGem(tempReward[index][eventId]);
+            GameData.SetGem(optionRewards[index][eventId]);
         }
 
         // The event counter moves on before the round advances, so the next event read is the new

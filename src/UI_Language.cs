@@ -39,16 +39,16 @@ public class UI_Language : MonoBehaviour
 
     public void LoadData()
     {
-        Transform goalobj = thisUI.Find("window/scroll/grid");
+        Transform grid = thisUI.Find("window/scroll/grid");
         for (int k = 0; k < LanguageNames.Length; k++)
         {             
-            Transform obj = Instantiate(goalobj.Find("child"));
-            obj.SetParent(goalobj, false);
+            Transform child = Instantiate(grid.Find("child"));
+            child.SetParent(grid, false);
             // Row ID k is the index into LanguageNames; the template keeps ID -99.
-            obj.GetComponent<OptionData>().ID = k;
-            obj.gameObject.SetActive(true);
+            child.GetComponent<OptionData>().ID = k;
+            child.gameObject.SetActive(true);
 
-            obj.Find("name").GetComponent<Text>().text = LanguageNames[k];
+            child.Find("name").GetComponent<Text>().text = LanguageNames[k];
         }
     }
 
@@ -57,8 +57,8 @@ public class UI_Language : MonoBehaviour
     /// </summary>
     public void DealWithData()
     {
-        Transform goalobj = thisUI.Find("window/scroll/grid");
-        foreach (Transform child in goalobj)
+        Transform grid = thisUI.Find("window/scroll/grid");
+        foreach (Transform child in grid)
         {
             int id = child.GetComponent<OptionData>().ID;
             if (id != -99)

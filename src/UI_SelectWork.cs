@@ -64,8 +64,8 @@ public class UI_SelectWork : MonoBehaviour
 
     public void SelectWork(GameObject child)
     {
-        int ID = child.GetComponent<OptionData>().ID;
-        GameLogic.SetNpcWork(curNpcId, ID);
+        int workId = child.GetComponent<OptionData>().ID;
+        GameLogic.SetNpcWork(curNpcId, workId);
 
         // The first job assignment also reveals the main buttons and opens the outside view, and
         // it happens only once.

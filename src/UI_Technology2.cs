@@ -38,8 +38,8 @@ public class UI_Technology2 : MonoBehaviour
             child.SetParent(list, false);
             child.GetComponent<OptionData>().ID = i;
 
-            Texture2D v2_Texture = (Texture2D)Resources.Load(GameConfig.Technology2.iconPath[i]);
-            Sprite sprite = Sprite.Create(v2_Texture, new Rect(new Vector2(0, 0), new Vector2(v2_Texture.width, v2_Texture.height)), new Vector2(0.5f, 0.5f));
+            Texture2D texture = (Texture2D)Resources.Load(GameConfig.Technology2.iconPath[i]);
+            Sprite sprite = Sprite.Create(texture, new Rect(new Vector2(0, 0), new Vector2(texture.width, texture.height)), new Vector2(0.5f, 0.5f));
             child.Find("icon").GetComponent<Image>().sprite = sprite;
 
             child.Find("name").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.Technology2.NameId[i]);
