@@ -36,8 +36,7 @@ public class UI_ChooseRace : MonoBehaviour
     /// </summary>
     public void Choose(GameObject child)
     {
-        int id = child.GetComponent<OptionData>().ID2;
-        GameData.Player.PlayerRace = id;
+        GameData.Player.PlayerRace = child.GetComponent<OptionData>().ID2;
         // Every race index other than the player's is added to OtherRaceID; the list is appended
         // to, not cleared, so choosing twice adds duplicates.
         for (int i = 0; i < GameData.World.RaceFighting.Length; i++)

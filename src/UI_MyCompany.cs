@@ -125,8 +125,7 @@ public class UI_MyCompany : MonoBehaviour
     {
         // Cost = LastYearMoney × whole share percent / 100 × factor; e.g. 200000 × 10 / 100 × 2 =
         // 40000. The share is truncated to a whole number before multiplying.
-        long cost = GameData.Player.LastYearMoney * (long)GetCanBuyProgress() / 100 * (int)GameDefine.ReBuyShareEventFactor;
-        return cost;
+        return GameData.Player.LastYearMoney * (long)GetCanBuyProgress() / 100 * (int)GameDefine.ReBuyShareEventFactor;
     }
 
     /// <summary>
