@@ -21,11 +21,11 @@ public class SystemMsg : MonoBehaviour {
     public void Msg_Skill(string msg)
     {        
         float delay = 0;
-        foreach (Transform xText in UI_Msg)
+        foreach (Transform child in UI_Msg)
         {
-            if (xText.GetComponent<Ani_SkillMsg>())
+            if (child.GetComponent<Ani_SkillMsg>())
             {
-                float lefttime = xText.GetComponent<Ani_SkillMsg>().lefttime;
+                float lefttime = child.GetComponent<Ani_SkillMsg>().lefttime;
                 // Each pending skill message adds at most 1.5 s of delay. E.g. messages with 3 s
                 // and 0.8 s left give 2.3 s.
                 if (lefttime > 1.5f) lefttime = 1.5f;
