@@ -74,19 +74,19 @@ public class UI_LabDevice : MonoBehaviour
             int j = GameConfig.LabDevice.Order[i];
             if (GameConfig.LabDevice.Lab[j] == curLabId)
             {
-                Transform obj = (Transform)Instantiate(list.Find("child"));
-                obj.SetParent(list, false);
-                obj.GetComponent<OptionData>().ID = j;
+                Transform child = (Transform)Instantiate(list.Find("child"));
+                child.SetParent(list, false);
+                child.GetComponent<OptionData>().ID = j;
 
                 Texture2D tex2d = (Texture2D)Resources.Load(GameConfig.LabDevice.iconPath[j]);
                 Sprite s = Sprite.Create(tex2d, new Rect(new Vector2(0, 0), new Vector2(tex2d.width, tex2d.height)), new Vector2(0.5f, 0.5f));
-                obj.Find("icon").GetComponent<Image>().sprite = s;
+                child.Find("icon").GetComponent<Image>().sprite = s;
 
-                obj.Find("name").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.LabDevice.NameId[j]);
-                obj.Find("info").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.LabDevice.InfoId[j]);
+                child.Find("name").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.LabDevice.NameId[j]);
+                child.Find("info").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.LabDevice.InfoId[j]);
 
-                UpdateInfo(obj);
-                obj.gameObject.SetActive(true);
+                UpdateInfo(child);
+                child.gameObject.SetActive(true);
             }
         }
     }

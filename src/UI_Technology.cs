@@ -144,8 +144,8 @@ public class UI_Technology : MonoBehaviour
                 if (GameData.Player.TechUnlock[i] == 1)
                     light.gameObject.SetActive(true);
 
-                Texture2D v2_Texture = (Texture2D)Resources.Load(GameConfig.Technology.iconPath[i]);
-                Sprite sprite = Sprite.Create(v2_Texture, new Rect(new Vector2(0, 0), new Vector2(v2_Texture.width, v2_Texture.height)), new Vector2(0.5f, 0.5f));
+                Texture2D texture = (Texture2D)Resources.Load(GameConfig.Technology.iconPath[i]);
+                Sprite sprite = Sprite.Create(texture, new Rect(new Vector2(0, 0), new Vector2(texture.width, texture.height)), new Vector2(0.5f, 0.5f));
                 child.Find("icon").GetComponent<Image>().sprite = sprite;
 
                 child.Find("name").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.Technology.NameId[i]);
