@@ -47,7 +47,7 @@ public class UI_CompanyRank : MonoBehaviour
         // CompanyPrice is empty.
         temp_CompanyRank_ID_list.Add(-1);
         long temp_money = 0;
-        bool temp = false;
+        bool tempInserted = false;
         for (int i = 0; i < GameData.World.CompanyPrice.Count; ++i)
         {
             for (int j = 0; j < temp_CompanyRank_ID_list.Count; ++j)
@@ -64,16 +64,16 @@ public class UI_CompanyRank : MonoBehaviour
                 if (GameData.World.CompanyPrice[i] > temp_money)
                 {
                     temp_CompanyRank_ID_list.Insert(j, i);
-                    temp = true;
+                    tempInserted = true;
                     break;
                 }
             }
             // Nothing ranked was lower, so the firm goes to the end of the list.
-            if (!temp)
+            if (!tempInserted)
             {
                 temp_CompanyRank_ID_list.Add(i);
             }
-            temp = false;
+            tempInserted = false;
         }
 
         for (int i = 0; i < temp_CompanyRank_ID_list.Count; ++i)
@@ -151,8 +151,8 @@ public class UI_CompanyRank : MonoBehaviour
                 {
                     // Progress as a percentage of CompanyProgress, for example 30 out of 120 shows
                     // "25".
-                    float temp = GameData.World.CompanyBuyProgress[tempIndex] / GameDefine.CompanyProgress * 100;
-                    child.Find("own").GetComponent<Text>().text = String.Format(LanguageBase.GetString(461), temp.ToString("f0"));
+                    float tempPercent = GameData.World.CompanyBuyProgress[tempIndex] / GameDefine.CompanyProgress * 100;
+                    child.Find("own").GetComponent<Text>().text = String.Format(LanguageBase.GetString(461), tempPercent.ToString("f0"));
                 }
                 else
                 {

@@ -68,9 +68,9 @@ public class UI_Goal : MonoBehaviour
             int tempIndex = child.GetComponent<OptionData>().ID;
             if (tempIndex != -99)
             {
-                float temp = GameLogic.GetGoalsProgress(tempIndex);
-                child.Find("Slider").GetComponent<Slider>().value = temp;
-                child.Find("progress").GetComponent<Text>().text = (temp * 100).ToString("f2") + "%";
+                float tempProgress = GameLogic.GetGoalsProgress(tempIndex);
+                child.Find("Slider").GetComponent<Slider>().value = tempProgress;
+                child.Find("progress").GetComponent<Text>().text = (tempProgress * 100).ToString("f2") + "%";
                 child.Find("name").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.Goal.TypeNameId[tempIndex]);
 
                 Texture2D temp_Texture2D = (Texture2D)Resources.Load(GameConfig.Goal.TypeIconPath[tempIndex]);
@@ -145,10 +145,10 @@ public class UI_Goal : MonoBehaviour
                     tempChild.Find("finish").gameObject.SetActive(false);
                     tempChild.Find("processing").gameObject.SetActive(true);
 
-                    float temp = GameLogic.GetOneGoalProgress(i);
-                    tempChild.Find("processing/progress/Slider").GetComponent<Slider>().value = temp;
+                    float tempProgress = GameLogic.GetOneGoalProgress(i);
+                    tempChild.Find("processing/progress/Slider").GetComponent<Slider>().value = tempProgress;
 
-                    tempChild.Find("processing/progress/txt").GetComponent<Text>().text = (temp * 100).ToString("f2") + "%";
+                    tempChild.Find("processing/progress/txt").GetComponent<Text>().text = (tempProgress * 100).ToString("f2") + "%";
 
                     Texture2D temp_Texture2D = (Texture2D)Resources.Load(GameDefine.AwardIconPath[GameConfig.Goal.AwardType[i]]);
                     Sprite tempSprite = Sprite.Create(temp_Texture2D, new Rect(new Vector2(0, 0), new Vector2(temp_Texture2D.width, temp_Texture2D.height)), new Vector2(0.5f, 0.5f));
