@@ -72,11 +72,11 @@ public class UI_NpcList : MonoBehaviour
 		this.tipList[this.listIndex].gameObject.SetActive(false);
 		foreach (object obj in this.list)
 		{
-			Transform transform = (Transform)obj;
-			int id = transform.GetComponent<OptionData>().ID;
+			Transform child = (Transform)obj;
+			int id = child.GetComponent<OptionData>().ID;
 			if (id != -99)
 			{
-				UnityEngine.Object.Destroy(transform.gameObject);
+				UnityEngine.Object.Destroy(child.gameObject);
 			}
 		}
 	}
@@ -95,14 +95,14 @@ public class UI_NpcList : MonoBehaviour
 			this.tipList[this.listIndex].gameObject.SetActive(false);
 			foreach (int npcId in npcByState)
 			{
-				Transform transform = UnityEngine.Object.Instantiate<Transform>(this.list.Find("child"));
-				transform.SetParent(this.list, false);
-				transform.GetComponent<OptionData>().ID = npcId;
-				transform.Find("name").GetComponent<Text>().text = GameData.Npc.Name[npcId];
+				Transform child = UnityEngine.Object.Instantiate<Transform>(this.list.Find("child"));
+				child.SetParent(this.list, false);
+				child.GetComponent<OptionData>().ID = npcId;
+				child.Find("name").GetComponent<Text>().text = GameData.Npc.Name[npcId];
 				Texture2D texture2D = (Texture2D)Resources.Load(GameConfig.Npc.iconPath[GameData.Npc.PrefabId[npcId]]);
 				Sprite sprite = Sprite.Create(texture2D, new Rect(new Vector2(0f, 0f), new Vector2((float)texture2D.width, (float)texture2D.height)), new Vector2(0.5f, 0.5f));
-				transform.Find("iconback/icon").GetComponent<Image>().sprite = sprite;
-				transform.gameObject.SetActive(true);
+				child.Find("iconback/icon").GetComponent<Image>().sprite = sprite;
+				child.gameObject.SetActive(true);
 			}
 		}
 		this.UpdateList();
@@ -113,25 +113,25 @@ public class UI_NpcList : MonoBehaviour
 	{
 		foreach (object obj in this.list)
 		{
-			Transform transform = (Transform)obj;
-			int id = transform.GetComponent<OptionData>().ID;
+			Transform child = (Transform)obj;
+			int id = child.GetComponent<OptionData>().ID;
 			if (id != -99)
 			{
-				string text = GameData.GetStateName(GameData.Npc.State[id]);
+				string stateText = GameData.GetStateName(GameData.Npc.State[id]);
 				// Working states 2 and 3 show income instead of the state name.
 				if (GameData.Npc.State[id] == 2 || GameData.Npc.State[id] == 3)
 				{
-					text = string.Format(LanguageBase.GetString(470), GameData.GetNpcIncome(id));
+					stateText = string.Format(LanguageBase.GetString(470), GameData.GetNpcIncome(id));
 				}
-				transform.Find("state").GetComponent<Text>().text = text;
-				foreach (object obj2 in transform.Find("grid2"))
+				child.Find("state").GetComponent<Text>().text = stateText;
+				foreach (object obj2 in child.Find("grid2"))
 				{
-					Transform transform2 = (Transform)obj2;
-					int id2 = transform2.GetComponent<OptionData>().ID2;
+					Transform talentIcon = (Transform)obj2;
+					int talentId = talentIcon.GetComponent<OptionData>().ID2;
 					// Icons under grid2 with a negative ID2 are not talent icons and are skipped.
-					if (id2 >= 0)
+					if (talentId >= 0)
 					{
-						transform2.Find("lv").GetComponent<Text>().text = GameData.GetTalentLv(GameData.Npc.Talent[id2][id]);
+						talentIcon.Find("lv").GetComponent<Text>().text = GameData.GetTalentLv(GameData.Npc.Talent[talentId][id]);
 					}
 				}
 			}
