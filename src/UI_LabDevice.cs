@@ -74,7 +74,7 @@ public class UI_LabDevice : MonoBehaviour
             int j = GameConfig.LabDevice.Order[i];
             if (GameConfig.LabDevice.Lab[j] == curLabId)
             {
-                Transform child = (Transform)Instantiate(list.Find("child"));
+                Transform child = Instantiate(list.Find("child"));
                 child.SetParent(list, false);
                 child.GetComponent<OptionData>().ID = j;
 

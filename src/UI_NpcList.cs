@@ -100,7 +100,7 @@ public class UI_NpcList : MonoBehaviour
 				child.GetComponent<OptionData>().ID = npcId;
 				child.Find("name").GetComponent<Text>().text = GameData.Npc.Name[npcId];
 				Texture2D texture2D = (Texture2D)Resources.Load(GameConfig.Npc.iconPath[GameData.Npc.PrefabId[npcId]]);
-				Sprite sprite = Sprite.Create(texture2D, new Rect(new Vector2(0f, 0f), new Vector2((float)texture2D.width, (float)texture2D.height)), new Vector2(0.5f, 0.5f));
+				Sprite sprite = Sprite.Create(texture2D, new Rect(new Vector2(0f, 0f), new Vector2(texture2D.width, texture2D.height)), new Vector2(0.5f, 0.5f));
 				child.Find("iconback/icon").GetComponent<Image>().sprite = sprite;
 				child.gameObject.SetActive(true);
 			}

@@ -271,7 +271,7 @@ public class UI_Study : MonoBehaviour
     {
         // Progress is capped at 100%, and a lab already marked studied always shows full; a
         // maxStudy of 0 gives infinity or NaN before the cap.
-        float value = ((float)GameData.Npc.curStudy[curNpcId]) / ((float)GameData.Npc.maxStudy[curNpcId]);
+        float value = GameData.Npc.curStudy[curNpcId] / GameData.Npc.maxStudy[curNpcId];
         value = Mathf.Min(1.0f, value);        
         
         if (GameData.Npc.LabStudiedMark[curLabId][curNpcId] == 1)
