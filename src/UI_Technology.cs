@@ -241,28 +241,28 @@ public class UI_Technology : MonoBehaviour
             int i = t.GetComponent<OptionData>().ID;
             if(i != -99)
             {
-                bool b_lock = false;
-                bool b_lvlLock = false;
+                bool b_unlocked = false;
+                bool b_unlocking = false;
                 bool b_cost = false;
 
                 // Each row shows one state: unlocked, being researched, or its cost.
                 if(GameData.Player.TechUnlock[i] == 1)
                 {
-                    b_lock = true;
-                    b_lvlLock = false;
+                    b_unlocked = true;
+                    b_unlocking = false;
                     b_cost = false;
                 }
                 else
                 {
-                    b_lock = false;
-                    b_lvlLock = false;
+                    b_unlocked = false;
+                    b_unlocking = false;
                     b_cost = true;
                     t.Find("cost/num").GetComponent<Text>().text = GameConfig.Technology.Cost[i].ToString();
                     GameLogic.ColorCost(-1, GameConfig.Technology.Cost[i], 0, t.Find("cost/num").gameObject);
 
                     if(GameData.Player.ResearchTechId == i)
                     {
-                        b_lvlLock = true;
+                        b_unlocking = true;
                         b_cost = false;
                     }
                 }
@@ -274,11 +274,11 @@ public class UI_Technology : MonoBehaviour
                 // lock_black depending on its company.
                 if (GameConfig.Technology.Type[i] == 3)
                 {
-                    b_lvlLock = false;
+                    b_unlocking = false;
                     b_cost = false;
                     if (GameData.Player.TechUnlock[i] == 1)
                     {
-                        b_lock = true;
+                        b_unlocked = true;
                     }
                     else
                     {
@@ -293,8 +293,8 @@ public class UI_Technology : MonoBehaviour
                     }
                 }
 
-                t.Find("unLock").gameObject.SetActive(b_lock);
-                t.Find("unLocking").gameObject.SetActive(b_lvlLock);
+                t.Find("unLock").gameObject.SetActive(b_unlocked);
+                t.Find("unLocking").gameObject.SetActive(b_unlocking);
                 t.Find("cost").gameObject.SetActive(b_cost);
                 t.Find("half_black").gameObject.SetActive(b_half_black);
                 t.Find("lock_black").gameObject.SetActive(b_lock_black);
