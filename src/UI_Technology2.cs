@@ -112,34 +112,34 @@ public class UI_Technology2 : MonoBehaviour
             int i = t.GetComponent<OptionData>().ID;
             if (i != -99)
             {
-                bool b_lock = false;
-                bool b_lvlLock = false;
+                bool b_unlocked = false;
+                bool b_unlocking = false;
                 bool b_cost = false;
 
                 // A row shows exactly one of three states: unlocked, in progress, or its cost.
                 if (GameData.Player.FutureTechUnlock[i] == 1)
                 {
-                    b_lock = true;
-                    b_lvlLock = false;
+                    b_unlocked = true;
+                    b_unlocking = false;
                     b_cost = false;
                 }
                 else
                 {
-                    b_lock = false;
-                    b_lvlLock = false;
+                    b_unlocked = false;
+                    b_unlocking = false;
                     b_cost = true;
                     t.Find("cost/num").GetComponent<Text>().text = GameConfig.Technology2.Cost[i].ToString();
                     GameLogic.ColorCost(-1, GameConfig.Technology2.Cost[i], 0, t.Find("cost/num").gameObject);
 
                     if (GameData.Player.ResearchFutureTechId == i)
                     {
-                        b_lvlLock = true;
+                        b_unlocking = true;
                         b_cost = false;
                     }
                 }
 
-                t.Find("unLock").gameObject.SetActive(b_lock);
-                t.Find("unLocking").gameObject.SetActive(b_lvlLock);
+                t.Find("unLock").gameObject.SetActive(b_unlocked);
+                t.Find("unLocking").gameObject.SetActive(b_unlocking);
                 t.Find("cost").gameObject.SetActive(b_cost);
             }
         }
