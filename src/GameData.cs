@@ -69,7 +69,7 @@ public class GameData : MonoBehaviour {
 		public static int[] BattleRecord=new int[4];
 		public static int PartnerRace=0;
 		public static int PartnerLeftTime=0;
-		public static int CurEvnetId=0;
+		public static int CurEventId=0;
 		public static List<int> FutureTechUnlock=new List<int>();
 		public static int ResearchFutureTechId=-1;
 		public static string ResearchFutureTech_Time=string.Empty;
@@ -871,7 +871,7 @@ public class GameData : MonoBehaviour {
 		PlayerPrefsX.SetIntArray(SaveIndex+"BattleRecord",GameData.Player.BattleRecord);
 		PlayerPrefs.SetInt(SaveIndex+"PartnerRace",GameData.Player.PartnerRace);
 		PlayerPrefs.SetInt(SaveIndex+"PartnerLeftTime",GameData.Player.PartnerLeftTime);
-		PlayerPrefs.SetInt(SaveIndex+"CurEvnetId",GameData.Player.CurEvnetId);
+		PlayerPrefs.SetInt(SaveIndex+"CurEvnetId",GameData.Player.CurEventId);
 		PlayerPrefsX.SetIntArray(SaveIndex+"FutureTechUnlock",GameData.Player.FutureTechUnlock.ToArray());
 		PlayerPrefs.SetInt(SaveIndex+"ResearchFutureTechId",GameData.Player.ResearchFutureTechId);
 		PlayerPrefs.SetString(SaveIndex+"ResearchFutureTech_Time",GameData.Player.ResearchFutureTech_Time);
@@ -1110,7 +1110,7 @@ public class GameData : MonoBehaviour {
 		GameData.Player.BattleRecord=PlayerPrefsX.GetIntArray(SaveIndex+"BattleRecord");
 		GameData.Player.PartnerRace=PlayerPrefs.GetInt(SaveIndex+"PartnerRace");
 		GameData.Player.PartnerLeftTime=PlayerPrefs.GetInt(SaveIndex+"PartnerLeftTime");
-		GameData.Player.CurEvnetId=PlayerPrefs.GetInt(SaveIndex+"CurEvnetId");
+		GameData.Player.CurEventId=PlayerPrefs.GetInt(SaveIndex+"CurEvnetId");
 		GameData.Player.FutureTechUnlock=new List<int>(PlayerPrefsX.GetIntArray(SaveIndex+"FutureTechUnlock"));
 		VerifyData("FutureTechUnlock");
 		GameData.Player.ResearchFutureTechId=PlayerPrefs.GetInt(SaveIndex+"ResearchFutureTechId");
@@ -1269,7 +1269,7 @@ public class GameData : MonoBehaviour {
 		 if(first){
 			 // Only a brand-new game creates the starting robots, shares, first news item and
 			 // first event record; a loaded game keeps what it saved.
-			 for(int i=0;i<GameDefine.startRotNum;i++){
+			 for(int i=0;i<GameDefine.startRobotNum;i++){
 				 int prefabId=GameLogic.GetNpcRandomPrefab(0);
 				 GameLogic.CreateNpc(prefabId);
 			 }
@@ -1293,7 +1293,7 @@ public class GameData : MonoBehaviour {
 		GameData.Player.BattleRecord=new int[4];
 		GameData.Player.PartnerRace=-1;
 		GameData.Player.PartnerLeftTime=2030;
-		GameData.Player.CurEvnetId=0;
+		GameData.Player.CurEventId=0;
 		GameData.Player.FutureTechUnlock=new List<int>(GameConfig.FutureTechnology.InitUnlock);
 		GameData.Player.ResearchFutureTechId=-1;
 		GameData.Player.ResearchFutureTech_Time=string.Empty;

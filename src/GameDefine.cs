@@ -76,7 +76,7 @@ public class GameDefine : MonoBehaviour
 		/// <summary>
   /// 开局轮换个数.
   /// </summary>
-	public static int startRotNum = 3;
+	public static int startRobotNum = 3;
 
 		/// <summary>
   /// 切换场景的时间.
@@ -382,7 +382,7 @@ public class GameDefine : MonoBehaviour
 		/// <summary>
   /// 每份公司股权的价格上限.
   /// </summary>
-	public static int MaxCompanyBonuse = 1000000000;
+	public static int MaxCompanyBonus = 1000000000;
 
 		/// <summary>
   /// 公司股价新的一天，增加.
@@ -832,12 +832,12 @@ public class GameDefine : MonoBehaviour
 	public static Color[] Text_Money = new Color[]{ new Color(1,1,1),new Color(0,1,0.25f),new Color(1,1,0),new Color(1,0.43f,0),new Color(0,0,0) };
 
 	//创业公司Image 颜色 .
-		public static Color[] Img_CompayInfo = new Color[]{ new Color(1,1,1),new Color(1,1,0) };
+		public static Color[] Img_CompanyInfo = new Color[]{ new Color(1,1,1),new Color(1,1,0) };
 
 		/// <summary>
   /// 创业公司Image 文字颜色变化.
   /// </summary>
-		public static Color[] Img_CompayInfoTxt = new Color[]{ new Color(1,1,1),new Color(0,1,0) };
+		public static Color[] Img_CompanyInfoTxt = new Color[]{ new Color(1,1,1),new Color(0,1,0) };
 
 		/// <summary>
   /// 奖励显示图片.

@@ -2146,13 +2146,13 @@ public class GameLogic : MonoBehaviour
             {
                 com.Find("Canvas/info_back/name").GetComponent<Text>().text = GameData.GetCompanyName(comId);
 
-                var backColor = GameDefine.Img_CompayInfo[0];
-                var textColor = GameDefine.Img_CompayInfoTxt[0];
+                var backColor = GameDefine.Img_CompanyInfo[0];
+                var textColor = GameDefine.Img_CompanyInfoTxt[0];
                 bool showProgress = false;
                 if (IsBoughtCompany(comId))
                 {
-                    backColor = GameDefine.Img_CompayInfo[1];
-                    textColor = GameDefine.Img_CompayInfoTxt[1];
+                    backColor = GameDefine.Img_CompanyInfo[1];
+                    textColor = GameDefine.Img_CompanyInfoTxt[1];
                 }
                 else if (GameData.World.CompanyBuyProgress[comId] > 0)
                 {
@@ -2262,9 +2262,9 @@ public class GameLogic : MonoBehaviour
                 // company is written too, with a bonus of 0 where it owns none.
                 if (canBonus)
                 {
-                    if (bonus > GameDefine.MaxCompanyBonuse)
+                    if (bonus > GameDefine.MaxCompanyBonus)
                     {
-                        GameData.World.CompanyBonus[i] = GameDefine.MaxCompanyBonuse;
+                        GameData.World.CompanyBonus[i] = GameDefine.MaxCompanyBonus;
                     }
                     else
                     {

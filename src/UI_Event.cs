@@ -19,12 +19,12 @@ public class UI_Event : MonoBehaviour
     public void NextEvent()
     {
         // Once every configured event has been shown, no further events open.
-        if(GameData.Player.CurEvnetId >= GameConfig.Event.InfoId.Length)
+        if(GameData.Player.CurEventId >= GameConfig.Event.InfoId.Length)
         {
             return;
         }
 
-        eventId = GameData.Player.CurEvnetId;
+        eventId = GameData.Player.CurEventId;
         OpenWindow();
         ShowNextEvent();
     }
@@ -103,7 +103,7 @@ public class UI_Event : MonoBehaviour
 
         // The event counter moves on before the round advances, so the next event read is the new
         // one.
-        GameData.Player.CurEvnetId++;
+        GameData.Player.CurEventId++;
         GameData.WorldTimeGo2();
         Game.GetComponent<GameLogic2>().RaceRelationshipChange(raceRelationship);
         Game.GetComponent<GameLogic2>().RoundGo();

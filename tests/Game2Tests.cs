@@ -154,7 +154,7 @@ public class Game2Tests
         Play.Click("UI_Event.Choose 1");
         Assert.Equal(new[] { 1, 2, 3, 2 }, GameData.Player.RaceRelationship);
         Assert.Equal(gem + 20, GameData.Player.Gem);
-        Assert.Equal(1, GameData.Player.CurEvnetId);
+        Assert.Equal(1, GameData.Player.CurEventId);
         Assert.Equal(year + 1, GameData.World.Time[0]);
         Assert.Equal(GameConfig.Race.CooperationRound[0] - 1, GameData.Player.PartnerLeftTime);
         Assert.Equal(0, GameData.Player.BattleRecord[3]);
