@@ -2232,8 +2232,8 @@ public class GameLogic : MonoBehaviour
     //检查公司红利
     void CheckCompanyBonus()
     {
-        // Bonus ticks on two fixed days, in week 5, day 1, of every month of the current year. It
-        // fires only at that exact world tick.
+        // Bonus ticks on two fixed days of the current year, day 5 of the first sub-month in the
+        // months CompanyBonusTime[0] and [1]. It fires only at that exact world tick.
         int[] addTime = new int[5] { GameData.World.Time[0], GameDefine.CompanyBonusTime[0], 1, 5, 1 }; //经过了多长时间(小时，天， 月，年)
         int[] addTime2 = new int[5] { GameData.World.Time[0], GameDefine.CompanyBonusTime[1], 1, 5, 1 }; //经过了多长时间(小时，天， 月，年)
 
