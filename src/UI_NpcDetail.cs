@@ -60,7 +60,7 @@ public class UI_NpcDetail : MonoBehaviour
 		this.thisUI.Find("window/img_infoback/ability/num").GetComponent<Text>().text = GameData.Npc.Ability[this.curNpcId].ToString("f3");
 		this.thisUI.Find("window/img_infoback/consciousness/num").GetComponent<Text>().text = GameData.Npc.Consciousness[this.curNpcId].ToString("f0");
 		Texture2D modelTexture = (Texture2D)Resources.Load(GameConfig.Npc.modelPath[GameData.Npc.PrefabId[this.curNpcId]]);
-		Sprite modelSprite = Sprite.Create(modelTexture, new Rect(new Vector2(0f, 0f), new Vector2((float)modelTexture.width, (float)modelTexture.height)), new Vector2(0.5f, 0.5f));
+		Sprite modelSprite = Sprite.Create(modelTexture, new Rect(new Vector2(0f, 0f), new Vector2(modelTexture.width, modelTexture.height)), new Vector2(0.5f, 0.5f));
 		this.thisUI.Find("window/img_infoback/model").GetComponent<Image>().sprite = modelSprite;
 		// Talent is indexed [talent][worker]; a row is made only for talents whose level is above
 		// zero.
@@ -74,7 +74,7 @@ public class UI_NpcDetail : MonoBehaviour
 				// The row keeps the talent index so UpdateDetail and UpgradeWork can read it back.
 				row.GetComponent<OptionData>().ID = i;
 				Texture2D iconTexture = (Texture2D)Resources.Load(GameConfig.Work.iconPath[i]);
-				Sprite iconSprite = Sprite.Create(iconTexture, new Rect(new Vector2(0f, 0f), new Vector2((float)iconTexture.width, (float)iconTexture.height)), new Vector2(0.5f, 0.5f));
+				Sprite iconSprite = Sprite.Create(iconTexture, new Rect(new Vector2(0f, 0f), new Vector2(iconTexture.width, iconTexture.height)), new Vector2(0.5f, 0.5f));
 				row.Find("icon").GetComponent<Image>().sprite = iconSprite;
 				row.Find("name").GetComponent<Text>().text = LanguageBase.GetString(GameConfig.Work.TalentNameId[i]);
 				row.gameObject.SetActive(true);

@@ -70,9 +70,8 @@ public class UI_NpcList : MonoBehaviour
 	private void HideOldUI()
 	{
 		this.tipList[this.listIndex].gameObject.SetActive(false);
-		foreach (object obj in this.list)
+		foreach (Transform child in this.list)
 		{
-			Transform child = (Transform)obj;
 			int id = child.GetComponent<OptionData>().ID;
 			if (id != -99)
 			{
@@ -111,9 +110,8 @@ public class UI_NpcList : MonoBehaviour
 
 	public void UpdateList()
 	{
-		foreach (object obj in this.list)
+		foreach (Transform child in this.list)
 		{
-			Transform child = (Transform)obj;
 			int id = child.GetComponent<OptionData>().ID;
 			if (id != -99)
 			{
@@ -124,9 +122,8 @@ public class UI_NpcList : MonoBehaviour
 					stateText = string.Format(LanguageBase.GetString(470), GameData.GetNpcIncome(id));
 				}
 				child.Find("state").GetComponent<Text>().text = stateText;
-				foreach (object obj2 in child.Find("grid2"))
+				foreach (Transform talentIcon in child.Find("grid2"))
 				{
-					Transform talentIcon = (Transform)obj2;
 					int talentId = talentIcon.GetComponent<OptionData>().ID2;
 					// Icons under grid2 with a negative ID2 are not talent icons and are skipped.
 					if (talentId >= 0)
